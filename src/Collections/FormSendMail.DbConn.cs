@@ -1,0 +1,368 @@
+/*
+ * Keeps one OLE DB connection, built from a caller's source text, and answers queries on it in
+ * three ways. It fills named tables in a shared DataSet, counts rows by reading them all, or
+ * copies rows into a one-based grid of strings that is read back by column and row. The grid and
+ * its row count are replaced on every LoadGrid, so GetCell, GetRowCount, FillListBox and
+ * QueryScalar work on whatever the last LoadGrid stored. Connect must run before any query. Caught
+ * errors are shown in a message box only when ShowErrors is set, and otherwise the methods return
+ * 0 or a default.
+ */
+using System;
+using System.Text;
+using System.Data.OleDb;
+using System.Data;
+using System.Windows.Forms;
+
+namespace Collections 
+{
+internal partial class OleDbStore
+{  
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+    internal static object LoadResource(int id)
+    {
+        return Lookup.StringResources.GetString(id);
+    }
+
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+    internal static object ConcatStrings(object first, object second, object third)
+    {
+        // string.Concat treats a null part as empty, so a null part simply drops out of the
+        // result.
+        return string.Concat((string)first, (string)second, (string)third);
+    }
+
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+    internal static void SetConnectionString(object connection, object connectionString)
+    {
+        ((System.Data.Common.DbConnection)connection).ConnectionString = (string)connectionString;
+    }
+
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+    internal static void OpenConnection(object connection)
+    {
+        ((System.Data.Common.DbConnection)connection).Open();
+    }
+
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+    internal static void CloseConnection(object connection)
+    {
+        ((System.Data.Common.DbConnection)connection).Close();
+    }
+
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+    internal static void SetSelectCommand(object adapter, object command)
+    {
+        ((System.Data.OleDb.OleDbDataAdapter)adapter).SelectCommand = (System.Data.OleDb.OleDbCommand)command;
+    }
+
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+    internal static object GetTables(object dataSet)
+    {
+        return ((System.Data.DataSet)dataSet).Tables;
+    }
+
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+    internal static object AddTable(object tables, object tableName)
+    {
+        // Throws DuplicateNameException if the DataSet already has a table with this name.
+        return ((System.Data.DataTableCollection)tables).Add((string)tableName);
+    }
+
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+    internal static int FillDataSet(object adapter, object dataSet, object tableName)
+    {
+        // Returns the number of rows added to the named table.
+        return ((System.Data.Common.DbDataAdapter)adapter).Fill((System.Data.DataSet)dataSet, (string)tableName);
+    }
+
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+    internal static object RunReader(object command)
+    {
+        return ((System.Data.OleDb.OleDbCommand)command).ExecuteReader();
+    }
+
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+    internal static bool ReadRow(object reader)
+    {
+        // A reader starts before the first row; each call moves one row on and returns false once
+        // past the last.
+        return ((System.Data.Common.DbDataReader)reader).Read();
+    }
+
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+    internal static void CloseReader(object reader)
+    {
+        ((System.Data.Common.DbDataReader)reader).Close();
+    }
+
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+    internal static bool ReaderHasRows(object reader)
+    {
+        // Reports whether any row exists without moving the reader.
+        return ((System.Data.Common.DbDataReader)reader).HasRows;
+    }
+
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+    internal static object GetReaderValue(object reader, int ordinal)
+    {
+        return ((System.Data.Common.DbDataReader)reader).GetValue(ordinal);
+    }
+
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+    internal static object ToText(object value)
+    {
+        // Null and DBNull both become an empty string.
+        return System.Convert.ToString(value);
+    }
+
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+    internal static object GetErrorMessage(object exception)
+    {
+        return ((System.Exception)exception).Message;
+    }
+
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+    internal static System.Windows.Forms.DialogResult ShowMessage(object text)
+    {
+        return System.Windows.Forms.MessageBox.Show((string)text);
+    }
+
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+    internal static int RunNonQuery(object command)
+    {
+        // Returns the rows affected by INSERT, UPDATE and DELETE, and -1 for other statements.
+        return ((System.Data.Common.DbCommand)command).ExecuteNonQuery();
+    }
+
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+    internal static object GetItems(object listBox)
+    {
+        return ((System.Windows.Forms.ListBox)listBox).Items;
+    }
+
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+    internal static int AddItem(object items, object item)
+    {
+        return ((System.Windows.Forms.ListBox.ObjectCollection)items).Add(item);
+    }
+
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+    internal static void InitializeLibrary()
+    {
+        Startup.StartupHelper.Initialize();
+    }
+
+	/// <summary>
+	/// String grid indexed as [column, row]; index 0 in both dimensions is never written, so data
+	/// sits in columns 1 through columns and rows 1 through maxRows.
+	/// </summary>
+	protected object Cells;
+    /// <summary>
+    /// Rows stored by the last LoadGrid; it also serves as the one-based index of the row being
+    /// written.
+    /// </summary>
+    protected int RowCount;    
+    /// <summary>
+    /// The single OleDbConnection that every command in this class runs on.
+    /// </summary>
+    public object Connection;
+    /// <summary>
+    /// A DataSet that keeps all tables added by FillTable across calls.
+    /// </summary>
+    public object Results;
+    public object Adapter;
+
+    /// <summary>
+    /// When false, caught exceptions are dropped silently; CountRows swallows reading errors
+    /// regardless of this flag.
+    /// </summary>
+    public bool ShowErrors;
+	
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+    public void Connect(string source)
+    {
+        // The caller's text is placed between two resource strings to form the full connection
+        // string, unchanged in the middle.
+        source = (string)ConcatStrings(LoadResource(15448), source, LoadResource(15542));
+        SetConnectionString(Connection, source);                 
+        // Nothing here catches a failure; setting the string or opening on a connection that is
+        // already open throws InvalidOperationException.
+        OpenConnection(Connection);
+    }				
+
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+    public void Disconnect()
+    {
+        CloseConnection(Connection);
+    }
+
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+    public void FillTable(string sql, string tableName)
+    {
+        OleDbDataAdapter adapter = new OleDbDataAdapter();
+        OleDbCommand command = new OleDbCommand(sql, (OleDbConnection)Connection);               
+        SetSelectCommand(adapter, command);
+        // The table must exist before Fill so that Fill loads into it by name; a second call with
+        // the same name throws DuplicateNameException here.
+        AddTable(GetTables(Results), tableName);
+        FillDataSet(adapter, Results, tableName);
+    }
+
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+    public int CountRows(string sql)
+    {
+        // ExecuteReader sits outside the try, so a bad query throws to the caller; only errors
+        // while reading are swallowed, and the count of rows read so far is returned.
+        OleDbDataReader reader = (OleDbDataReader)RunReader(new OleDbCommand(sql, (OleDbConnection)Connection));                  
+        int count = 0;                    
+        try
+        {
+            while(ReadRow(reader))
+            {
+	            count++;
+            }
+        }
+        catch
+        {
+        }
+        CloseReader(reader);
+        return count;
+    }
+
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+    public int LoadGrid(string sql, int columns, int maxRows)
+    {    
+        OleDbDataReader reader = default(OleDbDataReader);
+        int column = default(int);        
+        RowCount = 0;                          
+        // Both grid dimensions get one extra slot for the unused index 0: LoadGrid(sql, 2, 10)
+        // allocates [3, 11].
+        maxRows++;                    
+        Cells = new string[(columns+1), maxRows];                      
+        try
+        {                    
+            RowCount = 0;
+            reader = (OleDbDataReader)RunReader(new OleDbCommand(sql, (OleDbConnection)Connection));                     
+            if (ReaderHasRows(reader))
+            {
+                while (ReadRow(reader))
+                {
+                    RowCount++;                    
+                    for (column = 0; column < columns; column++)
+                    {
+                        // Reader column c, zero-based, is stored as text in grid column c+1 at row
+                        // RowCount.
+                        SetArrayValue(Cells, (column+1), RowCount, ToText(GetReaderValue(reader, column)));
+                    }
+                }
+            }
+            CloseReader(reader);
+        }
+        catch(Exception ex)
+        {
+            // Any exception ends the load early, and RowCount keeps the number of rows stored
+            // before it.
+            if(ShowErrors)
+            {
+            ShowMessage(GetErrorMessage(ex));
+            }
+        }
+        return RowCount;
+    }
+
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+    public string GetCell(int column, int row)
+    {
+        // Column and row are one-based, matching the layout written by LoadGrid.
+        return (string)GetArrayValue(Cells, column, row);
+    }
+
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+    public int GetRowCount()
+    {
+        return RowCount;
+    }
+
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+    public int ExecuteCommand(string sql)
+    {
+        try
+        {
+            return RunNonQuery(new OleDbCommand(sql, (OleDbConnection)Connection));
+        }
+        catch(Exception ex)
+        {
+            if(ShowErrors)
+            {
+            ShowMessage(GetErrorMessage(ex));
+            }
+        }
+        // A failed command returns 0, the same value as a command that changed no rows.
+        return 0;
+    }
+
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+    public int ExecuteStatement(string sql)
+    {
+        try
+        {
+            return RunNonQuery(new OleDbCommand(sql, (OleDbConnection)Connection));
+        }
+        catch(Exception ex)
+        {
+            if(ShowErrors)
+            {
+            ShowMessage(GetErrorMessage(ex));
+            }
+        }
+        return 0;
+    }
+		
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+    public void FillListBox(ListBox listBox, int column)
+    {
+        // Appends rows 1 through GetRowCount() of the chosen grid column in order, without
+        // clearing the list first; a RowCount of 0 adds nothing.
+        for (int row = 1; row < (GetRowCount()+1); row++)
+        {
+            AddItem(GetItems(listBox), GetCell(column, row));    
+        }
+    }
+
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+    public string QueryScalar(string sql)
+    {
+        // Starts from the resource string with id 372 and keeps it only if LoadGrid or GetCell
+        // throws.
+        string result = (string)LoadResource(372);    
+        try
+        {
+            // Builds a one-column, one-row grid, so cell (1,1) is the first column of the first
+            // row.
+            LoadGrid(sql, 1, 1);               
+            result = GetCell(1, 1);
+        }
+        catch(Exception ex)
+        {
+            if(ShowErrors)
+            {
+            ShowMessage(GetErrorMessage(ex));
+            }
+        }
+        return result;
+    }
+
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+    public OleDbStore()
+    {
+         InitializeLibrary();    
+         // The connection has no connection string until Connect sets one.
+         Connection = new OleDbConnection();         
+         Results = new DataSet();         
+         Adapter = new OleDbDataAdapter();         
+         // Called last, after the connection, DataSet and adapter have all been created.
+         InitializeInstance(this);         
+    }
+
+ }
+}

@@ -1,0 +1,290 @@
+/*
+ * Loads e-mail addresses into listViewEmail, either from one file picked in openFileDialog or from
+ * every file under a folder picked in folderDialog. Both paths build a fresh AnalysisRequest and
+ * feed raw text to its ExtractEmails, wrapped in StartListViewUpdate and EndListUpdate. Then they
+ * show listPanel, resize the list beneath it and disable the matching panel controls before
+ * refreshing counters and control states. StartSearch also greys out menuStripMain and buttonStop
+ * during the scan, clears StopMoteurRecherche while it runs, and ticks every found item
+ * afterwards. The file route arms autoRefreshTimer when the dialog is confirmed, and
+ * ProcessSelectedFile disarms it before loading.
+ */
+using ComponentOwl.BetterListView;
+using AppResources;
+using Mail;
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.IO;
+using System.Windows.Forms;
+
+namespace ContactExpress
+{
+    public partial class FormMain : Form
+    {
+        private void LoadEmailFile(string path)
+        {
+            // Any of three checks can clear this flag: the load throws, the trimmed text is empty,
+            // or the text lacks a looked-up string. Any failure ends in the same message.
+            bool loaded = true;
+            // A throwaway RichTextBox that is never added to the form; it only serves to read the
+            // file as plain text.
+            RichTextBox textBox = new System.Windows.Forms.RichTextBox();
+            try
+            {
+                LoadRichTextFile(textBox, path, RichTextBoxStreamType.PlainText);
+            }
+            catch
+            {
+                loaded = false;
+            }
+            // The text is trimmed before its length is taken, so a file holding only whitespace
+            // counts as empty.
+            if (GetTextLength(TrimText(GetControlText(textBox))) == 0)
+            {
+                loaded = false;
+            }
+            // This runs even after a failed load; the empty text then fails here as well.
+            if (!StringContains(GetControlText(textBox), LookupByIndex(14566)))
+            {
+                loaded = false;
+            }
+
+            if (!loaded)
+            {
+                ShowMessage(ResolveStoredPair(GetControlName(this), LookupByIndex(42034)), LauncherHost.AppTitle, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                // The menu is re-enabled on failure so the user can pick another file.
+                SetControlEnabled(menuStripMain, true);
+                return;
+            }
+
+            SetControlText(this, LauncherHost.AppTitle);
+            PumpMessages();
+            // A new searchEngine is built for every load, with empty collections and an empty
+            // string.
+            searchEngine = new AnalysisRequest(new System.Collections.Specialized.StringCollection(), string.Empty, new System.Collections.Specialized.StringCollection(), true, false);
+            StartListViewUpdate(listViewEmail);
+            // The text comes from path, while the name passed as the source is importFileDialog's
+            // file name.
+            searchEngine.ExtractEmails((string)GetControlText(textBox), ref listViewEmail, (string)GetFileName(importFileDialog));
+            EndListUpdate(listViewEmail);
+
+            int count = GetListViewItemCount(GetListViewItems(listViewEmail));
+            Affiche_Compteur_Email(count.ToString());
+
+            SetControlVisible(listPanel, true);
+            // The list fills what bottomPanel2 leaves below listPanel. For example, with heights
+            // of 500 and 40, the list is 460 high and sits at scrollOffset + 40.
+            SetControlHeight(listViewEmail, GetControlHeight(bottomPanel2) - GetControlHeight(listPanel));
+            SetControlTopPosition(listViewEmail, scrollOffset + GetControlHeight(listPanel));
+
+            IEnumerator controls = (IEnumerator)GetArrangedElements(GetChildControls(listPanel));
+            try
+            {
+                while (AdvanceEnumerator(controls))
+                {
+                    Control control = (Control)GetEnumeratorValue(controls);
+                    // Control names are upper-cased before the test. Every child of listPanel
+                    // whose name contains the looked-up string is disabled.
+                    if (StringContains(ToUpperText(GetControlNameText(control)), LookupByIndex(41778)))
+                    {
+                        SetControlEnabled(control, false);
+                    }
+                }
+            }
+            finally
+            {
+                // The enumerator is disposed only when it implements IDisposable.
+                IDisposable disposable = controls as IDisposable;
+                if (disposable != null)
+                {
+                    DisposeObject(disposable);
+                }
+            }
+
+            UpdateCounters();
+            UpdateControlStates();
+        }
+
+        private void StartSearch(object sender, EventArgs e)
+        {
+            PumpMessages();
+            // PrepareSearch can veto the whole search before any dialog is shown.
+            if (!PrepareSearch())
+            {
+                return;
+            }
+
+            SearchOption searchOption;
+            bool found;
+            string[] files;
+            int index;
+            FileInfo fileInfo;
+            try
+            {
+                if (ShowCommonDialog(folderDialog) != DialogResult.OK)
+                {
+                    return;
+                }
+
+                searchOption = SearchOption.TopDirectoryOnly;
+                // The question is asked only when the chosen folder has subfolders. Only a Yes
+                // answer widens the scan to AllDirectories.
+                if (((Array)GetSubdirectories(GetSelectedFolderPath(folderDialog))).Length != 0 && ShowMessage(ResolveStoredPair(GetControlName(this), LookupByIndex(42044)), LauncherHost.AppTitle, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
+                {
+                    searchOption = SearchOption.AllDirectories;
+                }
+
+                // The menu stays disabled for the whole scan. It is re-enabled after the loop and
+                // again near the end of the method.
+                SetControlEnabled(menuStripMain, false);
+                found = true;
+                SetControlText(this, LauncherHost.AppTitle);
+                SetControlText(buttonStop, ReadStoredValue(LookupByIndex(42024)));
+                SetControlEnabled(buttonStop, false);
+                files = new string[((Array)GetFilesInDirectory(GetSelectedFolderPath(folderDialog), LookupByIndex(42054), searchOption)).Length];
+                try
+                {
+                    files = (string[])GetFilesInDirectory(GetSelectedFolderPath(folderDialog), LookupByIndex(42054), searchOption);
+                }
+                catch
+                {
+                    found = false;
+                }
+                // An empty folder takes the same path as a failed listing: show the message,
+                // restore the menu and the stop button text, then return.
+                if (files.Length == 0)
+                {
+                    found = false;
+                }
+                if (!found)
+                {
+                    ShowMessage(ResolveStoredPair(GetControlName(this), LookupByIndex(42064)), LauncherHost.AppTitle, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                    SetControlEnabled(menuStripMain, true);
+                    SetControlText(buttonStop, ReadStoredValue(LookupByIndex(41002)));
+                    SetControlEnabled(buttonStop, true);
+                    SetControlEnabled(buttonStop, false);
+                    return;
+                }
+
+                searchEngine = new AnalysisRequest(new System.Collections.Specialized.StringCollection(), string.Empty, new System.Collections.Specialized.StringCollection(), true, false);
+                StopMoteurRecherche = false;
+                StartListViewUpdate(listViewEmail);
+                for (index = 0; index != files.Length; index++)
+                {
+                    // Messages are pumped before and after each file so the window keeps
+                    // repainting during a long scan.
+                    PumpMessages();
+                    fileInfo = new FileInfo(files[index]);
+                    // Only files under 10,000,000 bytes are read. A file of 9,999,999 bytes is
+                    // scanned, but one of exactly 10,000,000 is skipped. Extensions are
+                    // lower-cased before being compared with the two excluded values, so letter
+                    // case does not matter.
+                    if (GetFileLength(fileInfo) < 10000000L && AreStringsDifferent(ToLowerText(GetFileExtension(fileInfo)), LookupByIndex(42074)) && AreStringsDifferent(ToLowerText(GetFileExtension(fileInfo)), LookupByIndex(42086)))
+                    {
+                        searchEngine.ExtractEmails((string)ReadFileText(files[index]), ref listViewEmail, files[index]);
+                        PumpMessages();
+                    }
+                }
+                SetControlEnabled(menuStripMain, true);
+            }
+            catch { }
+
+            // This sits outside the try, so the list update is closed even when the scan throws
+            // part-way.
+            EndListUpdate(listViewEmail);
+
+            SetControlVisible(listPanel, true);
+            SetControlHeight(listViewEmail, GetControlHeight(bottomPanel2) - GetControlHeight(listPanel));
+            SetControlTopPosition(listViewEmail, scrollOffset + GetControlHeight(listPanel));
+
+            IEnumerator controls = (IEnumerator)GetArrangedElements(GetChildControls(listPanel));
+            try
+            {
+                while (AdvanceEnumerator(controls))
+                {
+                    Control control = (Control)GetEnumeratorValue(controls);
+                    if (StringContains(ToUpperText(GetControlNameText(control)), LookupByIndex(41778)))
+                    {
+                        SetControlEnabled(control, false);
+                    }
+                }
+            }
+            finally
+            {
+                IDisposable disposable = controls as IDisposable;
+                if (disposable != null)
+                {
+                    DisposeObject(disposable);
+                }
+            }
+
+            IEnumerator<BetterListViewItem> items = ((BetterListViewElementCollection<BetterListViewItem>)GetListViewItems(listViewEmail)).GetEnumerator();
+            try
+            {
+                while (AdvanceEnumerator(items))
+                {
+                    // Every harvested item is ticked, so all of them start out selected.
+                    SetItemChecked(items.Current, true);
+                    PumpMessages();
+                }
+            }
+            finally
+            {
+                if (items != null)
+                {
+                    DisposeObject(items);
+                }
+            }
+
+            StopMoteurRecherche = true;
+            UpdateCounters();
+            UpdateControlStates();
+            SetControlEnabled(menuStripMain, true);
+            SetControlEnabled(buttonStop, true);
+            SetControlText(buttonStop, ReadStoredValue(LookupByIndex(41002)));
+
+            // The export, import and save items are shown only when at least one address was
+            // found.
+            if (GetListViewItemCount(GetListViewItems(listViewEmail)) <= 0)
+            {
+                return;
+            }
+
+            SetToolStripItemVisible(exportMenuItem, true);
+            SetToolStripItemVisible(importMenuItem2, true);
+            SetToolStripItemVisible(menuItemSave, true);
+        }
+
+        private void OnOpenFileMenuClick(object sender, EventArgs e)
+        {
+            // When the service is not running, this click only initialises the application and no
+            // dialog is shown.
+            if (!LauncherHost.IsServiceRunning)
+            {
+                InitializeApplication();
+                return;
+            }
+
+            // The filter is built from the app title and three looked-up strings.
+            SetDialogFilter(openFileDialog, JoinFourStrings(LauncherHost.AppTitle, LookupByIndex(39238), ReadStoredValue(LookupByIndex(42098)), LookupByIndex(39324)));
+            // The file name is cleared so the dialog does not offer the previous choice.
+            SetDialogFileName(openFileDialog, string.Empty);
+            ShowCommonDialog(openFileDialog);
+        }
+
+        private void OnOpenFileDialogFileOk(object sender, CancelEventArgs e)
+        {
+            // Confirming a file only arms the timer here; the file itself is loaded later.
+            SetTimerEnabled(autoRefreshTimer, true);
+        }
+
+        private void ProcessSelectedFile(object sender, EventArgs e)
+        {
+            // The timer is switched off before loading, so it stays off until the dialog is
+            // confirmed again.
+            SetTimerEnabled(autoRefreshTimer, false);
+            LoadEmailsFromFile((string)GetFileName(openFileDialog));
+        }
+    }
+}

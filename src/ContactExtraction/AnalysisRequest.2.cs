@@ -1,0 +1,387 @@
+/*
+ * Three starter methods each take the head entry of a pipe-separated queue, build a search URL
+ * from its second and third fields, and download it asynchronously with a new WebClient. A starter
+ * runs only while its own enable flag is set, its queue holds an entry, its URL list is empty and
+ * the shared IsBusy gate is clear, so each call issues at most one request. When the form is
+ * loaded, the starter removes the matching list-box row and turns the engine panel red, and the
+ * completion handler turns it green again. Each handler mines a successful page and resets its
+ * failure counter, while a failure increments it. Reaching a fixed count clears the engine's
+ * enable flag and leaves its panel red.
+ */
+using System;
+using System.Net;
+
+namespace ContactExtraction
+{
+    internal partial class AnalysisRequest
+    {
+        /// <summary>
+        /// Consumes YahooResult while isActive holds. OnBingPageDownloaded clears isActive after
+        /// ten consecutive failures, and every later call then returns at once until the flag is
+        /// set again.
+        /// </summary>
+        private void ProcessBingSearch(object e, EventArgs o)
+        {
+            string query = default(string), location = default(string);
+            try
+            {
+                if (isActive)
+                {
+                    if (GetCount(YahooResult) <= 0)
+                    {
+                        return;
+                    }
+
+                    // A new query waits until bingUrls is empty.
+                    if (GetCount(bingUrls) != 0)
+                    {
+                        return;
+                    }
+
+                    if (IsBusy)
+                    {
+                        return;
+                    }
+
+                    // Field 0 is not used here, so for "a|plumber|Lyon" the query is "plumber" and
+                    // the location is "Lyon". An entry with fewer than three fields throws before
+                    // the queue is changed, and the catch below logs it.
+                    query = (string)((object[])SplitString(GetStringAt(YahooResult, 0), new char[] { '|' }))[1];
+                    location = (string)((object[])SplitString(GetStringAt(YahooResult, 0), new char[] { '|' }))[2];
+
+                    // The entry is dropped before the download starts, so a failed download does
+                    // not requeue it; only the failure counter records that failure.
+                    RemoveStringAt(YahooResult, 0);
+
+                    if (AppResources.LauncherHost.IsConfigLoaded)
+                    {
+                        // Keeps the visible list in step with the queue by removing its first row;
+                        // if the form is not loaded, only the queue changes.
+                        RemoveItemAt(GetItems(((ContactExpress.FormMain)AppResources.LauncherHost.MainForm).listBox_Bing__Requette_Moteur), 0);
+                    }
+
+                    WebClient client = new WebClient();
+
+                    AddDownloadCompleted(client, new DownloadStringCompletedEventHandler(OnBingPageDownloaded));
+
+                    if (AppResources.LauncherHost.IsConfigLoaded)
+                    {
+                        // Red marks a request in flight, and OnBingPageDownloaded sets green on
+                        // completion whether or not the download failed.
+                        SetBackColor(((ContactExpress.FormMain)AppResources.LauncherHost.MainForm).panelBing, GetRedColor());
+                    }
+
+                    // The LookupString template takes query and location as its two arguments. A
+                    // result that is not an absolute URI makes the Uri constructor throw, and the
+                    // catch handles it.
+                    Uri searchUri = new Uri(BuildMessage((string)LookupString(16462), query, location));
+
+                    DownloadStringAsync2(client, searchUri);
+                }
+            } catch (Exception ex)
+            {
+                WriteLine(ConcatStrings(LookupString(16474), GetExceptionMessage(ex)));
+            }
+        }
+
+        /// <summary>
+        /// Follows the same flow as ProcessBingSearch, but is gated by isSyncing and reads
+        /// GoogleResult and yahooUrls.
+        /// </summary>
+        private void ProcessYahooSearch(object e, EventArgs o)
+        {
+            string query = default(string), location = default(string), address = default(string);
+            try
+            {
+                if (isSyncing)
+                {
+                    if (GetCount(GoogleResult) <= 0)
+                    {
+                        return;
+                    }
+
+                    if (GetCount(yahooUrls) != 0)
+                    {
+                        return;
+                    }
+
+                    if (IsBusy)
+                    {
+                        return;
+                    }
+
+                    // Two replacements, each a LookupString pair, are applied in order to field 1,
+                    // while the location is used unchanged.
+                    query = (string)ReplaceText(ReplaceText(((object[])SplitString(GetStringAt(GoogleResult, 0), new char[] { '|' }))[1], LookupString(15644), LookupString(16540)), LookupString(14566), LookupString(16550));
+                    location = (string)((object[])SplitString(GetStringAt(GoogleResult, 0), new char[] { '|' }))[2];
+
+                    RemoveStringAt(GoogleResult, 0);
+
+                    if (AppResources.LauncherHost.IsConfigLoaded)
+                    {
+                        RemoveItemAt(GetItems(((ContactExpress.FormMain)AppResources.LauncherHost.MainForm).listBox_Yahoo__Requette_Moteur), 0);
+                    }
+
+                    address = BuildMessage((string)LookupString(16560), query, location);
+
+                    WebClient client = new WebClient();
+
+                    AddDownloadCompleted(client, new DownloadStringCompletedEventHandler(OnYahooPageDownloaded));
+
+                    if (AppResources.LauncherHost.IsConfigLoaded)
+                    {
+                        SetBackColor(((ContactExpress.FormMain)AppResources.LauncherHost.MainForm).panelYahoo, GetRedColor());
+                    }
+
+                    Uri searchUri = new Uri(address);
+
+                    DownloadStringAsync2(client, searchUri);
+                }
+            } catch (Exception ex)
+            {
+                WriteLine(ConcatStrings(LookupString(16574), GetExceptionMessage(ex)));
+            }
+        }
+
+        /// <summary>
+        /// Gated by the isBusy field, which OnGooglePageDownloaded clears at shutdown. It is
+        /// separate from the IsBusy property checked below, which all three starters share.
+        /// </summary>
+        private void ProcessGoogleSearch(object e, EventArgs o)
+        {
+            string query = default(string), location = default(string);
+            Uri searchUri = default(Uri);
+            try
+            {
+                if (isBusy)
+                {
+                    if (GetCount(BingResult) <= 0)
+                    {
+                        return;
+                    }
+
+                    if (GetCount(googleUrls) != 0)
+                    {
+                        return;
+                    }
+
+                    if (IsBusy)
+                    {
+                        return;
+                    }
+
+                    query = (string)ReplaceText(ReplaceText(((object[])SplitString(GetStringAt(BingResult, 0), new char[] { '|' }))[1], LookupString(15644), LookupString(16540)), LookupString(14566), LookupString(16550));
+                    location = (string)((object[])SplitString(GetStringAt(BingResult, 0), new char[] { '|' }))[2];
+
+                    RemoveStringAt(BingResult, 0);
+
+                    if (AppResources.LauncherHost.IsConfigLoaded)
+                    {
+                        RemoveItemAt(GetItems(((ContactExpress.FormMain)AppResources.LauncherHost.MainForm).listBox_Google__Requette_Moteur), 0);
+                    }
+
+                    searchUri = new Uri(BuildMessage((string)LookupString(16642), query, location));
+
+                    WebClient client = new WebClient();
+
+                    AddDownloadCompleted(client, new DownloadStringCompletedEventHandler(OnGooglePageDownloaded));
+
+                    // Unlike the other two starters, this one turns the panel red only after the
+                    // download has been started.
+                    DownloadStringAsync2(client, searchUri);
+
+                    if (AppResources.LauncherHost.IsConfigLoaded)
+                    {
+                        SetBackColor(((ContactExpress.FormMain)AppResources.LauncherHost.MainForm).panelGoogle, GetRedColor());
+                    }
+                }
+            } catch (Exception ex)
+            {
+                WriteLine(ConcatStrings(LookupString(16658), GetExceptionMessage(ex)));
+            }
+        }
+
+        /// <summary>
+        /// bingRetryCount counts consecutive failures, because any success sets it back to zero.
+        /// </summary>
+        private void OnBingPageDownloaded(object e, DownloadStringCompletedEventArgs o)
+        {
+            string page = default(string);
+
+            // A cancelled download counts as a failure, just like one that ended with an error.
+            if (IsCancelled(o) || GetAsyncError(o) != null)
+            {
+                WriteLine(ConcatObjects(LookupString(16728), GetAsyncError(o)));
+
+                bingRetryCount++;
+            }
+            else
+            {
+                page = GetDownloadResult(o).ToString();
+
+                // The second pass runs only when IsStrict is false and either IsFirstRun is set or
+                // Mode is at most 2. With Mode 3 on a later run, only ImportEntries runs.
+                if (!((Configuration.WordFilter)AppResources.LauncherHost.PrimaryForm).IsStrict)
+                {
+                    if (AppResources.LauncherHost.IsFirstRun || ((Configuration.WordFilter)AppResources.LauncherHost.PrimaryForm).Mode <= 2)
+                    {
+                        NormalizeUrl(page);
+                    }
+                }
+
+                ImportEntries(page);
+
+                bingRetryCount = 0;
+            }
+
+            // Green is set on every completion, so the threshold check below must come after it to
+            // leave a disabled engine red.
+            if (AppResources.LauncherHost.IsConfigLoaded)
+            {
+                SetBackColor(((ContactExpress.FormMain)AppResources.LauncherHost.MainForm).panelBing, GetGreenColor());
+            }
+
+            // The equality needs exactly ten failures in a row with no success between them. Only
+            // isActive is cleared here, so YahooResult keeps its entries and no timer is stopped.
+            if (bingRetryCount == 10)
+            {
+                WriteLine(LookupString(16762));
+
+                isActive = false;
+
+                if (AppResources.LauncherHost.IsConfigLoaded)
+                {
+                    SetBackColor(((ContactExpress.FormMain)AppResources.LauncherHost.MainForm).panelBing, GetRedColor());
+                }
+            }
+        }
+
+        /// <summary>
+        /// Mirrors OnBingPageDownloaded, with maxRetries as the consecutive-failure count and
+        /// ImportEntriesFromText running before the optional second pass.
+        /// </summary>
+        private void OnYahooPageDownloaded(object e, DownloadStringCompletedEventArgs o)
+        {
+            string page = default(string);
+
+            if (IsCancelled(o) || GetAsyncError(o) != null)
+            {
+                WriteLine(ConcatObjects(LookupString(16808), GetAsyncError(o)));
+
+                maxRetries++;
+            }
+            else
+            {
+                page = GetDownloadResult(o).ToString();
+
+                ImportEntriesFromText(page);
+
+                if (!((Configuration.WordFilter)AppResources.LauncherHost.PrimaryForm).IsStrict)
+                {
+                    if (AppResources.LauncherHost.IsFirstRun || ((Configuration.WordFilter)AppResources.LauncherHost.PrimaryForm).Mode <= 2)
+                    {
+                        CleanDomainName(page);
+                    }
+                }
+
+                maxRetries = 0;
+            }
+
+            if (AppResources.LauncherHost.IsConfigLoaded)
+            {
+                SetBackColor(((ContactExpress.FormMain)AppResources.LauncherHost.MainForm).panelYahoo, GetGreenColor());
+            }
+
+            // At ten failures this path shuts down more fully than Bing does: isSyncing is
+            // cleared, pollTimer is stopped and every queued GoogleResult entry is discarded.
+            if (maxRetries == 10)
+            {
+                WriteLine(LookupString(16844));
+
+                isSyncing = false;
+
+                StopTimer(pollTimer);
+
+                ClearStrings(GoogleResult);
+
+                if (AppResources.LauncherHost.IsConfigLoaded)
+                {
+                    SetBackColor(((ContactExpress.FormMain)AppResources.LauncherHost.MainForm).panelYahoo, GetRedColor());
+                }
+            }
+        }
+
+        /// <summary>
+        /// Failures are counted in batchSize without a log line and are checked against two
+        /// thresholds below.
+        /// </summary>
+        private void OnGooglePageDownloaded(object e, DownloadStringCompletedEventArgs o)
+        {
+            string page = default(string);
+
+            if (IsCancelled(o) || GetAsyncError(o) != null)
+            {
+                batchSize++;
+            }
+            else
+            {
+                page = GetDownloadResult(o).ToString();
+
+                ExtractEmails(page);
+
+                if (!((Configuration.WordFilter)AppResources.LauncherHost.PrimaryForm).IsStrict)
+                {
+                    if (AppResources.LauncherHost.IsFirstRun || ((Configuration.WordFilter)AppResources.LauncherHost.PrimaryForm).Mode <= 2)
+                    {
+                        ParseDomainName(page);
+                    }
+                }
+
+                batchSize = 0;
+            }
+
+            if (AppResources.LauncherHost.IsConfigLoaded)
+            {
+                SetBackColor(((ContactExpress.FormMain)AppResources.LauncherHost.MainForm).panelGoogle, GetGreenColor());
+            }
+
+            // After three consecutive failures while currentText equals googleBaseState,
+            // currentText switches to defaultText and the count resets, so six more failures are
+            // needed to reach the shutdown below.
+            if (batchSize == 3 && StringEquals(currentText, googleBaseState))
+            {
+                WriteLine(LookupString(16892));
+
+                currentText = defaultText;
+
+                batchSize = 0;
+            }
+
+            // Six failures in a row while currentText equals defaultText stop the engine. For
+            // example, three failures under googleBaseState switch the text, and six more stop it,
+            // nine in all; if currentText starts as defaultText, six are enough.
+            if (batchSize == 6 && StringEquals(currentText, defaultText))
+            {
+                WriteLine(LookupString(16962));
+
+                isBusy = false;
+
+                StopTimer(googleSearchHandle);
+
+                ClearStrings(BingResult);
+
+                if (AppResources.LauncherHost.IsConfigLoaded)
+                {
+                    // The list box is emptied to match the cleared BingResult queue before the
+                    // panel turns red.
+                    ClearItems(GetItems(((ContactExpress.FormMain)AppResources.LauncherHost.MainForm).listBox_Google__Requette_Moteur));
+
+                    SetBackColor(((ContactExpress.FormMain)AppResources.LauncherHost.MainForm).panelGoogle, GetRedColor());
+                }
+
+                // IsDirty is set only on this shutdown path, not by the Bing or Yahoo shutdowns.
+                AppResources.LauncherHost.IsDirty = true;
+            }
+        }
+    }
+}
