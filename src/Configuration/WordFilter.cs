@@ -53,7 +53,7 @@ namespace Configuration
             ExcludedWords = new StringCollection();
             ReplacementWords = new StringCollection();
             Mode = 2;
-            InitializeInstance(this);
+            Startup.StartupHelper.PrepareForm(this);
         }
 
         public string NormalizeText(string text)
@@ -171,7 +171,7 @@ namespace Configuration
 
         internal static void LoadResources()
         {
-            Startup.StartupHelper.UKc5ki0zAvvy9();
+            Startup.StartupHelper.Initialize();
         }
 
         internal static object TrimText(object P_0)
@@ -188,7 +188,7 @@ namespace Configuration
 
         internal static object LookupString(int P_0)
         {
-            return Lookup.StringResources.saZHJ6NnAW(P_0);
+            return Lookup.StringResources.GetString(P_0);
         }
 
         internal static object ReplaceText(object P_0, object P_1, object P_2)

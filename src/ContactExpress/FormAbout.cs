@@ -50,7 +50,7 @@ namespace ContactExpress
         {
             // Runs before any control exists, so the checks cannot rely on the form's fields.
             RunStartupChecks();
-            GqHvl5UXARpjMXBiTl5(this);
+            Startup.StartupHelper.PrepareForm(this);
             // Creates the controls and subscribes FormAbout_Load. If this call were skipped, every
             // control field would stay null and the Load handler would never run.
             InitializeComponent();
@@ -357,7 +357,7 @@ namespace ContactExpress
         {
             // Called from the constructor before InitializeComponent. Being static, it does not
             // touch this form's fields.
-            Startup.StartupHelper.UKc5ki0zAvvy9();
+            Startup.StartupHelper.Initialize();
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -365,7 +365,7 @@ namespace ContactExpress
         {
             // Returns object, and every caller casts the result to string. A non-string value
             // therefore throws InvalidCastException where it is used, not here.
-            return Lookup.StringResources.saZHJ6NnAW(id);
+            return Lookup.StringResources.GetString(id);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -490,8 +490,9 @@ namespace ContactExpress
         internal static System.RuntimeTypeHandle GetTypeHandle(int token)
         {
             // Returns a handle that ResolveType turns into the Type whose resources
-            // InitializeComponent reads.
-            return global::TypeHandleResolver.TypeHandleResolver.mcy5ki9XtsiN6(token);
+            // InitializeComponent reads. The token numbered this form's type in the original
+            // build, whose metadata numbering this build does not keep.
+            return typeof(FormAbout).TypeHandle;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

@@ -91,7 +91,7 @@ namespace ContactExpress
         /// </summary>
         private static string LookupString(int id)
         {
-            return (string)Lookup.StringResources.saZHJ6NnAW(id);
+            return (string)Lookup.StringResources.GetString(id);
         }
 
         /// <summary>

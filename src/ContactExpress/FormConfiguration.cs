@@ -89,7 +89,7 @@ namespace ContactExpress
         /// </summary>
         private static string LookupResourceString(int id)
         {
-            return (string)StringResources.Get(id);
+            return (string)StringResources.GetString(id);
         }
 
         /// <summary>

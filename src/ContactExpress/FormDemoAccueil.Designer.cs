@@ -38,15 +38,15 @@ namespace ContactExpress
         {
             Text = (string)LauncherHost.AppTitle;
             textBoxFocus.Focus();
-            labelVersion.Text = (string)LauncherHost.ReadIniValue(Name, Lookup.StringResources.saZHJ6NnAW(9138));
+            labelVersion.Text = (string)LauncherHost.ReadIniValue(Name, Lookup.StringResources.GetString(9138));
             richTextBoxInfo.Text = string.Concat(
-                ((string)LauncherHost.ReadIniValue(Name, Lookup.StringResources.saZHJ6NnAW(9146))).Replace((string)Lookup.StringResources.saZHJ6NnAW(15614), (string)LauncherHost.AppTitle),
-                (string)Lookup.StringResources.saZHJ6NnAW(30206),
-                (string)LauncherHost.ReadIniValue(Name, Lookup.StringResources.saZHJ6NnAW(9154)),
-                ((string)LauncherHost.LastMessage).Replace((string)Lookup.StringResources.saZHJ6NnAW(18216), string.Empty).Replace((string)Lookup.StringResources.saZHJ6NnAW(8496), string.Empty));
-            buttonActivate.Text = ((string)LauncherHost.ReadIniValue(Name, Lookup.StringResources.saZHJ6NnAW(9162))).ToUpper();
-            buttonDemoMode.Text = (string)LauncherHost.ReadIniValue(Name, Lookup.StringResources.saZHJ6NnAW(30218));
-            buttonExit.Text = (string)LauncherHost.ReadIniValue(Name, Lookup.StringResources.saZHJ6NnAW(9170));
+                ((string)LauncherHost.ReadIniValue(Name, Lookup.StringResources.GetString(9146))).Replace((string)Lookup.StringResources.GetString(15614), (string)LauncherHost.AppTitle),
+                (string)Lookup.StringResources.GetString(30206),
+                (string)LauncherHost.ReadIniValue(Name, Lookup.StringResources.GetString(9154)),
+                ((string)LauncherHost.LastMessage).Replace((string)Lookup.StringResources.GetString(18216), string.Empty).Replace((string)Lookup.StringResources.GetString(8496), string.Empty));
+            buttonActivate.Text = ((string)LauncherHost.ReadIniValue(Name, Lookup.StringResources.GetString(9162))).ToUpper();
+            buttonDemoMode.Text = (string)LauncherHost.ReadIniValue(Name, Lookup.StringResources.GetString(30218));
+            buttonExit.Text = (string)LauncherHost.ReadIniValue(Name, Lookup.StringResources.GetString(9170));
         }
 
         private void richTextBoxInfo_Enter(object e, EventArgs o)
@@ -146,7 +146,7 @@ namespace ContactExpress
             richTextBoxInfo.Name = "Richtextbox_Label";
             richTextBoxInfo.Size = new System.Drawing.Size(379, 126);
             richTextBoxInfo.TabIndex = 22;
-            richTextBoxInfo.Text = resources.GetString((string)Lookup.StringResources.saZHJ6NnAW(30320));
+            richTextBoxInfo.Text = resources.GetString((string)Lookup.StringResources.GetString(30320));
             richTextBoxInfo.LinkClicked += new System.Windows.Forms.LinkClickedEventHandler(richTextBoxInfo_LinkClicked);
             richTextBoxInfo.Enter += new System.EventHandler(richTextBoxInfo_Enter);
             // 
@@ -186,7 +186,7 @@ namespace ContactExpress
             buttonDemoMode.Name = "Button_DemoMode";
             buttonDemoMode.Size = new System.Drawing.Size(91, 27);
             buttonDemoMode.TabIndex = 23;
-            buttonDemoMode.Text = (string)Lookup.StringResources.saZHJ6NnAW(30486);
+            buttonDemoMode.Text = (string)Lookup.StringResources.GetString(30486);
             buttonDemoMode.UseVisualStyleBackColor = false;
             buttonDemoMode.Click += new System.EventHandler(buttonDemoMode_Click);
             // 
@@ -243,7 +243,7 @@ namespace ContactExpress
             Icon = ((System.Drawing.Icon)(resources.GetObject("$this.Icon")));
             MaximizeBox = false;
             MinimizeBox = false;
-            Name = (string)Lookup.StringResources.saZHJ6NnAW(30600);
+            Name = (string)Lookup.StringResources.GetString(30600);
             ShowInTaskbar = false;
             StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
             Text = "ContactExpress Demo";

@@ -66,7 +66,7 @@ namespace ContactExpress
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private static string GetString(int id)
 		{
-			return (string)StringResources.saZHJ6NnAW(id);
+			return (string)StringResources.GetString(id);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

@@ -11,7 +11,7 @@ namespace ContactExpress
     using System.Drawing;
     using System.Windows.Forms;
 
-    public class FormSplashScreen : Form
+    public partial class FormSplashScreen : Form
     {
         /// <summary>
         /// Counts timer ticks; only timerExit_Tick changes it, and it never resets.
@@ -249,7 +249,7 @@ namespace ContactExpress
         /// </summary>
         internal static object GetLocalizedString(int id)
         {
-            return Lookup.StringResources.saZHJ6NnAW(id);
+            return Lookup.StringResources.GetString(id);
         }
     }
 }

@@ -6,7 +6,7 @@ using System.Windows.Forms;
 
 namespace ContactExpress
 {
-	public class FormSplashScreen : Control
+	public partial class FormSplashScreen : Form
 	{
 		public System.Windows.Forms.Label labelCopyright;
 		public System.Windows.Forms.Panel panelMiseAJour;

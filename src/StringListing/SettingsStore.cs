@@ -132,12 +132,12 @@ namespace StringListing
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static void RefreshState()
         {
-            Startup.StartupHelper.UKc5ki0zAvvy9();
+            Startup.StartupHelper.Initialize();
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static object LookupString(int id)
         {
-            return Lookup.StringResources.saZHJ6NnAW(id);
+            return Lookup.StringResources.GetString(id);
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static bool IsDifferent(object first, object second)
