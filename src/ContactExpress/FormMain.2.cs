@@ -2,7 +2,7 @@
  * Shows a splash screen over the hidden main form, closes it from a one-second timer and may then
  * show a demo notice, and fills every caption from stored text. StartupSequence arms the timer and
  * then opens the splash modally. OnTimerTick closes the splash on the tick where clickCount
- * reaches oASt2Oapot. ApplyLocalizedText reads each caption either from a pair keyed by the form's
+ * reaches initialState. ApplyLocalizedText reads each caption either from a pair keyed by the form's
  * control name plus a lookup key, or from a single stored value. Some strings are kept in fields
  * instead of being put on a control.
  */
@@ -22,9 +22,9 @@ namespace ContactExpress
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void StartupSequence()
         {
-            SetTimerEnabled(qndte6oVD0, true);
-            SetTimerInterval(qndte6oVD0, 1000);
-            AddTimerTickHandler(qndte6oVD0, new EventHandler(OnTimerTick));
+            SetTimerEnabled(mainTimer, true);
+            SetTimerInterval(mainTimer, 1000);
+            AddTimerTickHandler(mainTimer, new EventHandler(OnTimerTick));
             // The main form is hidden first so that only the splash screen is visible while it is
             // up.
             HideControl(this);
@@ -43,18 +43,18 @@ namespace ContactExpress
         private void OnTimerTick(object sender, EventArgs e)
         {
             // Every tick before the matching one returns here. With a 1000 ms interval, an
-            // oASt2Oapot of N closes the splash about N seconds after start. The check is for
-            // equality, so only the tick whose count equals oASt2Oapot goes on.
+            // initialState of N closes the splash about N seconds after start. The check is for
+            // equality, so only the tick whose count equals initialState goes on.
             clickCount++;
-            if (clickCount != oASt2Oapot) {
+            if (clickCount != initialState) {
                 return;
             }
 
             // Both timers are disabled before the splash closes. This keeps later ticks from this
             // handler or from the splash's own timerExit from acting on a closed form.
-            SetTimerEnabled(qndte6oVD0, false);
+            SetTimerEnabled(mainTimer, false);
             SetTimerEnabled(splashScreen.timerExit, false);
-            CloseMainForm(splashScreen);
+            CloseFormInstance(splashScreen);
 
             // When the launcher service reports it is running, the demo notice is never shown.
             if (AppResources.LauncherHost.IsServiceRunning) {
@@ -82,11 +82,11 @@ namespace ContactExpress
         {
             SetToolStripItemText(menuEdit, ResolveStoredPair(GetControlName(this), LookupByIndex(9138)));
             SetToolStripItemText(menuWindow, ResolveStoredPair(GetControlName(this), LookupByIndex(9146)));
-            SetToolStripItemText(PinfGlxInk, ResolveStoredPair(GetControlName(this), LookupByIndex(9170)));
+            SetToolStripItemText(openMenuItem, ResolveStoredPair(GetControlName(this), LookupByIndex(9170)));
             SetToolStripItemText(menuTheme, ResolveStoredPair(GetControlName(this), LookupByIndex(9178)));
             SetToolStripItemText(menuUpdates, ResolveStoredPair(GetControlName(this), LookupByIndex(9186)));
             SetToolStripItemText(languageMenuItem, ResolveStoredPair(GetControlName(this), LookupByIndex(354)));
-            SetToolStripItemText(k8Tt1uIxsy, ResolveStoredPair(GetControlName(this), LookupByIndex(9128)));
+            SetToolStripItemText(fileMenuItem, ResolveStoredPair(GetControlName(this), LookupByIndex(9128)));
             SetToolStripItemText(menuSettings, ResolveStoredPair(GetControlName(this), LookupByIndex(40790)));
             SetToolStripItemText(clearMenuItem, ResolveStoredPair(GetControlName(this), LookupByIndex(14572)));
             SetToolStripItemText(helpMenuItem, ResolveStoredPair(GetControlName(this), LookupByIndex(15028)));
@@ -96,7 +96,7 @@ namespace ContactExpress
             SetToolStripItemText(editMenuItem, AppResources.LauncherHost.AppTitle);
             SetToolStripItemText(debugMenuItem, ResolveStoredPair(GetControlName(this), LookupByIndex(40800)));
             SetControlText(buttonPause, ResolveStoredPair(GetControlName(this), LookupByIndex(40810)));
-            SetControlText(ufffYIel9D, ResolveStoredPair(GetControlName(this), LookupByIndex(40820)));
+            SetControlText(buttonOptions, ResolveStoredPair(GetControlName(this), LookupByIndex(40820)));
             SetControlText(buttonBrowse, ResolveStoredPair(GetControlName(this), LookupByIndex(40830)));
             SetToolStripItemText(menuDocuments, ResolveStoredPair(GetControlName(this), LookupByIndex(35424)));
             SetToolStripItemText(EditMenuItem, ResolveStoredPair(GetControlName(this), LookupByIndex(40840)));
@@ -109,11 +109,11 @@ namespace ContactExpress
             SetControlText(labelHint, ReadStoredValue(LookupByIndex(40912)));
             SetControlText(keywordCountLabel, ReadStoredValue(LookupByIndex(24688)));
             SetControlText(engineLabel, ReadStoredValue(LookupByIndex(40922)));
-            SetControlText(Ou6fxrTinn, ReadStoredValue(LookupByIndex(40932)));
+            SetControlText(labelSiteTitle, ReadStoredValue(LookupByIndex(40932)));
             SetControlText(labelPerformanceTitle, ReadStoredValue(LookupByIndex(40942)));
             SetControlText(label_Infos_Performance_Haute, ReadStoredValue(LookupByIndex(40952)));
             SetControlText(label_Infos_Performance_Moyenne, ReadStoredValue(LookupByIndex(40962)));
-            SetControlText(mbaf2akaG5, ReadStoredValue(LookupByIndex(40972)));
+            SetControlText(labelPerformance, ReadStoredValue(LookupByIndex(40972)));
             SetControlText(label_Infos_Url, ReadStoredValue(LookupByIndex(40982)));
             SetControlText(label_Infos_Email_Site, ReadStoredValue(LookupByIndex(40992)));
             SetControlText(buttonStop, ReadStoredValue(LookupByIndex(41002)));
@@ -135,7 +135,7 @@ namespace ContactExpress
             SetControlText(checkBoxAutoScroll, ReadStoredValue(LookupByIndex(41142)));
             SetControlText(autoStartCheckBox, ReadStoredValue(LookupByIndex(41152)));
             SetControlText(checkBoxSearchSender, ReadStoredValue(LookupByIndex(41162)));
-            SetControlText(OpIfr4MIBJ, ReadStoredValue(LookupByIndex(41172)));
+            SetControlText(checkBoxSearchSubject, ReadStoredValue(LookupByIndex(41172)));
             SetControlText(emailLabel, ReadStoredValue(LookupByIndex(41182)));
             SetControlText(searchTextBox, ReadStoredValue(LookupByIndex(41192)));
             SetColumnHeaderText(columnHeaderSite, ReadStoredValue(LookupByIndex(41202)));
@@ -144,7 +144,7 @@ namespace ContactExpress
             SetToolStripItemText(menuLog, ResolveStoredPair(LookupByIndex(41222), LookupByIndex(41242)));
             SetToolStripItemText(exportAllMenuItem, ReadStoredValue(LookupByIndex(41252)));
             // Keys 40820 and 40810 are reused here, so these two menu items always show the same
-            // text as ufffYIel9D and buttonPause.
+            // text as buttonOptions and buttonPause.
             SetToolStripItemText(importMenuItem2, ResolveStoredPair(GetControlName(this), LookupByIndex(40820)));
             SetToolStripItemText(exportMenuItem, ResolveStoredPair(GetControlName(this), LookupByIndex(40810)));
             SetToolStripItemText(ThirdMenuItem, ReadStoredValue(LookupByIndex(41264)));

@@ -41,7 +41,7 @@ namespace ContactExpress
             // A search counts only when the box is not showing its dim-coloured placeholder. The
             // length is tested before trimming, so a box holding only spaces yields an empty
             // query, and Contains("") is true for every row.
-            if (searchTextBox.TextLength > 0 && searchTextBox.ForeColor != GetDefaultDimColor())
+            if (searchTextBox.TextLength > 0 && searchTextBox.ForeColor != GetGrayColor())
             {
                 searchActive = true;
                 statusLabel.Visible = true;
@@ -119,7 +119,7 @@ namespace ContactExpress
                     item.Font = new Font(fontName, 10f, FontStyle.Bold, GraphicsUnit.Point, (byte)0);
                 }
 
-                if (item.SubItems[2].Text.Contains(LookupByIndex(42000)) && checkBoxSenderDomain.Checked)
+                if (item.SubItems[2].Text.Contains(LookupByIndex(42000)) && checkBoxSearchSubject.Checked)
                 {
                     item.Checked = true;
                     item.Font = new Font(fontName, 10f, FontStyle.Bold, GraphicsUnit.Point, (byte)0);
@@ -141,18 +141,18 @@ namespace ContactExpress
                 if (((WordFilter)LauncherHost.PrimaryForm).IsStrict)
                 {
                     checkBoxSearchSender.Enabled = true;
-                    checkBoxSenderDomain.Enabled = true;
+                    checkBoxSearchSubject.Enabled = true;
                 }
                 else
                 {
                     checkBoxSearchSender.Enabled = false;
-                    checkBoxSenderDomain.Enabled = false;
+                    checkBoxSearchSubject.Enabled = false;
                 }
             }
             catch
             {
                 checkBoxSearchSender.Enabled = false;
-                checkBoxSenderDomain.Enabled = false;
+                checkBoxSearchSubject.Enabled = false;
             }
 
             StopMoteurRecherche = true;
@@ -195,7 +195,7 @@ namespace ContactExpress
         {
             // The dim colour marks the placeholder text. It is removed only once, and the
             // forecolor becomes black, so RunSearch then treats typed text as a real query.
-            if (searchTextBox.ForeColor == GetDefaultDimColor())
+            if (searchTextBox.ForeColor == GetGrayColor())
             {
                 searchTextBox.ForeColor = Color.Black;
                 searchTextBox.Text = string.Empty;
@@ -277,7 +277,7 @@ namespace ContactExpress
             progressTimer.Enabled = false;
             // The menu and the stop button stay disabled while the file loads, so no second import
             // or search can start mid-load.
-            menuStripMain.Enabled = false;
+            menuStrip.Enabled = false;
 
             StopMoteurRecherche = false;
             buttonStop.Text = ReadStoredValue(LookupByIndex(42024));
@@ -288,7 +288,7 @@ namespace ContactExpress
             StopMoteurRecherche = true;
             buttonStop.Enabled = true;
             buttonStop.Text = ReadStoredValue(LookupByIndex(41002));
-            menuStripMain.Enabled = true;
+            menuStrip.Enabled = true;
 
             // The export, import and save menu items are only ever made visible here, never
             // hidden, and only when the load left at least one row.

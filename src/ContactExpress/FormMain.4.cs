@@ -3,14 +3,14 @@
  * every file under a folder picked in folderDialog. Both paths build a fresh AnalysisRequest and
  * feed raw text to its ExtractEmails, wrapped in StartListViewUpdate and EndListUpdate. Then they
  * show listPanel, resize the list beneath it and disable the matching panel controls before
- * refreshing counters and control states. StartSearch also greys out menuStripMain and buttonStop
+ * refreshing counters and control states. StartSearch also greys out menuStrip and buttonStop
  * during the scan, clears StopMoteurRecherche while it runs, and ticks every found item
  * afterwards. The file route arms autoRefreshTimer when the dialog is confirmed, and
  * ProcessSelectedFile disarms it before loading.
  */
 using ComponentOwl.BetterListView;
 using AppResources;
-using Mail;
+using ContactExtraction;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -54,7 +54,7 @@ namespace ContactExpress
             {
                 ShowMessage(ResolveStoredPair(GetControlName(this), LookupByIndex(42034)), LauncherHost.AppTitle, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                 // The menu is re-enabled on failure so the user can pick another file.
-                SetControlEnabled(menuStripMain, true);
+                SetControlEnabled(menuStrip, true);
                 return;
             }
 
@@ -76,9 +76,9 @@ namespace ContactExpress
             // The list fills what bottomPanel2 leaves below listPanel. For example, with heights
             // of 500 and 40, the list is 460 high and sits at scrollOffset + 40.
             SetControlHeight(listViewEmail, GetControlHeight(bottomPanel2) - GetControlHeight(listPanel));
-            SetControlTopPosition(listViewEmail, scrollOffset + GetControlHeight(listPanel));
+            SetControlTop(listViewEmail, scrollOffset + GetControlHeight(listPanel));
 
-            IEnumerator controls = (IEnumerator)GetArrangedElements(GetChildControls(listPanel));
+            IEnumerator controls = (IEnumerator)GetArrangedElements(GetControlControls(listPanel));
             try
             {
                 while (AdvanceEnumerator(controls))
@@ -86,7 +86,7 @@ namespace ContactExpress
                     Control control = (Control)GetEnumeratorValue(controls);
                     // Control names are upper-cased before the test. Every child of listPanel
                     // whose name contains the looked-up string is disabled.
-                    if (StringContains(ToUpperText(GetControlNameText(control)), LookupByIndex(41778)))
+                    if (StringContains(ToUpperText(GetControlName(control)), LookupByIndex(41778)))
                     {
                         SetControlEnabled(control, false);
                     }
@@ -137,7 +137,7 @@ namespace ContactExpress
 
                 // The menu stays disabled for the whole scan. It is re-enabled after the loop and
                 // again near the end of the method.
-                SetControlEnabled(menuStripMain, false);
+                SetControlEnabled(menuStrip, false);
                 found = true;
                 SetControlText(this, LauncherHost.AppTitle);
                 SetControlText(buttonStop, ReadStoredValue(LookupByIndex(42024)));
@@ -160,7 +160,7 @@ namespace ContactExpress
                 if (!found)
                 {
                     ShowMessage(ResolveStoredPair(GetControlName(this), LookupByIndex(42064)), LauncherHost.AppTitle, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
-                    SetControlEnabled(menuStripMain, true);
+                    SetControlEnabled(menuStrip, true);
                     SetControlText(buttonStop, ReadStoredValue(LookupByIndex(41002)));
                     SetControlEnabled(buttonStop, true);
                     SetControlEnabled(buttonStop, false);
@@ -186,7 +186,7 @@ namespace ContactExpress
                         PumpMessages();
                     }
                 }
-                SetControlEnabled(menuStripMain, true);
+                SetControlEnabled(menuStrip, true);
             }
             catch { }
 
@@ -196,15 +196,15 @@ namespace ContactExpress
 
             SetControlVisible(listPanel, true);
             SetControlHeight(listViewEmail, GetControlHeight(bottomPanel2) - GetControlHeight(listPanel));
-            SetControlTopPosition(listViewEmail, scrollOffset + GetControlHeight(listPanel));
+            SetControlTop(listViewEmail, scrollOffset + GetControlHeight(listPanel));
 
-            IEnumerator controls = (IEnumerator)GetArrangedElements(GetChildControls(listPanel));
+            IEnumerator controls = (IEnumerator)GetArrangedElements(GetControlControls(listPanel));
             try
             {
                 while (AdvanceEnumerator(controls))
                 {
                     Control control = (Control)GetEnumeratorValue(controls);
-                    if (StringContains(ToUpperText(GetControlNameText(control)), LookupByIndex(41778)))
+                    if (StringContains(ToUpperText(GetControlName(control)), LookupByIndex(41778)))
                     {
                         SetControlEnabled(control, false);
                     }
@@ -240,7 +240,7 @@ namespace ContactExpress
             StopMoteurRecherche = true;
             UpdateCounters();
             UpdateControlStates();
-            SetControlEnabled(menuStripMain, true);
+            SetControlEnabled(menuStrip, true);
             SetControlEnabled(buttonStop, true);
             SetControlText(buttonStop, ReadStoredValue(LookupByIndex(41002)));
 

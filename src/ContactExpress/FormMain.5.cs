@@ -24,11 +24,11 @@ namespace ContactExpress
             EMail_Ajout_Manuel.Clear();
             // ShowDialog blocks, so the collection is read only after the dialog closes.
             new FormAjoutEmail().ShowDialog();
-            apstPg1DPM.Enabled = false;
-            // With nothing entered, apstPg1DPM is re-enabled and the list is left untouched.
+            menuStrip.Enabled = false;
+            // With nothing entered, menuStrip is re-enabled and the list is left untouched.
             if (EMail_Ajout_Manuel.Count == 0)
             {
-                apstPg1DPM.Enabled = true;
+                menuStrip.Enabled = true;
                 return;
             }
             // Stays true only while rows are being inserted; it is reset near the end.
@@ -65,7 +65,7 @@ namespace ContactExpress
                     y.Dispose();
                 }
             }
-            apstPg1DPM.Enabled = true;
+            menuStrip.Enabled = true;
             // Sizes the list to fill bottomPanel2 below listPanel, with its top shifted by
             // scrollOffset.
             listViewEmail.Height = bottomPanel2.Height - listPanel.Height;
@@ -74,11 +74,11 @@ namespace ContactExpress
             UpdateControlStates();
             if (listViewEmail.Items.Count == 0)
             {
-                ufffYIel9D.Enabled = false;
+                buttonOptions.Enabled = false;
             }
             else
             {
-                ufffYIel9D.Enabled = true;
+                buttonOptions.Enabled = true;
             }
             listPanel.Visible = true;
             hasManualEmails = false;

@@ -9,7 +9,6 @@
  * NullReferenceException.
  */
 using ComponentOwl.BetterListView;
-using EASendMail;
 using System;
 using System.ComponentModel;
 using System.Drawing;

@@ -9,7 +9,7 @@
  */
 using AppResources;
 using ComponentOwl.BetterListView;
-using Mail;
+using ContactExtraction;
 using System;
 using System.Collections.Specialized;
 using System.ComponentModel;

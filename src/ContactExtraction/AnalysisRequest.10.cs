@@ -251,14 +251,14 @@ namespace ContactExtraction
                         // below.
                         if (idl == 1) { ScanDomains(code, url_recherche, SEARCH_ENGINE, idl); return; }
                         else if (idl == 2) { ScanDomainsAlternate(code, url_recherche, SEARCH_ENGINE, idl); return; }
-                        else if (idl == 3) { ExtractEntries(code, url_recherche, SEARCH_ENGINE, idl); return; }
-                        else if (idl == 4) { ExtractEntriesV2(code, url_recherche, SEARCH_ENGINE, idl); return; }
-                        else if (idl == 5) { ScanText(code, url_recherche, SEARCH_ENGINE, idl); return; }
-                        else if (idl == 6) { ScanTextAlternate(code, url_recherche, SEARCH_ENGINE, idl); return; }
+                        else if (idl == 3) { ScanDomains(code, url_recherche, SEARCH_ENGINE, idl); return; }
+                        else if (idl == 4) { ScanDomains(code, url_recherche, SEARCH_ENGINE, idl); return; }
+                        else if (idl == 5) { ScanDomains(code, url_recherche, SEARCH_ENGINE, idl); return; }
+                        else if (idl == 6) { ScanDomains(code, url_recherche, SEARCH_ENGINE, idl); return; }
                         else if (idl == 7) { ScanDomainsInline(code, url_recherche, SEARCH_ENGINE, idl); return; }
                         else if (idl == 8) { ScanDomainsDeferred(code, url_recherche, SEARCH_ENGINE, idl); return; }
-                        else if (idl == 9) { ExtractEntriesV3(code, url_recherche, SEARCH_ENGINE, idl); return; }
-                        else if (idl == 10) { ExtractEntriesV4(code, url_recherche, SEARCH_ENGINE, idl); return; }
+                        else if (idl == 9) { ScanDomains(code, url_recherche, SEARCH_ENGINE, idl); return; }
+                        else if (idl == 10) { ScanDomains(code, url_recherche, SEARCH_ENGINE, idl); return; }
                         else { ((byte[])this.statusFlags)[idl] = 0; return; }
                     }
 

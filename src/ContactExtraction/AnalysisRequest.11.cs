@@ -271,11 +271,11 @@ namespace ContactExtraction
 				firstSummary = (string)LookupString(21892);
 				if (firstAllowed)
 				{
-					firstSummary = (string)ConcatPair(firstSummary, LookupString(18234));
+					firstSummary = (string)ConcatObjects(firstSummary, LookupString(18234));
 				}
 				if (firstBlocked)
 				{
-					firstSummary = (string)ConcatPair(firstSummary, LookupString(18240));
+					firstSummary = (string)ConcatObjects(firstSummary, LookupString(18240));
 				}
 				string secondSummary = string.Empty;
 				bool secondAllowed = false;
@@ -327,11 +327,11 @@ namespace ContactExtraction
 				secondSummary = (string)LookupString(21960);
 				if (secondAllowed)
 				{
-					secondSummary = (string)ConcatPair(secondSummary, LookupString(18234));
+					secondSummary = (string)ConcatObjects(secondSummary, LookupString(18234));
 				}
 				if (secondBlocked)
 				{
-					secondSummary = (string)ConcatPair(secondSummary, LookupString(18240));
+					secondSummary = (string)ConcatObjects(secondSummary, LookupString(18240));
 				}
 				// Unlike the ContainsText checks above, each allowList entry is used here as a
 				// regex pattern, and every match across all patterns adds to email_count; three
@@ -390,16 +390,16 @@ namespace ContactExtraction
 								ScanDomainsAlternate(pageContent, URL, nomMoteur, typeMoteur);
 								return;
 							case 3:
-								ExtractEntries(pageContent, URL, nomMoteur, typeMoteur);
+								ScanDomains(pageContent, URL, nomMoteur, typeMoteur);
 								return;
 							case 4:
-								ExtractEntriesV2(pageContent, URL, nomMoteur, typeMoteur);
+								ScanDomains(pageContent, URL, nomMoteur, typeMoteur);
 								return;
 							case 5:
-								ScanText(pageContent, URL, nomMoteur, typeMoteur);
+								ScanDomains(pageContent, URL, nomMoteur, typeMoteur);
 								return;
 							case 6:
-								ScanTextAlternate(pageContent, URL, nomMoteur, typeMoteur);
+								ScanDomains(pageContent, URL, nomMoteur, typeMoteur);
 								return;
 							case 7:
 								ScanDomainsInline(pageContent, URL, nomMoteur, typeMoteur);
@@ -408,10 +408,10 @@ namespace ContactExtraction
 								ScanDomainsDeferred(pageContent, URL, nomMoteur, typeMoteur);
 								return;
 							case 9:
-								ExtractEntriesDeferred(pageContent, URL, nomMoteur, typeMoteur);
+								ScanDomains(pageContent, URL, nomMoteur, typeMoteur);
 								return;
 							case 10:
-								ScanTextDeferred(pageContent, URL, nomMoteur, typeMoteur);
+								ScanDomains(pageContent, URL, nomMoteur, typeMoteur);
 								return;
 						}
 					}

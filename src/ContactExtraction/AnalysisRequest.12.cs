@@ -229,9 +229,9 @@ namespace ContactExtraction
                 // are appended for each flag that is set, so the status has four possible forms.
                 emailStatus = (string)LookupString(21892);
                 if (emailInAllowList)
-                    emailStatus = (string)ConcatPair(emailStatus, LookupString(18234));
+                    emailStatus = (string)ConcatObjects(emailStatus, LookupString(18234));
                 if (emailInBlockList)
-                    emailStatus = (string)ConcatPair(emailStatus, LookupString(18240));
+                    emailStatus = (string)ConcatObjects(emailStatus, LookupString(18240));
 
                 string phoneStatus = string.Empty;
                 bool phoneInAllowList = false;
@@ -265,9 +265,9 @@ namespace ContactExtraction
                 }
                 phoneStatus = (string)LookupString(21960);
                 if (phoneInAllowList)
-                    phoneStatus = (string)ConcatPair(phoneStatus, LookupString(18234));
+                    phoneStatus = (string)ConcatObjects(phoneStatus, LookupString(18234));
                 if (phoneInBlockList)
-                    phoneStatus = (string)ConcatPair(phoneStatus, LookupString(18240));
+                    phoneStatus = (string)ConcatObjects(phoneStatus, LookupString(18240));
 
                 int contactCount = 0;
                 // Counts every regex match of every allow-list entry over the whole normalised
@@ -310,22 +310,22 @@ namespace ContactExtraction
                         }
                         else if (index == 3)
                         {
-                            ExtractEntries(page, url, engineLabel, index);
+                            ScanDomains(page, url, engineLabel, index);
                             return;
                         }
                         else if (index == 4)
                         {
-                            ExtractEntriesV2(page, url, engineLabel, index);
+                            ScanDomains(page, url, engineLabel, index);
                             return;
                         }
                         else if (index == 5)
                         {
-                            ScanText(page, url, engineLabel, index);
+                            ScanDomains(page, url, engineLabel, index);
                             return;
                         }
                         else if (index == 6)
                         {
-                            ScanTextAlternate(page, url, engineLabel, index);
+                            ScanDomains(page, url, engineLabel, index);
                             return;
                         }
                         else if (index == 7)
@@ -340,12 +340,12 @@ namespace ContactExtraction
                         }
                         else if (index == 9)
                         {
-                            ScanDomainsExtended(page, url, engineLabel, index);
+                            ScanDomains(page, url, engineLabel, index);
                             return;
                         }
                         else if (index == 10)
                         {
-                            ScanTextExtended(page, url, engineLabel, index);
+                            ScanDomains(page, url, engineLabel, index);
                             return;
                         }
                     }

@@ -277,16 +277,16 @@ namespace ContactExtraction {
 							ScanDomainsAlternate(page, searchUrl, engineLabel, slotIndex);
 							return;
 						case 3:
-							ExtractEntries(page, searchUrl, engineLabel, slotIndex);
+							ScanDomains(page, searchUrl, engineLabel, slotIndex);
 							return;
 						case 4:
-							ExtractEntriesV2(page, searchUrl, engineLabel, slotIndex);
+							ScanDomains(page, searchUrl, engineLabel, slotIndex);
 							return;
 						case 5:
-							ScanText(page, searchUrl, engineLabel, slotIndex);
+							ScanDomains(page, searchUrl, engineLabel, slotIndex);
 							return;
 						case 6:
-							ScanTextAlternate(page, searchUrl, engineLabel, slotIndex);
+							ScanDomains(page, searchUrl, engineLabel, slotIndex);
 							return;
 						case 7:
 							ScanDomainsInline(page, searchUrl, engineLabel, slotIndex);
@@ -295,10 +295,10 @@ namespace ContactExtraction {
 							ScanDomainsDeferred(page, searchUrl, engineLabel, slotIndex);
 							return;
 						case 9:
-							ScanContacts(page, searchUrl, engineLabel, slotIndex);
+							ScanDomains(page, searchUrl, engineLabel, slotIndex);
 							return;
 						case 10:
-							ScanContactsAlternate(page, searchUrl, engineLabel, slotIndex);
+							ScanDomains(page, searchUrl, engineLabel, slotIndex);
 							return;
 						}
 					} else {

@@ -225,9 +225,9 @@ namespace ContactExtraction
                 }
                 titleFlags = (string)LookupString(21892);
                 if (titleHasAllowed)
-                    titleFlags = (string)ConcatText(titleFlags, LookupString(18234));
+                    titleFlags = (string)ConcatObjects(titleFlags, LookupString(18234));
                 if (titleHasBlocked)
-                    titleFlags = (string)ConcatText(titleFlags, LookupString(18240));
+                    titleFlags = (string)ConcatObjects(titleFlags, LookupString(18240));
                 string descriptionFlags = string.Empty;
                 bool descriptionHasAllowed = false;
                 bool descriptionHasBlocked = false;
@@ -257,9 +257,9 @@ namespace ContactExtraction
                 }
                 descriptionFlags = (string)LookupString(21960);
                 if (descriptionHasAllowed)
-                    descriptionFlags = (string)ConcatText(descriptionFlags, LookupString(18234));
+                    descriptionFlags = (string)ConcatObjects(descriptionFlags, LookupString(18234));
                 if (descriptionHasBlocked)
-                    descriptionFlags = (string)ConcatText(descriptionFlags, LookupString(18240));
+                    descriptionFlags = (string)ConcatObjects(descriptionFlags, LookupString(18240));
                 // Each allow word is used as a regular expression over the whole normalised page,
                 // and the counts are added. For example, words matching 3 times and once give 4,
                 // which also clears the matchCount > 3 test further down.
@@ -298,22 +298,22 @@ namespace ContactExtraction
                         }
                         else if (slot == 3)
                         {
-                            ExtractEntries(page, url, engineName, slot);
+                            ScanDomains(page, url, engineName, slot);
                             return;
                         }
                         else if (slot == 4)
                         {
-                            ExtractEntriesV2(page, url, engineName, slot);
+                            ScanDomains(page, url, engineName, slot);
                             return;
                         }
                         else if (slot == 5)
                         {
-                            ScanText(page, url, engineName, slot);
+                            ScanDomains(page, url, engineName, slot);
                             return;
                         }
                         else if (slot == 6)
                         {
-                            ScanTextAlternate(page, url, engineName, slot);
+                            ScanDomains(page, url, engineName, slot);
                             return;
                         }
                         else if (slot == 7)
@@ -328,12 +328,12 @@ namespace ContactExtraction
                         }
                         else if (slot == 9)
                         {
-                            ExtractEntriesV3(page, url, engineName, slot);
+                            ScanDomains(page, url, engineName, slot);
                             return;
                         }
                         else if (slot == 10)
                         {
-                            ScanTextDeferred(page, url, engineName, slot);
+                            ScanDomains(page, url, engineName, slot);
                             return;
                         }
                         ((byte[])statusFlags)[slot] = 0;

@@ -124,7 +124,7 @@ namespace ContactExtraction
                                     // The two halves are joined with no separator and lowercased,
                                     // so the allow and block words are matched against lowercase
                                     // text, and a word can also match across the join.
-                                    string context = (string)ToLowerText(ConcatText(textBefore, textAfter));
+                                    string context = (string)ToLowerText(ConcatObjects(textBefore, textAfter));
                                     StringEnumerator allowWordEnumerator = (StringEnumerator)GetStringEnumerator(allowList);
                                     // The first allow word found is enough to set isAllowed; the
                                     // remaining words are not checked.
@@ -157,12 +157,12 @@ namespace ContactExtraction
                                     flags = (string)LookupString(22166);
                                     if (isAllowed)
                                     {
-                                        flags = (string)ConcatText(flags, LookupString(18234));
+                                        flags = (string)ConcatObjects(flags, LookupString(18234));
                                     }
 
                                     if (isBlocked)
                                     {
-                                        flags = (string)ConcatText(flags, LookupString(18240));
+                                        flags = (string)ConcatObjects(flags, LookupString(18240));
                                     }
 
                                     // The address is recorded before queuing, so it is not queued
@@ -276,7 +276,7 @@ namespace ContactExtraction
 
                                     // The context holds at most 1000 characters, 500 on each side,
                                     // lowercased before the list words are searched.
-                                    string context = (string)ToLowerText(ConcatText(textBefore, textAfter));
+                                    string context = (string)ToLowerText(ConcatObjects(textBefore, textAfter));
                                     StringEnumerator allowWordEnumerator = (StringEnumerator)GetStringEnumerator(allowList);
                                     while (allowWordEnumerator.MoveNext())
                                     {
@@ -302,12 +302,12 @@ namespace ContactExtraction
                                     flags = (string)LookupString(22166);
                                     if (isAllowed)
                                     {
-                                        flags = (string)ConcatText(flags, LookupString(18234));
+                                        flags = (string)ConcatObjects(flags, LookupString(18234));
                                     }
 
                                     if (isBlocked)
                                     {
-                                        flags = (string)ConcatText(flags, LookupString(18240));
+                                        flags = (string)ConcatObjects(flags, LookupString(18240));
                                     }
 
                                     // Adding to the shared seenDomains before queuing keeps later

@@ -153,17 +153,17 @@ namespace ContactExtraction
                 if (ContainsText(details, LookupString(16462)))
                 {
                     category = (string)LookupString(16104);
-                    primaryNote = (string)ConcatPair(primaryNote, LookupString(22792));
+                    primaryNote = (string)ConcatObjects(primaryNote, LookupString(22792));
                 }
                 if (ContainsText(details, LookupString(16560)))
                 {
                     category = (string)LookupString(16116);
-                    primaryNote = (string)ConcatPair(primaryNote, LookupString(22792));
+                    primaryNote = (string)ConcatObjects(primaryNote, LookupString(22792));
                 }
                 if (ContainsText(details, LookupString(16642)))
                 {
                     category = (string)LookupString(16130);
-                    primaryNote = (string)ConcatPair(primaryNote, LookupString(22792));
+                    primaryNote = (string)ConcatObjects(primaryNote, LookupString(22792));
                 }
                 ComponentOwl.BetterListView.BetterListViewItem item;
                 // Only the first UrlLines entry found inside the email counts. It sets
@@ -175,7 +175,7 @@ namespace ContactExtraction
                     if (ContainsText(email, line))
                     {
                         matchesUrlLine = true;
-                        primaryNote = (string)ConcatPair(primaryNote, LookupString(22810));
+                        primaryNote = (string)ConcatObjects(primaryNote, LookupString(22810));
                         break;
                     }
                 }
@@ -188,7 +188,7 @@ namespace ContactExtraction
                     if (ContainsText(email, blocked))
                     {
                         isBlocked = true;
-                        secondaryNote = (string)ConcatPair(secondaryNote, LookupString(22810));
+                        secondaryNote = (string)ConcatObjects(secondaryNote, LookupString(22810));
                         break;
                     }
                 }
@@ -231,7 +231,7 @@ namespace ContactExtraction
                                 string added = (string)GetStringCurrent(entries);
                                 if (ContainsText(SubstringFrom(email, IndexOfChar(email, '@')), added))
                                 {
-                                    primaryNote = (string)ConcatPair(primaryNote, LookupString(22854));
+                                    primaryNote = (string)ConcatObjects(primaryNote, LookupString(22854));
                                     knownDomain = true;
                                     break;
                                 }
@@ -248,7 +248,7 @@ namespace ContactExtraction
                                 if (ContainsText(SubstringFrom(email, IndexOfChar(email, '@')), domain))
                                 {
                                     AddString(addedKeys, domain);
-                                    primaryNote = (string)ConcatPair(primaryNote, LookupString(22854));
+                                    primaryNote = (string)ConcatObjects(primaryNote, LookupString(22854));
                                     break;
                                 }
                             }

@@ -80,7 +80,7 @@ namespace ContactExtraction
                 }
             } catch (Exception ex)
             {
-                WriteLine(ConcatStrings(LookupString(16474), GetExceptionMessage(ex)));
+                WriteLine(ConcatObjects(LookupString(16474), GetExceptionMessage(ex)));
             }
         }
 
@@ -139,7 +139,7 @@ namespace ContactExtraction
                 }
             } catch (Exception ex)
             {
-                WriteLine(ConcatStrings(LookupString(16574), GetExceptionMessage(ex)));
+                WriteLine(ConcatObjects(LookupString(16574), GetExceptionMessage(ex)));
             }
         }
 
@@ -197,7 +197,7 @@ namespace ContactExtraction
                 }
             } catch (Exception ex)
             {
-                WriteLine(ConcatStrings(LookupString(16658), GetExceptionMessage(ex)));
+                WriteLine(ConcatObjects(LookupString(16658), GetExceptionMessage(ex)));
             }
         }
 

@@ -3,7 +3,7 @@
  * extraction. Each method lowercases the link, takes its host, and scans the keyword list UrlLines
  * and, under strict filtering, blockList, noting whether a word hit the host or only the wider
  * link. The hits become tags. A link whose keyword hit is only outside the host is passed to
- * NetWK7eS6J and JmSgSSL1V7 instead of being queued. Every other link gets a prefix built from the
+ * pendingUrls and AnalyzeUrl instead of being queued. Every other link gets a prefix built from the
  * query and tags and goes to the engine's list box and its URL collection, with tagged links
  * placed first.
  */
@@ -136,22 +136,22 @@ namespace ContactExtraction
             tags = string.Empty;
             if (hostMatched)
             {
-                tags = (string)KKoiWaFca77RyndTW6i(tags, LookupString(18980));
+                tags = (string)ConcatObjects(tags, LookupString(18980));
             }
             else if (urlMatched)
             {
-                tags = (string)KKoiWaFca77RyndTW6i(tags, LookupString(18988));
+                tags = (string)ConcatObjects(tags, LookupString(18988));
             }
 
             if (((global::Configuration.WordFilter)global::AppResources.LauncherHost.PrimaryForm).IsStrict)
             {
                 if (blockHostMatched)
                 {
-                    tags = (string)KKoiWaFca77RyndTW6i(tags, LookupString(18996));
+                    tags = (string)ConcatObjects(tags, LookupString(18996));
                 }
                 else if (blockUrlMatched)
                 {
-                    tags = (string)KKoiWaFca77RyndTW6i(tags, LookupString(19004));
+                    tags = (string)ConcatObjects(tags, LookupString(19004));
                 }
             }
 
@@ -161,8 +161,8 @@ namespace ContactExtraction
             // always goes on to be queued.
             if ((!global::AppResources.LauncherHost.IsFirstRun || ((global::Configuration.WordFilter)global::AppResources.LauncherHost.PrimaryForm).Mode != 0) && urlMatched && !hostMatched && StringNotEquals(host, string.Empty))
             {
-                AddString(NetWK7eS6J, url);
-                JmSgSSL1V7(url);
+                AddString(pendingUrls, url);
+                AnalyzeUrl(url);
                 return;
             }
 
@@ -307,22 +307,22 @@ namespace ContactExtraction
             tags = string.Empty;
             if (hostMatched)
             {
-                tags = (string)KKoiWaFca77RyndTW6i(tags, LookupString(18980));
+                tags = (string)ConcatObjects(tags, LookupString(18980));
             }
             else if (urlMatched)
             {
-                tags = (string)KKoiWaFca77RyndTW6i(tags, LookupString(18988));
+                tags = (string)ConcatObjects(tags, LookupString(18988));
             }
 
             if (((global::Configuration.WordFilter)global::AppResources.LauncherHost.PrimaryForm).IsStrict)
             {
                 if (blockHostMatched)
                 {
-                    tags = (string)KKoiWaFca77RyndTW6i(tags, LookupString(18996));
+                    tags = (string)ConcatObjects(tags, LookupString(18996));
                 }
                 else if (blockUrlMatched)
                 {
-                    tags = (string)KKoiWaFca77RyndTW6i(tags, LookupString(19004));
+                    tags = (string)ConcatObjects(tags, LookupString(19004));
                 }
             }
 
@@ -330,8 +330,8 @@ namespace ContactExtraction
             // off and not queued, except on a first run with Mode 0.
             if ((!global::AppResources.LauncherHost.IsFirstRun || ((global::Configuration.WordFilter)global::AppResources.LauncherHost.PrimaryForm).Mode != 0) && urlMatched && !hostMatched && StringNotEquals(host, string.Empty))
             {
-                AddString(NetWK7eS6J, url);
-                JmSgSSL1V7(url);
+                AddString(pendingUrls, url);
+                AnalyzeUrl(url);
                 return;
             }
 

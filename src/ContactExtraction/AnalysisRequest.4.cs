@@ -85,22 +85,22 @@ namespace ContactExtraction
             string tag = string.Empty;
             if (hostMatchesLine)
             {
-                tag = (string)ConcatPair(tag, LookupString(18980));
+                tag = (string)ConcatObjects(tag, LookupString(18980));
             }
             else if (urlMatchesLine)
             {
-                tag = (string)ConcatPair(tag, LookupString(18988));
+                tag = (string)ConcatObjects(tag, LookupString(18988));
             }
 
             if (((WordFilter)LauncherHost.PrimaryForm).IsStrict)
             {
                 if (hostBlocked)
                 {
-                    tag = (string)ConcatPair(tag, LookupString(18996));
+                    tag = (string)ConcatObjects(tag, LookupString(18996));
                 }
                 else if (urlBlocked)
                 {
-                    tag = (string)ConcatPair(tag, LookupString(19004));
+                    tag = (string)ConcatObjects(tag, LookupString(19004));
                 }
             }
 
@@ -231,7 +231,7 @@ namespace ContactExtraction
             }
             catch (Exception ex)
             {
-                WriteLine(ConcatPair(LookupString(19504), GetExceptionMessage(ex)));
+                WriteLine(ConcatObjects(LookupString(19504), GetExceptionMessage(ex)));
             }
         }
     }

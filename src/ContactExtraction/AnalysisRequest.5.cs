@@ -277,11 +277,11 @@ namespace ContactExtraction
 				titleInfo = (string)LookupString(21892);
 				if (titleAllowed)
 				{
-					titleInfo = (string)ConcatPair(titleInfo, LookupString(18234));
+					titleInfo = (string)ConcatObjects(titleInfo, LookupString(18234));
 				}
 				if (titleBlocked)
 				{
-					titleInfo = (string)ConcatPair(titleInfo, LookupString(18240));
+					titleInfo = (string)ConcatObjects(titleInfo, LookupString(18240));
 				}
 				string descriptionInfo = string.Empty;
 				bool descriptionAllowed = false;
@@ -315,11 +315,11 @@ namespace ContactExtraction
 				descriptionInfo = (string)LookupString(21960);
 				if (descriptionAllowed)
 				{
-					descriptionInfo = (string)ConcatPair(descriptionInfo, LookupString(18234));
+					descriptionInfo = (string)ConcatObjects(descriptionInfo, LookupString(18234));
 				}
 				if (descriptionBlocked)
 				{
-					descriptionInfo = (string)ConcatPair(descriptionInfo, LookupString(18240));
+					descriptionInfo = (string)ConcatObjects(descriptionInfo, LookupString(18240));
 				}
 				int keywordHits = 0;
 				// In the body, allow-list entries are used as regex patterns and every match
@@ -355,16 +355,16 @@ namespace ContactExtraction
 							ScanDomainsAlternate(pageText, pageUrl, engineName, slot);
 							return;
 						case 3:
-							ExtractEntries(pageText, pageUrl, engineName, slot);
+							ScanDomains(pageText, pageUrl, engineName, slot);
 							return;
 						case 4:
-							ExtractEntriesV2(pageText, pageUrl, engineName, slot);
+							ScanDomains(pageText, pageUrl, engineName, slot);
 							return;
 						case 5:
-							ScanText(pageText, pageUrl, engineName, slot);
+							ScanDomains(pageText, pageUrl, engineName, slot);
 							return;
 						case 6:
-							ScanTextAlternate(pageText, pageUrl, engineName, slot);
+							ScanDomains(pageText, pageUrl, engineName, slot);
 							return;
 						case 7:
 							ScanDomainsInline(pageText, pageUrl, engineName, slot);
@@ -373,10 +373,10 @@ namespace ContactExtraction
 							ScanDomainsDeferred(pageText, pageUrl, engineName, slot);
 							return;
 						case 9:
-							ExtractEntriesV3(pageText, pageUrl, engineName, slot);
+							ScanDomains(pageText, pageUrl, engineName, slot);
 							return;
 						case 10:
-							ExtractEntriesV4(pageText, pageUrl, engineName, slot);
+							ScanDomains(pageText, pageUrl, engineName, slot);
 							return;
 						}
 					}

@@ -243,11 +243,11 @@ namespace ContactExtraction
 				titleTag = (string)LookupString(21892);
 				if (titleAllowed)
 				{
-					titleTag = (string)ConcatText(titleTag, LookupString(18234));
+					titleTag = (string)ConcatObjects(titleTag, LookupString(18234));
 				}
 				if (titleBlocked)
 				{
-					titleTag = (string)ConcatText(titleTag, LookupString(18240));
+					titleTag = (string)ConcatObjects(titleTag, LookupString(18240));
 				}
 
 				string descriptionTag = string.Empty;
@@ -277,11 +277,11 @@ namespace ContactExtraction
 				descriptionTag = (string)LookupString(21960);
 				if (descriptionAllowed)
 				{
-					descriptionTag = (string)ConcatText(descriptionTag, LookupString(18234));
+					descriptionTag = (string)ConcatObjects(descriptionTag, LookupString(18234));
 				}
 				if (descriptionBlocked)
 				{
-					descriptionTag = (string)ConcatText(descriptionTag, LookupString(18240));
+					descriptionTag = (string)ConcatObjects(descriptionTag, LookupString(18240));
 				}
 
 				// Each allow word is used as a regex pattern over the whole folded page, and all

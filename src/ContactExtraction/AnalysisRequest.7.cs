@@ -262,8 +262,8 @@ namespace ContactExtraction
                 // The flag string starts from a fixed prefix and gets one marker per true flag, so
                 // it has four possible values.
                 firstFlags = (string)LookupString(21892);
-                if(firstAllowed)firstFlags=(string)AppendText(firstFlags, LookupString(18234));
-                if(firstBlocked)firstFlags=(string)AppendText(firstFlags, LookupString(18240));
+                if(firstAllowed)firstFlags=(string)ConcatObjects(firstFlags, LookupString(18234));
+                if(firstBlocked)firstFlags=(string)ConcatObjects(firstFlags, LookupString(18240));
 
                 string secondFlags=string.Empty;
                 bool secondAllowed=false;
@@ -297,8 +297,8 @@ namespace ContactExtraction
                     }
                 }
                 secondFlags = (string)LookupString(21960);
-                if(secondAllowed)secondFlags=(string)AppendText(secondFlags, LookupString(18234));
-                if(secondBlocked)secondFlags=(string)AppendText(secondFlags, LookupString(18240));
+                if(secondAllowed)secondFlags=(string)ConcatObjects(secondFlags, LookupString(18234));
+                if(secondBlocked)secondFlags=(string)ConcatObjects(secondFlags, LookupString(18240));
 
                 // Counts every regex match of every allow word across the whole page. Words are
                 // used as patterns, so characters such as '.' or '+' act as regex syntax. Two
@@ -343,19 +343,19 @@ namespace ContactExtraction
                                 return;
 
                             case 3:
-                                ExtractEntries(page,url,engineName, slot);
+                                ScanDomains(page,url,engineName, slot);
                                 return;
 
                             case 4:
-                                ExtractEntriesV2(page,url,engineName, slot);
+                                ScanDomains(page,url,engineName, slot);
                                 return;
 
                             case 5:
-                                ScanText(page,url,engineName, slot);
+                                ScanDomains(page,url,engineName, slot);
                                 return;
 
                             case 6:
-                                ScanTextAlternate(page,url,engineName, slot);
+                                ScanDomains(page,url,engineName, slot);
                                 return;
 
                             case 7:
@@ -367,11 +367,11 @@ namespace ContactExtraction
                                 return;
 
                             case 9:
-                                ScanPageMode9(page,url,engineName, slot);
+                                ScanDomains(page,url,engineName, slot);
                                 return;
 
                             case 10:
-                                ScanPageMode10(page,url,engineName, slot);
+                                ScanDomains(page,url,engineName, slot);
                                 return;
                         }
                     }

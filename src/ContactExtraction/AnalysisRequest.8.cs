@@ -319,16 +319,16 @@ namespace ContactExtraction
                                 ScanDomainsAlternate(page, pageUrl, engineUrl, index);
                                 return;
                             case 3:
-                                ExtractEntries(page, pageUrl, engineUrl, index);
+                                ScanDomains(page, pageUrl, engineUrl, index);
                                 return;
                             case 4:
-                                ExtractEntriesV2(page, pageUrl, engineUrl, index);
+                                ScanDomains(page, pageUrl, engineUrl, index);
                                 return;
                             case 5:
-                                ScanText(page, pageUrl, engineUrl, index);
+                                ScanDomains(page, pageUrl, engineUrl, index);
                                 return;
                             case 6:
-                                ScanTextAlternate(page, pageUrl, engineUrl, index);
+                                ScanDomains(page, pageUrl, engineUrl, index);
                                 return;
                             case 7:
                                 ScanDomainsInline(page, pageUrl, engineUrl, index);
@@ -337,10 +337,10 @@ namespace ContactExtraction
                                 ScanDomainsDeferred(page, pageUrl, engineUrl, index);
                                 return;
                             case 9:
-                                ExtractEntriesAlternate(page, pageUrl, engineUrl, index);
+                                ScanDomains(page, pageUrl, engineUrl, index);
                                 return;
                             case 10:
-                                ScanTextDeferred(page, pageUrl, engineUrl, index);
+                                ScanDomains(page, pageUrl, engineUrl, index);
                                 return;
                         }
                     }

@@ -408,25 +408,25 @@ namespace ContactExtraction
 
                         if (robotIndex == 3)
                         {
-                            ExtractEntries(pageText, resultUrl, engineName, robotIndex);
+                            ScanDomains(pageText, resultUrl, engineName, robotIndex);
                             return;
                         }
 
                         if (robotIndex == 4)
                         {
-                            ExtractEntriesV2(pageText, resultUrl, engineName, robotIndex);
+                            ScanDomains(pageText, resultUrl, engineName, robotIndex);
                             return;
                         }
 
                         if (robotIndex == 5)
                         {
-                            ScanText(pageText, resultUrl, engineName, robotIndex);
+                            ScanDomains(pageText, resultUrl, engineName, robotIndex);
                             return;
                         }
 
                         if (robotIndex == 6)
                         {
-                            ScanTextAlternate(pageText, resultUrl, engineName, robotIndex);
+                            ScanDomains(pageText, resultUrl, engineName, robotIndex);
                             return;
                         }
 
@@ -444,13 +444,13 @@ namespace ContactExtraction
 
                         if (robotIndex == 9)
                         {
-                            ScanTextExtended(pageText, resultUrl, engineName, robotIndex);
+                            ScanDomains(pageText, resultUrl, engineName, robotIndex);
                             return;
                         }
 
                         if (robotIndex == 10)
                         {
-                            ExtractEntriesExtended(pageText, resultUrl, engineName, robotIndex);
+                            ScanDomains(pageText, resultUrl, engineName, robotIndex);
                             return;
                         }
                     }

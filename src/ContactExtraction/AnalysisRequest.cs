@@ -81,11 +81,11 @@ namespace ContactExtraction
 
 		private object BingResult;
 
-		private object bingUrls;
+		private StringCollection bingUrls;
 
-		private object yahooUrls;
+		private StringCollection yahooUrls;
 
-		private object googleUrls;
+		private StringCollection googleUrls;
 
 		private object extraKeys;
 
@@ -97,7 +97,7 @@ namespace ContactExtraction
 
 		private object inputKeys;
 
-		private object allowList;
+		private StringCollection allowList;
 
 		private object UrlLines;
 
@@ -105,7 +105,7 @@ namespace ContactExtraction
 
 		private object addedKeys;
 
-		private object blockList;
+		private StringCollection blockList;
 
 		private object exportKeys;
 
@@ -121,7 +121,7 @@ namespace ContactExtraction
 
 		private int BusyEmailCount;
 
-		private object statusFlags;
+		private byte[] statusFlags;
 
 		private object labelNames;
 
@@ -179,7 +179,7 @@ namespace ContactExtraction
 
 		private object messageKeys;
 
-		private object engineSelector;
+		private Random engineSelector;
 
 		public bool RetryOnError;
 
@@ -231,7 +231,7 @@ namespace ContactExtraction
 			importKeys = new StringCollection();
 			sortKeys = new StringCollection();
 			filterKeys = new StringCollection();
-			statusFlags = new bool[11];
+			statusFlags = new byte[11];
 			labelNames = new string[11];
 			enabledStates = new bool[11];
 			retryTimer = new System.Windows.Forms.Timer();

@@ -19,15 +19,15 @@ namespace ContactExtraction {
             }
             // The stop button's caption is only replaced when RetryOnError is false.
             if (!RetryOnError) {
-                this.SetText(((ContactExpress.FormMain)(AppResources.LauncherHost.MainForm)).buttonStop, GetTextResource(LookupString(22314)));
+                SetText(((ContactExpress.FormMain)(AppResources.LauncherHost.MainForm)).buttonStop, GetTextResource(LookupString(22314)));
             }
-            this.SetTimerEnabled(IntervalValue, false);
-            this.SetTimerEnabled(refreshTimer, false);
-            this.SetTimerEnabled(gotoButton, false);
-            this.SetTimerEnabled(retryTimer, false);
-            this.SetTimerEnabled(googleSearchHandle, false);
-            this.SetTimerEnabled(pollTimer, false);
-            this.SetTimerEnabled(clearButton, false);
+            SetTimerEnabled(IntervalValue, false);
+            SetTimerEnabled(refreshTimer, false);
+            SetTimerEnabled(gotoButton, false);
+            SetTimerEnabled(retryTimer, false);
+            SetTimerEnabled(googleSearchHandle, false);
+            SetTimerEnabled(pollTimer, false);
+            SetTimerEnabled(clearButton, false);
             // IsBusy set here is what makes EnqueueUrl return early from now on.
             this.Completed = true;
             this.IsBusy = true;
@@ -46,11 +46,11 @@ namespace ContactExtraction {
                         string url = (string)GetStringAt(PendingValue, 0);
                         // Removing index 0 from both PendingValue and the list box keeps them in
                         // step, since EnqueueUrl appends to both together.
-                        this.RemoveStringAt(PendingValue, 0);
-                        this.RemoveItemAt(GetItems(((ContactExpress.FormMain)(AppResources.LauncherHost.MainForm)).listBoxUrlPotentiel), 0);
+                        RemoveStringAt(PendingValue, 0);
+                        RemoveItemAt(GetItems(((ContactExpress.FormMain)(AppResources.LauncherHost.MainForm)).listBoxUrlPotentiel), 0);
                         string target = (string)ConcatThree(lastKey, LookupString(14566), url);
                         bool found = false;
-                        int count = this.GetCount(seenDomains);
+                        int count = GetCount(seenDomains);
                         int index = 0;
                         while ((index != count)) {
                             string domain = (string)((object[])SplitString(GetStringAt(seenDomains, index), new char[] { '@' }))[1];
@@ -59,7 +59,7 @@ namespace ContactExtraction {
                             if (ContainsText(target, domain)) {
                                 found = true;
                                 if (AppResources.LauncherHost.IsConfigLoaded) {
-                                    this.WriteLine(ConcatTwo(LookupString(22324), target));
+                                    WriteLine(ConcatObjects(LookupString(22324), target));
                                 }
                                 break;
                             }
@@ -69,15 +69,15 @@ namespace ContactExtraction {
                             return;
                         }
                         // visitedUrls stops the same target from being queued twice.
-                        if (this.ContainsString(visitedUrls, target)) {
+                        if (ContainsString(visitedUrls, target)) {
                             return;
                         }
-                        this.AddString(visitedUrls, target);
+                        AddString(visitedUrls, target);
                         QueueContactEmail(target, (string)ConcatThree(LookupString(22442), url, LookupString(22504)), string.Empty);
                     }
                 }
             } catch(System.Exception ex) {
-                this.WriteLine(this.ConcatTwo(LookupString(22512), this.GetExceptionMessage(ex)));
+                WriteLine(ConcatObjects(LookupString(22512), GetExceptionMessage(ex)));
             }
         }
 
@@ -101,11 +101,11 @@ namespace ContactExtraction {
                 if (ContainsString(PendingValue, url)) {
                     return;
                 }
-                this.AddString(PendingValue, url);
-                this.AddItem(GetItems(((ContactExpress.FormMain)(AppResources.LauncherHost.MainForm)).listBoxUrlPotentiel), url);
+                AddString(PendingValue, url);
+                AddItem(GetItems(((ContactExpress.FormMain)(AppResources.LauncherHost.MainForm)).listBoxUrlPotentiel), url);
             }
             catch (System.Exception ex) {
-                this.WriteLine(this.ConcatTwo(LookupString(22578), this.GetExceptionMessage(ex)));
+                WriteLine(ConcatObjects(LookupString(22578), GetExceptionMessage(ex)));
             }
         }
     }
