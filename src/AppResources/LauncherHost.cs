@@ -28,7 +28,7 @@ namespace AppResources
         public static object PrimaryForm { get; set; }
         public static object MainForm { get; set; }
         public static object SplashForm { get; set; }
-        public static object UserName { get; set; } = Environment.UserName;
+        public static string UserName { get; set; } = Environment.UserName;
 
         // Licence state: the program runs as a demo unless an activation succeeded.
         public static bool IsServiceRunning { get; internal set; }

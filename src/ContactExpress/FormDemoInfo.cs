@@ -58,7 +58,7 @@ namespace ContactExpress
 			// exists and the OK handler creates it.
 			this.infoFilePath = Application.StartupPath + GetString(30634);
 			this.emailRequired = true;
-			PrepareForm(this);
+			Startup.StartupHelper.PrepareForm(this);
 			this.InitializeComponent();
 			this.Text = LauncherHost.AppTitle;
 		}
