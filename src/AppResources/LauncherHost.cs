@@ -73,6 +73,8 @@ namespace AppResources
             Application.SetCompatibleTextRenderingDefault(false);
             Directory.CreateDirectory(Path.Combine(Application.StartupPath, "Portable_Data"));
             ChooseLanguage();
+            if (!IsServiceRunning && !ShowDemoWelcome())
+                return;
             PrimaryForm = new WordFilter();
             IsConnected = true;
             Application.Run(new FormAbout());
@@ -98,6 +100,18 @@ namespace AppResources
                 CurrentPage = string.Empty;
                 form.ShowDialog();
             }
+        }
+
+        /// <summary>
+        /// Demo mode's welcome screen: its continue button sets IsSilent and the program goes on
+        /// in demo; an activation that makes the program licensed goes on too; exit ends the
+        /// program, and closing the window leads nowhere else, so the program ends.
+        /// </summary>
+        internal static bool ShowDemoWelcome()
+        {
+            using (FormDemoAccueil welcome = new FormDemoAccueil())
+                welcome.ShowDialog();
+            return IsSilent || IsServiceRunning;
         }
 
         public static object ReadIniValue(object section, object key)

@@ -18,7 +18,7 @@ namespace ContactExpress
 
 		public FormDemoAccueil()
 		{
-            vwF623JNMejBCpKN6w3(this);
+            Startup.StartupHelper.PrepareForm(this);
             InitializeComponent();
         }
 
