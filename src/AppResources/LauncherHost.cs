@@ -77,7 +77,9 @@ namespace AppResources
                 return;
             PrimaryForm = new WordFilter();
             IsConnected = true;
-            Application.Run(new FormAbout());
+            FormMain main = new FormMain();
+            MainForm = main;
+            Application.Run(main);
         }
 
         /// <summary>
