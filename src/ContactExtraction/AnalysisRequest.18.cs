@@ -13,7 +13,6 @@ namespace ContactExtraction
     using ContactExpress;
     using AppResources;
     using System.Text.RegularExpressions;
-    using StringListing;
     using System.Threading;
     using System.IO;
     using System.Web;
