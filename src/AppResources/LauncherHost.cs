@@ -34,7 +34,7 @@ namespace AppResources
         public static bool IsServiceRunning { get; internal set; }
         public static bool IsDownloadComplete { get; internal set; }
         public static bool IsSilent { get; set; }
-        public static bool BkA4tqungD { get; set; }
+        public static bool BkA4tqungD { get; }
         public static bool IsConnected { get; set; }
         public static bool IsOffline { get; set; }
         public static string ServerUrl { get; set; } = string.Empty;
