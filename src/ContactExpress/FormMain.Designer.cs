@@ -152,10 +152,7 @@ namespace ContactExpress
             columnHeaderSite.Width = 250;
             foreach (BetterListViewColumnHeader column in new[] { keywordColumn, siteColumn, statusColumn, countColumn, pertinenceColumn })
                 column.Width = 100;
-            SetListItemName(columnHeaderEmail, "columnHeaderEmail");
-            SetListItemName(columnHeaderSite, "columnHeaderSite");
             listViewEmail.Columns.AddRange(new[] { columnHeaderEmail, columnHeaderSite, keywordColumn, siteColumn, statusColumn, countColumn, pertinenceColumn });
-            listViewEmail.CheckBoxes = BetterListViewCheckBoxes.TwoState;
             SetListViewHeaderStyle(listViewEmail, BetterListViewHeaderStyle.Nonclickable);
             SetListViewLabelEditMode(listViewEmail, BetterListViewLabelEditMode.None);
 
