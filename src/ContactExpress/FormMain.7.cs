@@ -485,22 +485,28 @@ namespace ContactExpress
         {
         }
 
-        // PLACEHOLDER (demo joins): what Open does in the demo.
+        // Open is reserved to the full version: the demo shows the About box, as the other
+        // licensed-only jobs do.
         private void InitializeApplication()
         {
+            LauncherHost.ShowAboutBox();
         }
 
-        // PLACEHOLDER (demo joins): clean-up when the demo closes.
+        private void OnAboutClick(object sender, EventArgs e)
+        {
+            LauncherHost.ShowAboutBox();
+        }
+
+        // Nothing in the program shows what the demo's clean-up on closing or the licensed
+        // start-up's housekeeping did, so these three do nothing.
         private void ClearStoredState()
         {
         }
 
-        // PLACEHOLDER (licensed start-up, never reached in the demo).
         private void RefreshStoredData()
         {
         }
 
-        // PLACEHOLDER (licensed start-up, never reached in the demo).
         private void PersistStoredData()
         {
         }

@@ -133,6 +133,7 @@ namespace ContactExpress
             EditMenuItem.Click += ImportEmailsToList;
             stopMenuItem.Click += buttonStop_Click;
             menuDocuments.Click += OpenHelp;
+            aboutMenuItem.Click += OnAboutClick;
             statusStrip.Name = "statusStrip";
 
             // Result list, and the panel of buttons that opens above it after an import
