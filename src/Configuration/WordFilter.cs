@@ -25,19 +25,15 @@ namespace Configuration
             15668, 9122, 15674, 15680, 15686, 15692, 15698, 15704, 15710, 15716
         };
 
-        /// <summary>
-        /// Typed as object but holds a StringCollection after construction, so callers must cast
-        /// before use.
-        /// </summary>
-        public object ExcludedWords;
+        public StringCollection ExcludedWords;
 
-        public object Result;
+        public string Result;
 
-        public object ReplacementWords;
+        public StringCollection ReplacementWords;
 
         public bool IsInitialized;
 
-        public object Source;
+        public string Source;
 
         public bool IsStrict;
 

@@ -16,7 +16,9 @@ using System.Threading;
 using System.Windows.Forms;
 using AppResources;
 using Configuration;
+using Lookup;
 using Org.Mentalis.Files;
+using StringListing;
 
 namespace ContactExpress
 {
@@ -79,7 +81,7 @@ namespace ContactExpress
         {
             lastSelection = string.Empty;
             maxWords = 20;
-            PopulateCBentreprise(this);
+            Startup.StartupHelper.PrepareForm(this);
             InitializeComponent();
         }
 
@@ -402,7 +404,8 @@ namespace ContactExpress
             labelHeader.Text = TranslateText(LookupResourceString(54946));
 
             ((WordFilter)LauncherHost.PrimaryForm).ReplacementWords.Clear();
-            comboBoxCategory.Items.AddRange((object[])settingsStore.GetNames());
+            ((WordFilter)LauncherHost.PrimaryForm).ExcludedWords.Clear();
+            comboBoxCategory.Items.AddRange((object[])settingsStore.GetSecondColumns());
             ((WordFilter)LauncherHost.PrimaryForm).IsStrict = false;
 
             // Each of three page values maps to its own category; for any other page no category
@@ -429,7 +432,7 @@ namespace ContactExpress
                 textBoxWord.Text = string.Empty;
             }
 
-            if (textBoxWord.Text.Trim().Length != 0 && listViewWords.Items.Count <= maxWords)
+            if (textBoxWord.Text.Trim().Length != 0 && listViewWords.Items.Count < maxWords)
                 buttonAdd.Enabled = true;
         }
 
@@ -540,15 +543,14 @@ namespace ContactExpress
                 labelCount.Text = FormatText(LookupResourceString(54786), LookupResourceString(9138));
             }
 
-            lastSelection = comboBoxCategory.Text;
             ((WordFilter)LauncherHost.PrimaryForm).Result = comboBoxCategory.Text;
 
             // Source is looked up from a fresh SettingsStore, keyed by the category just stored in
             // Result.
             SettingsStore store = new SettingsStore();
-            ((WordFilter)LauncherHost.PrimaryForm).Source = store.GetValue(((WordFilter)LauncherHost.PrimaryForm).Result);
+            ((WordFilter)LauncherHost.PrimaryForm).Source = store.FindKeyContaining(((WordFilter)LauncherHost.PrimaryForm).Result);
 
-            if (store.GetValue(comboBoxCategory.Text).Contains(LookupResourceString(55064)))
+            if (store.FindKeyContaining(comboBoxCategory.Text).Contains(LookupResourceString(55064)))
             {
                 comboBoxCategory.Text = lastSelection;
                 return;

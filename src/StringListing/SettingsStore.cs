@@ -44,7 +44,7 @@ namespace StringListing
             ResultText = string.Empty;
             // LoadSettings receives the instance only after every field holds a value, so it sees
             // an empty list and empty strings rather than nulls.
-            LoadSettings(this);
+            Startup.StartupHelper.PrepareForm(this);
             // The string inequality operator compares ordinally by value and accepts null, so a
             // null ServerUrl counts as different and takes the first branch.
             if (IsDifferent(AppResources.LauncherHost.ServerUrl, LookupString(23342)))
@@ -91,9 +91,9 @@ namespace StringListing
             string[] columns = new string[GetEntryCount(entries)];
             for (int index = 0; index < GetEntryCount(entries); index++)
             {
-                // Element 1 is the text between the first and second '|', so "k|v|x" gives "v". An
-                // entry with no '|' throws IndexOutOfRangeException.
-                columns[index] = ((string[])SplitByChars(GetEntryAt(entries, index), new char[] { '|' }))[1];
+                // The part after the '|' of a "key|Name" entry; an entry with no '|' (as the string
+                // table's stand-in gives) is its own name.
+                columns[index] = ((string[])SplitByChars(GetEntryAt(entries, index), new char[] { '|' })).Last();
             }
             return columns;
         }
