@@ -33,7 +33,7 @@ namespace ContactExpress
 			Controls.Add(labelWord);
 			ClientSize = new System.Drawing.Size(220, 60);
 			FormBorderStyle = FormBorderStyle.FixedToolWindow;
-			StartPosition = FormStartPosition.CenterParent;
+			StartPosition = FormStartPosition.CenterScreen;
 			Text = word;
 		}
 	}

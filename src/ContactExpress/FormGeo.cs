@@ -30,7 +30,7 @@ namespace ContactExpress
 			Controls.Add(buttonOK);
 			ClientSize = new System.Drawing.Size(260, 300);
 			FormBorderStyle = FormBorderStyle.FixedToolWindow;
-			StartPosition = FormStartPosition.CenterParent;
+			StartPosition = FormStartPosition.CenterScreen;
 			Text = (string)LauncherHost.ReadIniEntry("Places, one per line");
 		}
 
