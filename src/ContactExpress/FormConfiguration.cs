@@ -377,7 +377,7 @@ namespace ContactExpress
 
         /// <summary>
         /// Clears the main form's state first, leaving IsInitialized false until Save sets it and
-        /// dropping earlier replacement words and strictness. It then sets the captions, fills the
+        /// dropping earlier keywords, replacement words and strictness. It then sets the captions, fills the
         /// categories and preselects one from LauncherHost.CurrentPage.
         /// </summary>
         private void FormConfiguration_Load(object sender, EventArgs e)
@@ -422,7 +422,7 @@ namespace ContactExpress
 
         /// <summary>
         /// The first focus removes the gray placeholder and switches to black text; Add is enabled
-        /// only when real text is present and the list is not over maxWords.
+        /// only when real text is present and the list is below maxWords.
         /// </summary>
         private void textBoxWord_Enter(object sender, EventArgs e)
         {
