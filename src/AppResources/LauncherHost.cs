@@ -28,13 +28,13 @@ namespace AppResources
         public static object PrimaryForm { get; set; }
         public static object MainForm { get; set; }
         public static object SplashForm { get; set; }
-        public static object UserName { get; set; } = Environment.UserName;
+        public static string UserName { get; set; } = Environment.UserName;
 
         // Licence state: the program runs as a demo unless an activation succeeded.
         public static bool IsServiceRunning { get; internal set; }
         public static bool IsDownloadComplete { get; internal set; }
         public static bool IsSilent { get; set; }
-        public static bool BkA4tqungD { get; set; }
+        public static bool BkA4tqungD { get; }
         public static bool IsConnected { get; set; }
         public static bool IsOffline { get; set; }
         public static string ServerUrl { get; set; } = string.Empty;
@@ -73,9 +73,13 @@ namespace AppResources
             Application.SetCompatibleTextRenderingDefault(false);
             Directory.CreateDirectory(Path.Combine(Application.StartupPath, "Portable_Data"));
             ChooseLanguage();
+            if (!IsServiceRunning && !ShowDemoWelcome())
+                return;
             PrimaryForm = new WordFilter();
             IsConnected = true;
-            Application.Run(new FormAbout());
+            FormMain main = new FormMain();
+            MainForm = main;
+            Application.Run(main);
         }
 
         /// <summary>
@@ -98,6 +102,18 @@ namespace AppResources
                 CurrentPage = string.Empty;
                 form.ShowDialog();
             }
+        }
+
+        /// <summary>
+        /// Demo mode's welcome screen: its continue button sets IsSilent and the program goes on
+        /// in demo; an activation that makes the program licensed goes on too; exit ends the
+        /// program, and closing the window leads nowhere else, so the program ends.
+        /// </summary>
+        internal static bool ShowDemoWelcome()
+        {
+            using (FormDemoAccueil welcome = new FormDemoAccueil())
+                welcome.ShowDialog();
+            return IsSilent || IsServiceRunning;
         }
 
         public static object ReadIniValue(object section, object key)
