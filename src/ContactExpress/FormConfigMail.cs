@@ -151,6 +151,7 @@ namespace ContactExpress
             // loaded chkAuth state.
             this.UpdateAuthFields();
 
+            Directory.CreateDirectory(Application.StartupPath + LookupString(35464));
             string[] files = Directory.GetFiles(Application.StartupPath + LookupString(35464));
             foreach (string file in files)
             {
@@ -177,9 +178,10 @@ namespace ContactExpress
                 foreach (string line in lines)
                 {
                     Application.DoEvents();
+                    if (line.Split(new char[] { ';' }).Length < 2) continue;
                     ToolStripMenuItem item = new ToolStripMenuItem();
-                    // Each line needs at least two ';' fields: field 0 is the menu text and field
-                    // 1 is the server, kept in Name.
+                    // A line with fewer than two ';' fields is skipped: field 0 is the menu text
+                    // and field 1 is the server, kept in Name.
                     item.Name = line.Split(new char[] { ';' })[1];
                     item.Text = line.Split(new char[] { ';' })[0];
                     item.Tag = group.Text;
@@ -235,9 +237,9 @@ namespace ContactExpress
                     this.txtFEmail.Text = LookupString(35546);
                     if (item.Tag.ToString().Contains(LookupString(15704)))
                     {
-                        // Takes the text after the first '|' in the Tag. A value above the nudPort
+                        // Takes the text after the separator in the Tag. A value above the nudPort
                         // maximum of 9999 makes the NumericUpDown throw.
-                        this.nudPort.Value = Convert.ToDecimal(item.Tag.ToString().Split(new char[] { '|' })[1]);
+                        this.nudPort.Value = Convert.ToDecimal(item.Tag.ToString().Split(new string[] { LookupString(15704) }, StringSplitOptions.None)[1]);
                     }
                     else
                     {
@@ -330,10 +332,10 @@ namespace ContactExpress
             this.chkUseSSL.Checked = reader.ReadBoolean(LookupString(14410));
             this.chkOauth.Checked = reader.ReadBoolean(LookupString(14440));
             this.txtFEmail.Text = reader.ReadString(LookupString(2538));
-            // Convert.ToDecimal rejects text that is not a number, and NumericUpDown rejects
-            // values outside its range. Either case throws here, before the later fields are read.
-            this.nudPort.Value = Convert.ToDecimal(reader.ReadString(LookupString(14502)));
-            this.nudGMailRetries.Value = Convert.ToDecimal(reader.ReadString(LookupString(14514)));
+            // A missing key keeps the box's value. Convert.ToDecimal rejects text that is not a
+            // number, and NumericUpDown rejects values outside its range.
+            this.nudPort.Value = Convert.ToDecimal(reader.ReadString(reader.Section, LookupString(14502), this.nudPort.Value.ToString()));
+            this.nudGMailRetries.Value = Convert.ToDecimal(reader.ReadString(reader.Section, LookupString(14514), this.nudGMailRetries.Value.ToString()));
             // The values 0 to 3 map to the same index, and 5, 8, 10, 20 and 30 map to indices 4 to
             // 8. Any other stored number leaves the selection unchanged. Each assignment fires
             // cmbDelay_SelectedIndexChanged, which writes the same number back.

@@ -630,5 +630,45 @@ namespace htmlmail.csharp
 		internal static bool FileExists(object path) {
 			return File.Exists((string)path);
 		}
+		
+		internal static object LoadString(int id) {
+			return Lookup.StringResources.GetString(id);
+		}
+		
+		internal static void SetToolStripItemText(object item, object text) {
+			((ToolStripItem)item).Text = (string)text;
+		}
+		
+		internal static void SetText(object control, object text) {
+			((Control)control).Text = (string)text;
+		}
+		
+		internal static void SetColumnHeaderText(object header, object text) {
+			((ColumnHeader)header).Text = (string)text;
+		}
+		
+		internal static object GetDocumentBody(object document) {
+			return ((mshtml.IHTMLDocument2)document).body;
+		}
+		
+		internal static object GetElementInnerHtml(object element) {
+			return ((mshtml.IHTMLElement)element).innerHTML;
+		}
+		
+		internal static int AddComboBoxItem(object items, object item) {
+			return ((ComboBox.ObjectCollection)items).Add(item);
+		}
+		
+		internal static object GetComboBoxItems(object comboBox) {
+			return ((ComboBox)comboBox).Items;
+		}
+		
+		internal static void SetListControlSelectedIndex(object control, int index) {
+			((ListControl)control).SelectedIndex = index;
+		}
+		
+		internal static object GetControlText(object control) {
+			return ((Control)control).Text;
+		}
 	}
 }

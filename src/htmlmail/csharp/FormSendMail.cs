@@ -8,12 +8,16 @@
  * first, clear isDirty after their command and refresh the menus.
  */
 using System;
+using System.Collections;
+using System.IO;
 using System.Reflection;
 using System.Text;
 using System.Windows.Forms;
 
 using System.Text.RegularExpressions;
 using mshtml;
+using EASendMail;
+using Org.Mentalis.Files;
 
 namespace htmlmail.csharp
 {
@@ -52,7 +56,14 @@ namespace htmlmail.csharp
             SetText(ButtonPreview, GetRuntimeValue(LoadString(9320)));
             // Config gets the template path here and has its string items reset again in
             // OnFormClosedDisposeBrowser, so these two calls stay paired.
-            AddStringItem(Config, TemplatePath);
+            try
+            {
+                AddStringItem(Config, TemplatePath);
+            }
+            catch (Exception)
+            {
+                // Without the database the mails are sent without being logged.
+            }
 
             // Missing.Value fills the optional Navigate arguments, which the ActiveX browser takes
             // by reference; a ref argument needs a variable, hence the local.
@@ -318,6 +329,186 @@ namespace htmlmail.csharp
         {
             CloseForm(this);
         }
+
+        /// <summary>
+        /// Lists the recipients handed over as lines of address, separator and colour name, each
+        /// checked, in its colour, with an empty status.
+        /// </summary>
+        public void _InitListeMail(ListBox listBox)
+        {
+            BeginListViewUpdate(ListViewRecipients);
+            object enumerator = GetItemsEnumerator(GetListBoxItems(listBox));
+            while (MoveEnumeratorNext(enumerator))
+            {
+                string[] parts = ((string)GetEnumeratorCurrent(enumerator)).Split(new string[] { (string)LoadString(15704) }, StringSplitOptions.None);
+                object item = AddListViewItem(GetListViewItems(ListViewRecipients), parts[0], parts[0], string.Empty);
+                AddSubItem(GetItemSubItems(item), string.Empty);
+                SetListViewItemChecked(item, true);
+                SetListViewItemBackColor(item, GetColorFromName(parts[parts.Length - 1]));
+            }
+            EndListViewUpdate(ListViewRecipients);
+        }
+
+        /// <summary>
+        /// Reads the SMTP settings that FormConfigMail writes.
+        /// </summary>
+        private void LoadSettings2()
+        {
+            IniReader reader = new IniReader((string)ConcatObjects(GetStartupPath(), LoadString(35338)));
+            SetIniSection(reader, LoadString(14314));
+            smtpServer = (string)ReadIniString(reader, LoadString(1038));
+            smtpPort = ReadIniInteger(reader, LoadString(14502));
+            useAuth = ReadIniBoolean(reader, LoadString(14366));
+            smtpUser = (string)ReadIniString(reader, LoadString(1010));
+            smtpPassword = (string)ReadIniString(reader, LoadString(14332));
+            useSsl = ReadIniBoolean(reader, LoadString(14410));
+            fromAddress = (string)ReadIniString(reader, LoadString(2538));
+            delay = ReadIniInteger(reader, LoadString(14470));
+            SetText(LabelSmtpServer, ConcatThreeObjects(smtpServer, ":", smtpPort));
+        }
+
+        /// <summary>
+        /// Lists the saved drafts (the .html files of the template folder).
+        /// </summary>
+        private void RefreshTemplates()
+        {
+            ClearItems(GetComboBoxItems(ComboBoxTemplates));
+            foreach (FileInfo file in Directory.CreateDirectory(TemplateFolder).GetFiles())
+            {
+                if (AreStringsEqual(GetFileExtension(file), ".html"))
+                    AddComboBoxItem(GetComboBoxItems(ComboBoxTemplates), GetFileSystemName(file));
+            }
+        }
+
+        private void OnLoadDraftClicked(object sender, EventArgs e)
+        {
+            string path = Path.Combine(TemplateFolder, (string)GetControlText(ComboBoxTemplates));
+            if (FileExists(path))
+                SetElementInnerHtml(GetDocumentBody(htmlDocument), File.ReadAllText(path));
+        }
+
+        private void OnSaveDraftClicked(object sender, EventArgs e)
+        {
+            SetDialogFileName(SaveDraftDialog, GetControlText(TextBoxSubject));
+            if (ShowDialogResult(SaveDraftDialog) == DialogResult.OK)
+            {
+                WriteFileText(GetDialogFileName(SaveDraftDialog), GetElementInnerHtml(GetDocumentBody(htmlDocument)), Encoding.UTF8);
+                RefreshTemplates();
+            }
+        }
+
+        private void OnAddAttachmentClicked(object sender, EventArgs e)
+        {
+            ResetDialog(AttachmentDialog);
+            SetMultiselect(AttachmentDialog, true);
+            SetCheckFileExists(AttachmentDialog, true);
+            SetCheckPathExists(AttachmentDialog, true);
+            if (ShowDialogResult(AttachmentDialog) != DialogResult.OK)
+                return;
+            foreach (string file in (string[])GetSelectedFileNames(AttachmentDialog))
+            {
+                AddListItem(attachments, file);
+                ListViewItem item = ListViewAttachments.Items.Add((string)GetSubstring(file, FindLastIndexOf(file, Path.DirectorySeparatorChar.ToString()) + 1));
+                AddSubItem(GetItemSubItems(item), new FileInfo(file).Length.ToString());
+            }
+        }
+
+        private void OnRemoveAttachmentClicked(object sender, EventArgs e)
+        {
+            for (int i = ListViewAttachments.Items.Count - 1; i >= 0; i--)
+            {
+                if (ListViewAttachments.Items[i].Selected)
+                {
+                    attachments.RemoveAt(i);
+                    ListViewAttachments.Items.RemoveAt(i);
+                }
+            }
+        }
+
+        private void ResetSubjectBox()
+        {
+            ClearTextBox(TextBoxSubject);
+        }
+
+        private void UpdateMenuItems()
+        {
+            RefreshControl(MenuStripMain);
+        }
+
+        private void UpdateControlStates(bool enabled)
+        {
+            MenuSend.Enabled = enabled;
+        }
+
+        /// <summary>
+        /// Sends the message to every checked recipient on a background thread, one mail at a
+        /// time with the configured delay between two mails.
+        /// </summary>
+        private void OnSendClicked(object sender, EventArgs e)
+        {
+            LoadSettings2();
+            string subject = (string)GetControlText(TextBoxSubject);
+            string html = NormalizeMailText((string)GetElementInnerHtml(GetDocumentBody(htmlDocument)));
+            ArrayList recipients = new ArrayList();
+            foreach (ListViewItem item in ListViewRecipients.Items)
+            {
+                if (IsListViewItemChecked(item))
+                    AddListItem(recipients, GetListViewItemText(item));
+            }
+            UpdateControlStates(false);
+            System.Threading.Thread thread = new System.Threading.Thread(() => SendMails(recipients, subject, html));
+            SetThreadIsBackground(thread, true);
+            StartThread(thread);
+        }
+
+        private void SendMails(ArrayList recipients, string subject, string html)
+        {
+            for (int i = 0; i < recipients.Count; i++)
+            {
+                if (i > 0)
+                    SleepThread(delay * 1000);
+                string recipient = (string)recipients[i];
+                string error = null;
+                try
+                {
+                    SmtpMail mail = new SmtpMail { From = fromAddress, To = recipient, Subject = subject };
+                    ImportMailHtml(mail, html, GetStartupPath(), ImportHtmlBodyOptions.ImportLocalPictures);
+                    foreach (string file in attachments)
+                        AddMailAttachment(mail, file);
+                    SmtpServer server = new SmtpServer(smtpServer);
+                    SetServerPort(server, smtpPort);
+                    if (useAuth)
+                    {
+                        SetServerUser(server, smtpUser);
+                        SetServerPassword(server, smtpPassword);
+                    }
+                    SetServerConnectType(server, useSsl ? SmtpConnectType.ConnectSSLAuto : SmtpConnectType.ConnectTryTLS);
+                    new SmtpClient().SendMail(server, mail);
+                }
+                catch (Exception ex)
+                {
+                    error = ex.Message;
+                }
+                Invoke(new MethodInvoker(() => ShowMailResult(recipient, error)));
+                Config.ExecuteStatement("INSERT INTO MailLog (SentDate, Email, Subject, Sender, Server, Status, Error) VALUES (?, ?, ?, ?, ?, ?, ?)",
+                    DateTime.Now, recipient, subject, fromAddress, smtpServer, error == null ? "sent" : "failed", error ?? string.Empty);
+            }
+            Invoke(new MethodInvoker(() => UpdateControlStates(true)));
+        }
+
+        /// <summary>
+        /// Shows a recipient's result: the time sent on the success colour, or the error on the
+        /// failure colour.
+        /// </summary>
+        private void ShowMailResult(string recipient, string error)
+        {
+            object items = GetListViewItems(ListViewRecipients);
+            object item = GetListViewItemAt(items, FindListViewItemIndexByKey(items, recipient));
+            SetSubItemText(GetSubItemAt(GetItemSubItems(item), 1), error ?? DateTime.Now.ToString());
+            SetListViewItemBackColor(item, error == null ? GetLightGreenColor() : GetIndianRedColor());
+            SetListViewItemToolTip(item, error);
+        }
+
 
 
     
