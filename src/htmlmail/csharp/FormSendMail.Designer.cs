@@ -65,8 +65,8 @@ namespace htmlmail.csharp
             MenuHelp.Click += (sender, e) => InitializeRuntime();
 
             LabelRecipient = new Label { Location = new System.Drawing.Point(8, 30), Size = new System.Drawing.Size(290, 18) };
-            ColumnHeaderRecipient = new ColumnHeader { Width = 170 };
-            ColumnHeaderStatus = new ColumnHeader { Width = 200 };
+            ColumnHeaderRecipient = new ColumnHeader { Width = 170, Text = "E-mail" };
+            ColumnHeaderStatus = new ColumnHeader { Width = 200, Text = "Status" };
             ListViewRecipients = new ListView { Location = new System.Drawing.Point(8, 50), Size = new System.Drawing.Size(290, 420), View = View.Details, CheckBoxes = true, FullRowSelect = true, ShowItemToolTips = true };
             ListViewRecipients.Columns.AddRange(new ColumnHeader[] { ColumnHeaderRecipient, ColumnHeaderStatus });
 
