@@ -74,6 +74,7 @@ namespace AppResources
             Directory.CreateDirectory(Path.Combine(Application.StartupPath, "Portable_Data"));
             ChooseLanguage();
             PrimaryForm = new WordFilter();
+            SplashForm = new MouseAutomation.MouseAutomationForm();
             IsConnected = true;
             Application.Run(new FormAbout());
         }

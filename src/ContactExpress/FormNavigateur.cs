@@ -81,6 +81,7 @@ namespace ContactExpress{
         }
 
         private void Fermer(object o, FormClosedEventArgs e){
+            FormSouris.ClickRequested = false;
         }
 
         private void SelectionnerFocus(object e, EventArgs o){
@@ -103,32 +104,35 @@ namespace ContactExpress{
             if(adresse.ToLower().IndexOf(GetLocalizedString(18216)) == -1){
                 adresse = GetLocalizedString(18216) + adresse;
             }
-            uri = new Uri(adresse);
-            webBrowser.Url = uri;
+            try{
+                uri = new Uri(adresse);
+                webBrowser.Url = uri;
+            }
+            catch(UriFormatException){ }
         }
 
         //Bouton Précédent
         private void btnPrecedent_Click(object e, EventArgs o){
             webBrowser.GoBack();
-            txtAdresse.Text = webBrowser.Url.ToString();
+            txtAdresse.Text = webBrowser.Url?.ToString() ?? txtAdresse.Text;
         }
 
         //Bouton Suivant
         private void btnSuivant_Click(object e, EventArgs o){
             webBrowser.GoForward();
-            txtAdresse.Text = webBrowser.Url.ToString();
+            txtAdresse.Text = webBrowser.Url?.ToString() ?? txtAdresse.Text;
         }
 
         //Bouton Arrêter
         private void btnArreter_Click(object e, EventArgs o){
             webBrowser.Stop();
-            txtAdresse.Text = webBrowser.Url.ToString();
+            txtAdresse.Text = webBrowser.Url?.ToString() ?? txtAdresse.Text;
         }
 
         //Bouton Actualiser
         private void btnActualiser_Click(object e, EventArgs o){
             webBrowser.Refresh();
-            txtAdresse.Text = webBrowser.Url.ToString();
+            txtAdresse.Text = webBrowser.Url?.ToString() ?? txtAdresse.Text;
         }
 
         private void webBrowser_DocumentCompleted(object sender, WebBrowserDocumentCompletedEventArgs e){
@@ -140,7 +144,7 @@ namespace ContactExpress{
             }
             catch{ }
             UIElem UIElem = (UIElem)ComFactory.Instance.NewUIElem();
-            ((IUIElem)UIElem).hwnd = Convert.ToInt32(handleNavigateur);
+            ((IUIElem)UIElem).hwnd = unchecked((int)Convert.ToInt64(handleNavigateur));
             GetSRFInfo(UIElem);
         }
 
@@ -259,7 +263,8 @@ namespace ContactExpress{
 
         //Bouton Créer un fichier
         private void CreerFichier(object e, EventArgs o){
-            SaveFileDialogCreerFichier.Filter = LauncherHost.AppTitle + GetLocalizedString(39238) + (string)LauncherHost.ReadIniEntry(GetLocalizedString(39312)) + GetLocalizedString(39324);
+            //A filter text that is not "description|pattern" leaves the dialog without filter
+            try{ SaveFileDialogCreerFichier.Filter = LauncherHost.AppTitle + GetLocalizedString(39238) + (string)LauncherHost.ReadIniEntry(GetLocalizedString(39312)) + GetLocalizedString(39324); }catch(ArgumentException){ }
             SaveFileDialogCreerFichier.FilterIndex = 1;
             SaveFileDialogCreerFichier.FileName = string.Empty;
             SaveFileDialogCreerFichier.ShowDialog();
@@ -549,7 +554,8 @@ namespace ContactExpress{
             // SaveFileDialogCreerFichier
             //
             this.SaveFileDialogCreerFichier.DefaultExt = GetLocalizedString(39936);
-            this.SaveFileDialogCreerFichier.Filter = GetLocalizedString(39946);
+            //A filter text that is not "description|pattern" leaves the dialog without filter
+            try{ this.SaveFileDialogCreerFichier.Filter = GetLocalizedString(39946); }catch(ArgumentException){ }
             this.SaveFileDialogCreerFichier.FileOk += new System.ComponentModel.CancelEventHandler(this.SaveFileDialogCreerFichier_FileOk);
             //
             // timer1
