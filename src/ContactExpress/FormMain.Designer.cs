@@ -145,6 +145,7 @@ namespace ContactExpress
             SetPanelBorderStyle(listPanel, BorderStyle.FixedSingle);
             Place(listPanel, buttonPause = new Button(), "buttonPause", 6, 6, 150, 27);
             Place(listPanel, buttonBrowse = new Button(), "buttonBrowse", 162, 6, 150, 27);
+            buttonBrowse.Click += (s, e) => RunModalDialog(new FormNavigateur());
             Place(listPanel, buttonOptions = new Button(), "buttonOptions", 318, 6, 150, 27);
             Place(bottomPanel2, listViewEmail, "listViewEmail", 0, 0, 840, 598);
             listViewEmail.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
