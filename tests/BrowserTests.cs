@@ -84,6 +84,34 @@ namespace ContactExpress.Tests
         }
 
         [Fact]
+        public void SendingAMessageHandsTheTickedAddressesToTheMailingWindow()
+        {
+            string recipients = null;
+            var closer = new Timer { Interval = 200 };
+            closer.Tick += (s, e) =>
+            {
+                foreach (Form open in Application.OpenForms)
+                    if (open is htmlmail.csharp.FormSendMail mail)
+                    {
+                        foreach (ListViewItem item in mail.ListViewRecipients.Items)
+                            recipients += item.Text + " " + item.Checked + " " + item.BackColor.Name + ";";
+                        mail.Close();
+                        break;
+                    }
+            };
+            using (var form = NewBrowser())
+            {
+                var list = Field<ListView>(form, "listViewContacts");
+                list.Items.Add("abc14566x15650").Checked = true;
+                list.Items.Add("def14566x15650").Checked = false;
+                closer.Start();
+                Call(form, "FEnvoyerMessage", form, EventArgs.Empty);
+                closer.Stop();
+            }
+            Assert.Equal("abc14566x15650 True GhostWhite;", recipients);
+        }
+
+        [Fact]
         public void CreatingAFileInDemoShowsTheAboutBoxAndWritesNothing()
         {
             LauncherHost.IsServiceRunning = false;
