@@ -1,16 +1,19 @@
 /*
- * Keeps one OLE DB connection, built from a caller's source text, and answers queries on it in
+ * Keeps one ODBC connection (SQLite through the SQLite3 ODBC driver; OLE DB and Jet do not run
+ * here), built from a caller's source text, and answers queries on it in
  * three ways. It fills named tables in a shared DataSet, counts rows by reading them all, or
  * copies rows into a one-based grid of strings that is read back by column and row. The grid and
  * its row count are replaced on every LoadGrid, so GetCell, GetRowCount, FillListBox and
  * QueryScalar work on whatever the last LoadGrid stored. Connect must run before any query. Caught
  * errors are shown in a message box only when ShowErrors is set, and otherwise the methods return
- * 0 or a default.
+ * 0 or a default. Connect creates the tables of schema.sql (built into the program) when they are
+ * missing. CountRows, LoadGrid and ExecuteStatement take the values of their SQL's ? markers.
  */
 using System;
 using System.Text;
-using System.Data.OleDb;
+using System.Data.Odbc;
 using System.Data;
+using System.IO;
 using System.Windows.Forms;
 
 namespace Collections 
@@ -52,7 +55,7 @@ internal partial class OleDbStore
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     internal static void SetSelectCommand(object adapter, object command)
     {
-        ((System.Data.OleDb.OleDbDataAdapter)adapter).SelectCommand = (System.Data.OleDb.OleDbCommand)command;
+        ((OdbcDataAdapter)adapter).SelectCommand = (OdbcCommand)command;
     }
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -78,7 +81,7 @@ internal partial class OleDbStore
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     internal static object RunReader(object command)
     {
-        return ((System.Data.OleDb.OleDbCommand)command).ExecuteReader();
+        return ((OdbcCommand)command).ExecuteReader();
     }
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -146,10 +149,48 @@ internal partial class OleDbStore
         return ((System.Windows.Forms.ListBox.ObjectCollection)items).Add(item);
     }
 
+    /// <summary>
+    /// Values fill the statement's ? markers in order.
+    /// </summary>
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+    internal static object NewCommand(object sql, object connection, object[] values)
+    {
+        OdbcCommand command = new OdbcCommand((string)sql, (OdbcConnection)connection);
+        foreach (object value in values)
+        {
+            command.Parameters.AddWithValue(string.Empty, value);
+        }
+        return command;
+    }
+
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+    internal static object ReadSchema()
+    {
+        return new StreamReader(typeof(OleDbStore).Assembly.GetManifestResourceStream("Collections.schema.sql")).ReadToEnd();
+    }
+
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     internal static void InitializeLibrary()
     {
         Startup.StartupHelper.Initialize();
+    }
+
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+    internal static void InitializeInstance(object instance)
+    {
+        Startup.StartupHelper.PrepareForm(instance);
+    }
+
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+    internal static void SetArrayValue(object array, int column, int row, object value)
+    {
+        ((string[,])array)[column, row] = (string)value;
+    }
+
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+    internal static object GetArrayValue(object array, int column, int row)
+    {
+        return ((string[,])array)[column, row];
     }
 
 	/// <summary>
@@ -163,7 +204,7 @@ internal partial class OleDbStore
     /// </summary>
     protected int RowCount;    
     /// <summary>
-    /// The single OleDbConnection that every command in this class runs on.
+    /// The single OdbcConnection that every command in this class runs on.
     /// </summary>
     public object Connection;
     /// <summary>
@@ -177,6 +218,14 @@ internal partial class OleDbStore
     /// regardless of this flag.
     /// </summary>
     public bool ShowErrors;
+
+    /// <summary>
+    /// The source that FormSendMail and FormArchive pass to Connect: the SQLite file
+    /// Portable_Data/archive.db next to the program. Connect puts it between strings 15448 and
+    /// 15542; with the stand-in string table (each string is its number) it starts with "=" and
+    /// ends with a key of its own so that the whole stays a list of key=value pairs.
+    /// </summary>
+    public static string DataSource = "=;Driver=SQLite3;Database=" + Path.Combine(Application.StartupPath, "Portable_Data", "archive.db") + ";Source=";
 	
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public void Connect(string source)
@@ -188,6 +237,14 @@ internal partial class OleDbStore
         // Nothing here catches a failure; setting the string or opening on a connection that is
         // already open throws InvalidOperationException.
         OpenConnection(Connection);
+        // Creates the tables the program uses when the database is new.
+        foreach (string statement in ((string)ReadSchema()).Split(';'))
+        {
+            if (statement.Trim().Length > 0)
+            {
+                ExecuteCommand(statement);
+            }
+        }
     }				
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -199,8 +256,8 @@ internal partial class OleDbStore
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public void FillTable(string sql, string tableName)
     {
-        OleDbDataAdapter adapter = new OleDbDataAdapter();
-        OleDbCommand command = new OleDbCommand(sql, (OleDbConnection)Connection);               
+        OdbcDataAdapter adapter = new OdbcDataAdapter();
+        OdbcCommand command = new OdbcCommand(sql, (OdbcConnection)Connection);               
         SetSelectCommand(adapter, command);
         // The table must exist before Fill so that Fill loads into it by name; a second call with
         // the same name throws DuplicateNameException here.
@@ -209,11 +266,11 @@ internal partial class OleDbStore
     }
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-    public int CountRows(string sql)
+    public int CountRows(string sql, params object[] values)
     {
         // ExecuteReader sits outside the try, so a bad query throws to the caller; only errors
         // while reading are swallowed, and the count of rows read so far is returned.
-        OleDbDataReader reader = (OleDbDataReader)RunReader(new OleDbCommand(sql, (OleDbConnection)Connection));                  
+        OdbcDataReader reader = (OdbcDataReader)RunReader(NewCommand(sql, Connection, values));                  
         int count = 0;                    
         try
         {
@@ -230,9 +287,9 @@ internal partial class OleDbStore
     }
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-    public int LoadGrid(string sql, int columns, int maxRows)
+    public int LoadGrid(string sql, int columns, int maxRows, params object[] values)
     {    
-        OleDbDataReader reader = default(OleDbDataReader);
+        OdbcDataReader reader = default(OdbcDataReader);
         int column = default(int);        
         RowCount = 0;                          
         // Both grid dimensions get one extra slot for the unused index 0: LoadGrid(sql, 2, 10)
@@ -242,7 +299,7 @@ internal partial class OleDbStore
         try
         {                    
             RowCount = 0;
-            reader = (OleDbDataReader)RunReader(new OleDbCommand(sql, (OleDbConnection)Connection));                     
+            reader = (OdbcDataReader)RunReader(NewCommand(sql, Connection, values));                     
             if (ReaderHasRows(reader))
             {
                 while (ReadRow(reader))
@@ -288,7 +345,7 @@ internal partial class OleDbStore
     {
         try
         {
-            return RunNonQuery(new OleDbCommand(sql, (OleDbConnection)Connection));
+            return RunNonQuery(new OdbcCommand(sql, (OdbcConnection)Connection));
         }
         catch(Exception ex)
         {
@@ -302,11 +359,11 @@ internal partial class OleDbStore
     }
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-    public int ExecuteStatement(string sql)
+    public int ExecuteStatement(string sql, params object[] values)
     {
         try
         {
-            return RunNonQuery(new OleDbCommand(sql, (OleDbConnection)Connection));
+            return RunNonQuery(NewCommand(sql, Connection, values));
         }
         catch(Exception ex)
         {
@@ -357,9 +414,9 @@ internal partial class OleDbStore
     {
          InitializeLibrary();    
          // The connection has no connection string until Connect sets one.
-         Connection = new OleDbConnection();         
+         Connection = new OdbcConnection();         
          Results = new DataSet();         
-         Adapter = new OleDbDataAdapter();         
+         Adapter = new OdbcDataAdapter();         
          // Called last, after the connection, DataSet and adapter have all been created.
          InitializeInstance(this);         
     }

@@ -86,7 +86,7 @@ namespace ContactExpress
         /// <summary>
         /// Created once in the constructor and handed to RefreshViewHost when the form closes.
         /// </summary>
-        private ContactRepository archiveSession;
+        private OleDbStore archiveSession;
         /// <summary>
         /// Seeded from the millisecond part of the clock only, so the seed is between 0 and 999.
         /// </summary>
@@ -108,7 +108,7 @@ namespace ContactExpress
             // Runs before any field is assigned or any control exists, so nothing it does can rely
             // on the form's own state.
             RunStartupInitialization();
-            archiveSession = new ContactRepository();
+            archiveSession = new OleDbStore();
             random = new Random(DateTime.Now.Millisecond);
             // Keeps the filter value for the form's lifetime; the cast assumes the helper returns
             // a string.

@@ -92,6 +92,8 @@ namespace ListViewExport
         /// </summary>
         internal static void ReportExportStarted() =>
             Startup.StartupHelper.Initialize();
+        internal static void InitializeExporter(Object e) =>
+            Startup.StartupHelper.PrepareForm(e);
         internal static Object GetResourceString(int e) =>
             Lookup.StringResources.GetString(e);
         /// <summary>
@@ -100,7 +102,8 @@ namespace ListViewExport
         /// </summary>
         internal static void SetFilter(Object e, Object o)
         {
-            ((FileDialog)e).Filter = (String)(o);
+            //A filter text that is not "description|pattern" leaves the dialog without filter
+            try { ((FileDialog)e).Filter = (String)(o); } catch (ArgumentException) { }
         }
         internal static void AddFileOkHandler(Object e, Object o) =>
             ((FileDialog)e).FileOk += (System.ComponentModel.CancelEventHandler)(o);
