@@ -65,6 +65,7 @@ namespace ContactExpress.Tests
             {
                 var tabs = Field<TabControl>(form, "mainTabControl");
                 Assert.Equal(new[] { Field<TabPage>(form, "historyTabPage") }, tabs.TabPages.Cast<TabPage>());
+                Assert.True(tabs.TabPages[0].Visible);
                 Assert.Equal(new[] { "no@b.org|2010-01-01 00:00:00.000|Old|asked" }, Rows(form, "archiveListView"));
             }
         }

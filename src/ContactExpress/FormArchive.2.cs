@@ -235,7 +235,12 @@ namespace ContactExpress
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static void RemoveTabPage(object pages, object page) => ((TabControl.TabPageCollection)pages).Remove((TabPage)page);
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static void SetSelectedTabPage(object tabControl, object page) => ((TabControl)tabControl).SelectedTab = (TabPage)page;
+		internal static void SetSelectedTabPage(object tabControl, object page)
+		{
+			((TabControl)tabControl).SelectedTab = (TabPage)page;
+			// Mono leaves the page hidden when it was already selected after the pages before it were removed.
+			((Control)page).Visible = true;
+		}
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static object ConcatThreeStrings(object first, object second, object third) => string.Concat((string)first, (string)second, (string)third);
 		[MethodImpl(MethodImplOptions.NoInlining)]
