@@ -1,8 +1,8 @@
 /*
  * Context-menu handlers on archiveListView tick or untick each row's check box, either for every
  * row or only for highlighted rows. A menu-opening handler shows two items only while any row is
- * highlighted. A tab-change handler builds a ListViewExporter for the list that belongs to the
- * newly shown page, and Dispose releases the designer components.
+ * highlighted. The export button's handler (OnTabSelectedIndexChanged) builds a ListViewExporter
+ * for the list of the page in view, and Dispose releases the designer components.
  */
 namespace ContactExpress
 {
