@@ -9,10 +9,6 @@ using Configuration;
 using ContactExpress;
 using Xunit;
 
-// Mono's Windows Forms is not thread-safe: test classes that show forms and pump messages must
-// not run at the same time.
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
 namespace ContactExpress.Tests
 {
     public class MainWindowTests
