@@ -44,6 +44,8 @@ namespace AppResources
 
         // Search run state.
         public static bool IsConfigLoaded { get; set; }
+        /// <summary>Where the search engines answer (options.ini [SearchEngines] Host, e.g. http://127.0.0.1:8765).</summary>
+        public static string SearchHost { get; set; } = string.Empty;
         public static bool IsFirstRun { get; set; }
         public static object SelectedItem { get; set; }
         public static bool IsDirty { get; set; }
@@ -73,6 +75,9 @@ namespace AppResources
             Application.SetCompatibleTextRenderingDefault(false);
             Directory.CreateDirectory(Path.Combine(Application.StartupPath, "Portable_Data"));
             ChooseLanguage();
+            IniReader options = new IniReader(Application.StartupPath + @"\Portable_Data\options.ini");
+            SearchHost = options.ReadString("SearchEngines", "Host", string.Empty);
+            IsConfigLoaded = options.ReadString("SearchEngines", "ShowPanel", string.Empty) == "Yes";
             if (!IsServiceRunning && !ShowDemoWelcome())
                 return;
             PrimaryForm = new WordFilter();

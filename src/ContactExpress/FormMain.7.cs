@@ -423,7 +423,7 @@ namespace ContactExpress
             if (listViewEmail.Items.ContainsKey(item.Name))
                 return;
             listViewEmail.Items.Add(item);
-            Affiche_Compteur_Email(listViewEmail.Items.Count.ToString());
+            UpdateCounters();
         }
 
         /// <summary>
@@ -466,12 +466,24 @@ namespace ContactExpress
             if (searchEngine != null)
                 searchEngine.UpdateButtonStates(true);
             StopMoteurRecherche = true;
+            SetControlEnabled(startButton, true);
             UpdateControlStates();
         }
 
-        // PLACEHOLDER (web search run): opens FormConfiguration and starts a new AnalysisRequest.
+        /// <summary>
+        /// Starts a web search: the search set-up opens, and once it is saved a run starts with its
+        /// keywords, the category's domain ending and its geographic words.
+        /// </summary>
         private void RunSearch(object sender, EventArgs e)
         {
+            RunModalDialog(new FormConfiguration());
+            Configuration.WordFilter filter = (Configuration.WordFilter)LauncherHost.PrimaryForm;
+            if (!filter.IsInitialized)
+                return;
+            searchEngine = new ContactExtraction.AnalysisRequest(filter.ExcludedWords, filter.Source, filter.ReplacementWords, false, false);
+            StopMoteurRecherche = false;
+            SetControlEnabled(startButton, false);
+            UpdateControlStates();
         }
 
         // PLACEHOLDER (address-list jobs): whether an import may start now.

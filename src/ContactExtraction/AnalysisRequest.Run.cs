@@ -1,12 +1,19 @@
 /*
  * Members of the search run that no file holds: the keyword loading, the results-page address,
  * the results-page parsers, the contact rating, the three timer handlers and the text import.
- * PLACEHOLDERS: each body below only lets the class compile and run without effect; the web
- * search run job (and, for ExtractEmails with a list, the address-list import job) writes them.
+ * The results pages are read in each engine's layout: Bing links its results directly, Yahoo
+ * through redirect links carrying the target after RU=, Google through /url?q= links; each page
+ * repeats the query in its search box. The engines' addresses live under LauncherHost.SearchHost.
+ * PLACEHOLDER left: ExtractEmails with a list (the address-list import job writes it).
  */
 using System;
 using System.Collections.Specialized;
+using System.Text.RegularExpressions;
+using System.Threading;
+using System.Web;
+using AppResources;
 using ComponentOwl.BetterListView;
+using ContactExpress;
 
 namespace ContactExtraction
 {
@@ -15,71 +22,236 @@ namespace ContactExtraction
         // Links set aside by ProcessBingUrl/ProcessYahooUrl/ProcessUrls (same collection in all three).
         private StringCollection pendingUrls = new StringCollection();
 
-        // PLACEHOLDER (web search run): fills the query queues, allowList, UrlLines and domainList.
+        /// <summary>
+        /// One query per keyword (and per geographic word in strict mode), "number|keyword|place",
+        /// in each engine's queue and list box; the keywords also become the words the robots look
+        /// for in pages (allowList), in addresses (UrlLines, without spaces) and in domains
+        /// (domainList, spaces as hyphens).
+        /// </summary>
         private void LoadSearchKeywords()
         {
+            int number = 0;
+            StringCollection places = new StringCollection { string.Empty };
+            if (((Configuration.WordFilter)LauncherHost.PrimaryForm).IsStrict && blockList.Count > 0)
+                places = blockList;
+            foreach (string keyword in (StringCollection)inputKeys)
+            {
+                string word = keyword.Trim().ToLower();
+                allowList.Add(word);
+                AddString(UrlLines, word.Replace(" ", string.Empty));
+                AddString(domainList, word.Replace(' ', '-'));
+                foreach (string place in places)
+                {
+                    string entry = ++number + "|" + word + "|" + place;
+                    AddString(YahooResult, entry);
+                    AddString(GoogleResult, entry);
+                    AddString(BingResult, entry);
+                    if (LauncherHost.IsConfigLoaded)
+                    {
+                        FormMain form = (FormMain)LauncherHost.MainForm;
+                        AddItem(GetItems(form.listBox_Bing__Requette_Moteur), entry);
+                        AddItem(GetItems(form.listBox_Yahoo__Requette_Moteur), entry);
+                        AddItem(GetItems(form.listBox_Google__Requette_Moteur), entry);
+                    }
+                }
+            }
+            TotalSteps = number * 3;
         }
 
-        // PLACEHOLDER (web search run): the results-page address for engine, query and location.
+        /// <summary>
+        /// The engine's results-page address on SearchHost for the query and place, asking for
+        /// limit results.
+        /// </summary>
         private string BuildMessage(string engineKey, string query, string location)
         {
-            return string.Empty;
+            string words = Uri.EscapeDataString((query + " " + location).Trim());
+            if (StringEquals(engineKey, LookupString(16560)))
+                return LauncherHost.SearchHost + "/yahoo/search?n=" + limit + "&p=" + words;
+            if (StringEquals(engineKey, LookupString(16642)))
+                return LauncherHost.SearchHost + "/google/search?num=" + limit + "&q=" + words;
+            return LauncherHost.SearchHost + "/bing/search?count=" + limit + "&q=" + words;
         }
 
-        // PLACEHOLDER (web search run): Bing results-page links -> ProcessBingUrl.
+        private static string QueryOf(string page, string field)
+        {
+            return HttpUtility.HtmlDecode(Regex.Match(page, "name=\"" + field + "\" value=\"([^\"]*)\"").Groups[1].Value);
+        }
+
+        // Bing: the result titles link to the sites.
         private void ImportEntries(string page)
         {
+            foreach (Match link in Regex.Matches(page, "<h2><a href=\"(http[^\"]+)\""))
+                ProcessBingUrl(HttpUtility.HtmlDecode(link.Groups[1].Value), QueryOf(page, "q"));
         }
 
-        // PLACEHOLDER (web search run): Yahoo results-page links -> ProcessYahooUrl.
+        // Yahoo: the result links go through the engine, the site's address follows RU=.
         private void ImportEntriesFromText(string page)
         {
+            foreach (Match link in Regex.Matches(page, "/RU=([^/\"]+)/RK="))
+                ProcessYahooUrl((string)UrlDecodeText(link.Groups[1].Value), QueryOf(page, "p"));
         }
 
-        // PLACEHOLDER (web search run): Google results-page links -> ProcessUrls.
+        // Google: the result links are /url?q= links carrying the site's address.
         private void ExtractEmails(string page)
         {
+            foreach (Match link in Regex.Matches(page, "/url\\?q=([^&\"]+)"))
+                ProcessUrls((string)UrlDecodeText(link.Groups[1].Value), QueryOf(page, "q"));
         }
 
-        // PLACEHOLDER (web search run): e-mails in Yahoo results-page snippets.
         private void CleanDomainName(string page)
         {
+            QueueResultsPageEmails(page, (string)LookupString(16116));
         }
 
-        // PLACEHOLDER (web search run): e-mails in Google results-page snippets.
         private void ParseDomainName(string page)
         {
+            QueueResultsPageEmails(page, (string)LookupString(16130));
         }
 
-        // PLACEHOLDER (web search run): runs only when StopRequested is set.
+        /// <summary>
+        /// The addresses in a results page's snippets, each not seen before, go to QueueContactEmail
+        /// with the keyword (18234) and place (18240) marks of the text around it, in the field
+        /// layout QueueContactEmail reads: marks, five empty fields, the engine, a count of 0.
+        /// </summary>
+        private void QueueResultsPageEmails(string page, string engine)
+        {
+            page = HttpUtility.HtmlDecode(page).ToLower();
+            foreach (Match found in Regex.Matches(page, "[a-z0-9._%+-]+@[a-z0-9-]+(\\.[a-z0-9-]+)*\\.[a-z]{2,6}"))
+            {
+                string email = found.Value;
+                if (ContainsString(seenDomains, email))
+                    continue;
+                string context = page.Substring(Math.Max(0, found.Index - 300), Math.Min(page.Length, found.Index + email.Length + 300) - Math.Max(0, found.Index - 300));
+                string marks = string.Empty;
+                foreach (string word in allowList)
+                    if (context.Contains(word))
+                    {
+                        marks += LookupString(18234);
+                        break;
+                    }
+                foreach (string word in blockList)
+                    if (context.Contains(word))
+                    {
+                        marks += LookupString(18240);
+                        break;
+                    }
+                AddString(seenDomains, email);
+                QueueContactEmail(email, marks + "||||||" + engine + "|0", engine);
+            }
+        }
+
+        // Reached only when StopRequested is set, which nothing does.
         private void NormalizeAddress(string url)
         {
         }
 
-        // PLACEHOLDER (web search run): a link whose keyword hit is in the address only.
+        // A link whose keyword is in its path only: its site goes to the probable-address queue.
         private void AnalyzeUrl(string url)
         {
+            EnqueueUrl(new Uri(url).DnsSafeHost);
         }
 
-        // PLACEHOLDER (web search run): rates a contact, returns "status|detail".
+        /// <summary>
+        /// Rates a contact from its marks: a keyword in the address or the site's host is good
+        /// (22826), any other keyword mark is medium (18234), none leaves it unrated; in strict
+        /// mode a contact with no place mark at all is refused. The detail is the number of marks.
+        /// </summary>
         private string AnalyzeContact(string details, string email, string url, string allowCount, bool aGeo, bool ctxGeo, bool geoInAddress, bool tag19004, bool tag18996, bool f2Geo, bool bGeo, bool aKw, bool ctxKw, bool kwInAddress, bool tag18988, bool tag18980, bool f2Kw, bool bKw, string category, int geoCount)
         {
-            return "|";
+            int keywordMarks = 0, placeMarks = geoCount > 0 ? 1 : 0;
+            foreach (bool mark in new[] { aKw, ctxKw, kwInAddress, tag18988, tag18980, f2Kw, bKw })
+                keywordMarks += mark ? 1 : 0;
+            foreach (bool mark in new[] { aGeo, ctxGeo, geoInAddress, tag19004, tag18996, f2Geo, bGeo })
+                placeMarks += mark ? 1 : 0;
+            string status = string.Empty;
+            if (keywordMarks > 0)
+                status = (string)LookupString(18234);
+            if (kwInAddress || tag18980)
+                status = (string)LookupString(22826);
+            if (((Configuration.WordFilter)LauncherHost.PrimaryForm).IsStrict && placeMarks == 0)
+                status = "refused";
+            return status + "|" + (keywordMarks + placeMarks);
         }
 
-        // PLACEHOLDER (web search run): IntervalValue tick, 200 ms: starts the robots on free slots.
+        /// <summary>
+        /// Hands each free slot (statusFlags 0) a robot thread while result links wait, and shows
+        /// the slots busy (red) or free (green).
+        /// </summary>
         private void OnActivated(object sender, EventArgs e)
         {
+            ThreadStart[] robots = { ProcessSearchJob, CheckSearchEngines, RunSearchJob, ProcessQueue, ScanSearchResults, RunSearchScrape, InternetWebSearch, CheckRanking, CheckSearchRanking, ScanSearchEngines };
+            FormMain form = (FormMain)LauncherHost.MainForm;
+            for (int slot = 1; slot <= 10; slot++)
+            {
+                if (statusFlags[slot] == 0 && !IsBusy && bingUrls.Count + yahooUrls.Count + googleUrls.Count > 0)
+                {
+                    statusFlags[slot] = 1;
+                    Thread robot = new Thread(robots[slot - 1]);
+                    robot.IsBackground = true;
+                    SetThreadPriority(robot, ThreadPriority.BelowNormal);
+                    StartThread(robot);
+                }
+                if (LauncherHost.IsConfigLoaded)
+                    SetBackColor(new[] { null, form.panelRechercheEmail1, form.panelRechercheEmail2, form.panelRechercheEmail3, form.panelRechercheEmail4, form.panelRechercheEmail5, form.panelRechercheEmail6, form.panelRechercheEmail7, form.panelRechercheEmail8, form.panelRechercheEmail9, form.panelRechercheEmail10 }[slot], statusFlags[slot] == 0 ? GetGreenColor() : GetRedColor());
+            }
         }
 
-        // PLACEHOLDER (web search run): clearButton tick, 1 s: statistics, gauges, end of run.
+        /// <summary>
+        /// Once a second: elapsed time, addresses and sites per minute on the gauges, robots busy,
+        /// the engines' counters, progress of the queries; the run ends after pollDelay seconds
+        /// with no query, link, robot or queued address left.
+        /// </summary>
         private void OnSecondTick(object sender, EventArgs e)
         {
+            FormMain form = (FormMain)LauncherHost.MainForm;
+            ElapsedSpan = SubtractDates(GetNow(), StartTime);
+            int queries = (isActive ? GetCount(YahooResult) : 0) + (isSyncing ? GetCount(GoogleResult) : 0) + (isBusy ? GetCount(BingResult) : 0);
+            int links = bingUrls.Count + yahooUrls.Count + googleUrls.Count;
+            int busy = 0;
+            for (int slot = 1; slot <= 10; slot++)
+                busy += statusFlags[slot] == 0 ? 0 : 1;
+            int emails = GetElementCount(GetListViewItems(form.listViewEmail));
+            int sites = BingCount + FailureCount + GoogleCount - links;
+            double minutes = Math.Max(ElapsedSpan.TotalMinutes, 1.0 / 60);
+            EmailMinuteValue = ToInt16FromDouble(emails / minutes);
+            SiteMinuteValue = ToInt16FromDouble(sites / minutes);
+            BusyPercent = busy * 10;
+            CompletedSteps = TotalSteps - GetCount(YahooResult) - GetCount(GoogleResult) - GetCount(BingResult);
+            LauncherHost.Progress = TotalSteps == 0 ? 100.0 : CompletedSteps * 100.0 / TotalSteps;
+            SetGaugeValue(form.aGaugeEmailMinute, EmailMinuteValue);
+            SetGaugeValue(form.aGaugeSiteMinute, SiteMinuteValue);
+            UpdateEmailCounter(form, IntToText(emails));
+            SetText(form.labelBingNbr, IntToText(BingCount));
+            SetText(form.labelYahooNbr, IntToText(FailureCount));
+            SetText(form.labelGoogleNbr, IntToText(GoogleCount));
+            SetText(form.labelMotCleCompteurBing, IntToText(GetCount(YahooResult)));
+            SetText(form.labelMotCleCompteurYahoo, IntToText(GetCount(GoogleResult)));
+            SetText(form.labelMotCleCompteurGoogle, IntToText(GetCount(BingResult)));
+            SetText(form.label_Infos_Email_Site, form.Performance_Email + EmailMinuteValue);
+            SetText(form.label_Infos_Url, form.Performance_Site + SiteMinuteValue);
+            SetText(form.labelSearchProgress, form.SearchProgress + " " + (int)LauncherHost.Progress + " %");
+            SetText(form.labelEmailBusy, IntToText(BusyEmailCount));
+            SetText(form.labelTimerIntervalEmail, ElapsedSpan.ToString("hh\\:mm\\:ss"));
+            SetText(form.labelUrlNbrAnalyseCompteur, IntToText(sites));
+            RetryCount = queries + links + busy + GetCount(PendingBingResult) == 0 ? RetryCount + 1 : 0;
+            if (RetryCount >= pollDelay && !Completed)
+                UpdateButtonStates(false);
         }
 
-        // PLACEHOLDER (web search run): gotoButton tick, 400 ms: re-feeds PendingBingResult.
+        /// <summary>
+        /// Hands QueueContactEmail, one at a time while it is free, the addresses it queued while
+        /// busy (address, details and page joined by string 22748).
+        /// </summary>
         private void OnSendTimerTick(object sender, EventArgs e)
         {
+            BusyEmailCount = GetCount(PendingBingResult);
+            if (BusyEmailCount == 0 || hasChanges)
+                return;
+            string[] parts = (string[])SplitText(GetStringAt(PendingBingResult, 0), new string[] { (string)LookupString(22748) }, StringSplitOptions.None);
+            RemoveStringAt(PendingBingResult, 0);
+            if (LauncherHost.IsConfigLoaded)
+                RemoveItemAt(GetItems(((FormMain)LauncherHost.MainForm).listBoxEmailAttente), 0);
+            QueueContactEmail(parts[0], parts[1], parts[2]);
         }
 
         // PLACEHOLDER (address-list import): adds the addresses found in text to list, source named.

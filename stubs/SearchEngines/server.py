@@ -13,22 +13,23 @@ from http.server import BaseHTTPRequestHandler, ThreadingHTTPServer
 from urllib.parse import parse_qs, quote, unquote, urlparse
 
 SITES = {
-    'smith-and-sons': ('Smith and Sons, Leeds', 'Family plumbing firm in Leeds since 1982.',
-        'Smith and Sons is a plumber in Leeds for boilers, leaks and bathrooms. '
-        'Our plumber answers every call within the hour. Write to info@smithandsons-leeds.com for a quote.'),
-    'northern-pipes': ('Northern Pipes', 'Emergency plumbing across Manchester.',
-        'Northern Pipes sends an emergency plumber anywhere in Manchester, day and night. '
-        'Book a plumber at bookings@northernpipes.net or write to office@northernpipes.net.'),
+    'smith-and-sons': ('Smith and Sons, Leeds', 'Family plumbing firm at 1456 Kirkstall Road, Leeds.',
+        'Smith and Sons is a plumber in Leeds for boilers, leaks and bathrooms, at 1456 Kirkstall Road. '
+        'Our plumber answers every call within the hour. Write to info@smithandsons-leeds.com or call at 1456 Kirkstall Road.'),
+    'northern-pipes': ('Northern Pipes', 'Emergency plumbing across Manchester, tel. 0161 496 5461.',
+        'Northern Pipes sends an emergency plumber anywhere in Manchester, day and night: 0161 496 5461. '
+        'Book a plumber on 0161 496 5461 or at bookings@northernpipes.net.'),
     'hill-roofing': ('Hill Roofing', 'Roof repairs in Leeds.',
-        'Hill Roofing is a roofer in Leeds. Slates, gutters and flat roofs. Use the form on this page to reach us.'),
+        'Hill Roofing is a roofer in Leeds, unit 6145 of the Kirkstall trading estate. Slates, gutters and flat '
+        'roofs. Use the form on this page to reach us.'),
     'oak-bakery': ('Oak Bakery, York', 'Bread and cakes baked every morning in York.',
         'The Oak Bakery in York bakes sourdough and cakes. Ask the baker on site from 5 am: hello@oakbakery.com'),
     'trades-directory': ('Trades directory of Yorkshire', 'Find a plumber, a roofer or a baker near you.',
-        'Listed this month: a plumber in Leeds, a roofer in Manchester and a baker in York. '
-        'Add your firm: listings@tradesdirectory.com'),
+        'Listed this month: a plumber at 1456 Kirkstall Road, a roofer in unit 6145 and a baker in York, '
+        '0161 496 5461 for Manchester. Add your firm: listings@tradesdirectory.com'),
     'city-roof-repairs': ('City Roof Repairs', 'Roofer for Manchester homes and shops.',
         'City Roof Repairs is a roofer in Manchester with twenty years on the job. '
-        'Careers: jobs@cityroofrepairs.com, quotes: quotes@cityroofrepairs.com.'),
+        'Careers: jobs@cityroofrepairs.com. Quotes under ref 5461 from quotes@cityroofrepairs.com.'),
 }
 
 def words(text):
@@ -42,7 +43,7 @@ def search(query, count):
         page = words(title + ' ' + desc + ' ' + body)
         hits = asked.intersection(page)
         if hits:
-            snippet = ' '.join(s for s in re.split(r'(?<=\.) ', body) if asked.intersection(words(s)))
+            snippet = ' '.join(s for s in re.split(r'(?<=\.) (?=[A-Z])', body) if asked.intersection(words(s)))
             found.append((-len(hits), -sum(page.count(w) for w in hits), name, title, snippet))
     return sorted(found)[:count]
 
