@@ -23,8 +23,13 @@ namespace ContactExpress.Tests
             LauncherHost.MainForm = form;
             bool shown = false;
             form.Shown += (s, e) => shown = true;
+            // The demo opens the search set-up when the window shows; it is closed unsaved.
+            var closer = new Timer { Interval = 200 };
+            closer.Tick += delegate { foreach (Form f in Application.OpenForms.Cast<Form>().ToArray()) if (f is FormConfiguration) f.Close(); };
+            closer.Start();
             form.Show();
             Pump(() => shown);
+            closer.Stop();
             return form;
         }
 

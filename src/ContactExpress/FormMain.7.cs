@@ -423,7 +423,7 @@ namespace ContactExpress
             if (listViewEmail.Items.ContainsKey(item.Name))
                 return;
             listViewEmail.Items.Add(item);
-            UpdateCounters();
+            Affiche_Compteur_Email(listViewEmail.Items.Count.ToString());
         }
 
         /// <summary>
@@ -467,6 +467,7 @@ namespace ContactExpress
                 searchEngine.UpdateButtonStates(true);
             StopMoteurRecherche = true;
             SetControlEnabled(startButton, true);
+            UpdateCounters();
             UpdateControlStates();
         }
 
