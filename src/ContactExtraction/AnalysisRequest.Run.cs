@@ -121,7 +121,8 @@ namespace ContactExtraction
                 string email = found.Value;
                 if (ContainsString(seenDomains, email))
                     continue;
-                string context = page.Substring(Math.Max(0, found.Index - 300), Math.Min(page.Length, found.Index + email.Length + 300) - Math.Max(0, found.Index - 300));
+                int from = Math.Max(0, found.Index - 300);
+                string context = page.Substring(from, Math.Min(page.Length, found.Index + email.Length + 300) - from);
                 string marks = string.Empty;
                 foreach (string word in allowList)
                     if (context.Contains(word))
