@@ -64,9 +64,8 @@ namespace ContactExpress
             // string.
             searchEngine = new AnalysisRequest(new System.Collections.Specialized.StringCollection(), string.Empty, new System.Collections.Specialized.StringCollection(), true, false);
             StartListViewUpdate(listViewEmail);
-            // The text comes from path, while the name passed as the source is importFileDialog's
-            // file name.
-            searchEngine.ExtractEmails((string)GetControlText(textBox), ref listViewEmail, (string)GetFileName(importFileDialog));
+            // The source is the file the text comes from.
+            searchEngine.ExtractEmails((string)GetControlText(textBox), ref listViewEmail, path);
             EndListUpdate(listViewEmail);
 
             int count = GetListViewItemCount(GetListViewItems(listViewEmail));
@@ -142,7 +141,9 @@ namespace ContactExpress
                 SetControlText(this, LauncherHost.AppTitle);
                 SetControlText(buttonStop, ReadStoredValue(LookupByIndex(42024)));
                 SetControlEnabled(buttonStop, false);
-                files = new string[((Array)GetFilesInDirectory(GetSelectedFolderPath(folderDialog), LookupByIndex(42054), searchOption)).Length];
+                // The folder is listed once, inside the try, so a listing error (such as a
+                // subfolder that cannot be read) ends in the nothing-found message.
+                files = new string[0];
                 try
                 {
                     files = (string[])GetFilesInDirectory(GetSelectedFolderPath(folderDialog), LookupByIndex(42054), searchOption);
@@ -163,7 +164,6 @@ namespace ContactExpress
                     SetControlEnabled(menuStrip, true);
                     SetControlText(buttonStop, ReadStoredValue(LookupByIndex(41002)));
                     SetControlEnabled(buttonStop, true);
-                    SetControlEnabled(buttonStop, false);
                     return;
                 }
 
@@ -285,6 +285,82 @@ namespace ContactExpress
             // confirmed again.
             SetTimerEnabled(autoRefreshTimer, false);
             LoadEmailsFromFile((string)GetFileName(openFileDialog));
+        }
+
+        // Reads back a list in any of the three layouts the save writes (records end with string
+        // 14796): six fields joined by string 22748 (address, the four cells the filter reads,
+        // checked state), address and site joined by string 442, or the address alone.
+        internal void LoadEmailsFromFile(string path)
+        {
+            StartListViewUpdate(listViewEmail);
+            foreach (string line in ((string)ReadFileText(path)).Split(new string[] { LookupByIndex(14796) }, StringSplitOptions.RemoveEmptyEntries))
+            {
+                string[] fields = line.Split(new string[] { LookupByIndex(22748) }, StringSplitOptions.None);
+                bool ownLayout = fields.Length == 6;
+                if (!ownLayout)
+                    fields = line.Split(new string[] { LookupByIndex(442) }, StringSplitOptions.None);
+                if (listViewEmail.Items.ContainsKey(fields[0]))
+                    continue;
+                BetterListViewItem item = new BetterListViewItem();
+                item.Text = fields[0];
+                item.Name = fields[0];
+                for (int index = 1; index < 5; index++)
+                    item.SubItems.Add(index < fields.Length ? fields[index] : string.Empty);
+                item.Checked = ownLayout && fields[5] == bool.TrueString;
+                listViewEmail.Items.Add(item);
+            }
+            EndListUpdate(listViewEmail);
+            SetControlVisible(listPanel, true);
+            SetControlHeight(listViewEmail, GetControlHeight(bottomPanel2) - GetControlHeight(listPanel));
+            SetControlTop(listViewEmail, scrollOffset + GetControlHeight(listPanel));
+            UpdateCounters();
+            UpdateControlStates();
+            if (GetListViewItemCount(GetListViewItems(listViewEmail)) > 0)
+            {
+                SetToolStripItemVisible(exportMenuItem, true);
+                SetToolStripItemVisible(importMenuItem2, true);
+                SetToolStripItemVisible(menuItemSave, true);
+            }
+        }
+
+        // Saves the list as the browser window's writer does: licensed only, same dialog filter,
+        // layout chosen by the filter index.
+        private void OnSaveMenuClick(object sender, EventArgs e)
+        {
+            if (!LauncherHost.IsServiceRunning)
+            {
+                InitializeApplication();
+                return;
+            }
+            SetDialogFilter(saveFileDialog, JoinFourStrings(LauncherHost.AppTitle, LookupByIndex(39238), ReadStoredValue(LookupByIndex(39312)), LookupByIndex(39324)));
+            saveFileDialog.FilterIndex = 1;
+            SetDialogFileName(saveFileDialog, string.Empty);
+            if (ShowCommonDialog(saveFileDialog) == DialogResult.OK)
+                SaveEmailsToFile((string)GetFileName(saveFileDialog), saveFileDialog.FilterIndex);
+        }
+
+        internal void SaveEmailsToFile(string path, int layout)
+        {
+            string text = string.Empty;
+            string separator = LookupByIndex(22748);
+            foreach (BetterListViewItem item in listViewEmail.Items)
+            {
+                if (layout == 2)
+                    text += item.Text + LookupByIndex(442) + item.SubItems[1].Text + LookupByIndex(14796);
+                else if (layout == 3)
+                    text += item.Text + LookupByIndex(14796);
+                else
+                    text += item.Text + separator + item.SubItems[1].Text + separator + item.SubItems[2].Text + separator + item.SubItems[3].Text + separator + item.SubItems[4].Text + separator + item.Checked.ToString() + LookupByIndex(14796);
+            }
+            if (text.Length > 0)
+                File.WriteAllText(path, text);
+        }
+
+        private void OnClearMenuClick(object sender, EventArgs e)
+        {
+            listViewEmail.Items.Clear();
+            UpdateCounters();
+            UpdateControlStates();
         }
     }
 }

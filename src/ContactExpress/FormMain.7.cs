@@ -392,7 +392,8 @@ namespace ContactExpress
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void SetDialogFilter(object dialog, object filter)
         {
-            ((FileDialog)dialog).Filter = (string)filter;
+            // A filter text that is not "description|pattern" leaves the dialog without filter
+            try { ((FileDialog)dialog).Filter = (string)filter; } catch (ArgumentException) { }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -474,15 +475,10 @@ namespace ContactExpress
         {
         }
 
-        // PLACEHOLDER (address-list jobs): whether an import may start now.
+        // Whether an import may start now: nothing in the code vetoes one.
         private bool PrepareSearch()
         {
             return true;
-        }
-
-        // PLACEHOLDER (address-list jobs): reads a saved list in the three layouts FormNavigateur writes.
-        private void LoadEmailsFromFile(string path)
-        {
         }
 
         // PLACEHOLDER (demo joins): what Open does in the demo.

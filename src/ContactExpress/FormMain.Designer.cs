@@ -133,6 +133,8 @@ namespace ContactExpress
             EditMenuItem.Click += ImportEmailsToList;
             stopMenuItem.Click += buttonStop_Click;
             menuDocuments.Click += OpenHelp;
+            menuItemSave.Click += OnSaveMenuClick;
+            clearMenuItem.Click += OnClearMenuClick;
             statusStrip.Name = "statusStrip";
 
             // Result list, and the panel of buttons that opens above it after an import

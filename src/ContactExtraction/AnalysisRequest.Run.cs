@@ -82,9 +82,26 @@ namespace ContactExtraction
         {
         }
 
-        // PLACEHOLDER (address-list import): adds the addresses found in text to list, source named.
+        // Adds a row for each address found in text that the list does not hold yet: the address
+        // as text and name, the source as first sub-item, and the three note and status cells
+        // that the list filter reads, empty.
         public void ExtractEmails(string text, ref BetterListView list, string source)
         {
+            System.Text.RegularExpressions.Regex pattern = new System.Text.RegularExpressions.Regex(@"[A-Z0-9._%+-]+@[A-Z0-9-]+(\.[A-Z0-9-]+)*\.[A-Z]{2,}", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
+            foreach (System.Text.RegularExpressions.Match match in pattern.Matches(text))
+            {
+                string email = match.Value.ToLower();
+                if (ContainsItemKey(GetListViewItems(list), email))
+                    continue;
+                BetterListViewItem item = new BetterListViewItem();
+                SetItemText(item, email);
+                SetElementName(item, email);
+                AddSubItem(GetSubItems(item), source);
+                AddSubItem(GetSubItems(item), string.Empty);
+                AddSubItem(GetSubItems(item), string.Empty);
+                AddSubItem(GetSubItems(item), string.Empty);
+                list.Items.Add(item);
+            }
         }
     }
 }

@@ -117,6 +117,8 @@ namespace ComponentOwl.BetterListView
 
         public void Insert(int index, T item) { list.Insert(index, item); }
 
+        public void Clear() { list.Clear(); }
+
         public bool ContainsKey(string key)
         {
             for (int i = 0; i < list.Count; i++)
