@@ -31,17 +31,14 @@ namespace ContactExpress
 
             listViewEmail.BeginUpdate();
 
-            // The query is lowercased and trimmed, but item text is not, so Contains is
-            // case-sensitive against the rows: "Ab " becomes "ab", which matches "ab@x" but not
-            // "AB@x".
+            // The query is lowercased and trimmed, and so is the row text it is compared with.
             string searchText = searchTextBox.Text.ToLower().Trim();
             bool searchActive = false;
             int matchCount = 0;
 
-            // A search counts only when the box is not showing its dim-coloured placeholder. The
-            // length is tested before trimming, so a box holding only spaces yields an empty
-            // query, and Contains("") is true for every row.
-            if (searchTextBox.TextLength > 0 && searchTextBox.ForeColor != GetGrayColor())
+            // A search counts only when the box is not showing its dim-coloured placeholder and
+            // the trimmed query is not empty (Contains("") would match every row).
+            if (searchText.Length > 0 && searchTextBox.ForeColor != GetGrayColor())
             {
                 searchActive = true;
                 statusLabel.Visible = true;
@@ -68,7 +65,7 @@ namespace ContactExpress
 
                 // The first column and SubItems[1] are searched; the rules below also read
                 // SubItems[2] to [4], so every row needs at least five columns.
-                if (searchActive && (item.Text.Contains(searchText) || item.SubItems[1].Text.Contains(searchText)))
+                if (searchActive && (item.Text.ToLower().Contains(searchText) || item.SubItems[1].Text.ToLower().Contains(searchText)))
                 {
                     item.Checked = true;
                     // Tagging the row keeps it checked on later runs, even after the search box is
