@@ -76,6 +76,7 @@ namespace AppResources
             if (!IsServiceRunning && !ShowDemoWelcome())
                 return;
             PrimaryForm = new WordFilter();
+            SplashForm = new MouseAutomation.MouseAutomationForm();
             IsConnected = true;
             FormMain main = new FormMain();
             MainForm = main;
