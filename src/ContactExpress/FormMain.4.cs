@@ -310,6 +310,7 @@ namespace ContactExpress
                 listViewEmail.Items.Add(item);
             }
             EndListUpdate(listViewEmail);
+            StopMoteurRecherche = true;
             SetControlVisible(listPanel, true);
             SetControlHeight(listViewEmail, GetControlHeight(bottomPanel2) - GetControlHeight(listPanel));
             SetControlTop(listViewEmail, scrollOffset + GetControlHeight(listPanel));

@@ -22,8 +22,11 @@ namespace ContactExpress
         private void ImportEmailsToList(object e, EventArgs o)
         {
             EMail_Ajout_Manuel.Clear();
-            // ShowDialog blocks, so the collection is read only after the dialog closes.
-            new FormAjoutEmail().ShowDialog();
+            // ShowDialog blocks, so the collection is read only after the dialog closes. The
+            // dialog is disposed then: left to the finalizer, its WebBrowser breaks the next one
+            // created under Mono.
+            using (FormAjoutEmail form = new FormAjoutEmail())
+                form.ShowDialog();
             menuStrip.Enabled = false;
             // With nothing entered, menuStrip is re-enabled and the list is left untouched.
             if (EMail_Ajout_Manuel.Count == 0)
