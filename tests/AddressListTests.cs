@@ -33,30 +33,35 @@ namespace ContactExpress.Tests
             typeof(FormMain).GetMethods(BindingFlags.Instance | BindingFlags.NonPublic)
                 .Single(m => m.Name == name && m.GetParameters().Length == args.Length).Invoke(form, args);
 
-        // Runs action while a timer answers each modal window it opens (its accept button, or
-        // answer when given) and returns the windows' captions.
+        // Runs action while a timer answers each modal window it opens (answer, when given, then
+        // its accept button) and returns the windows' captions. The answer is posted, so that
+        // a window it opens in turn gets its own timer tick.
         private static List<string> Answering(Action action, Action<Form> answer = null)
         {
-            var captions = new List<string>();
+            var answered = new List<Form>();
             using (var timer = new Timer { Interval = 300 })
             {
                 timer.Tick += (s, e) =>
                 {
-                    Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal);
-                    if (dialog == null)
+                    Form dialog = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal);
+                    if (dialog == null || answered.Contains(dialog))
                         return;
-                    captions.Add(dialog.Text);
-                    if (answer != null)
-                        answer(dialog);
-                    else if (dialog.AcceptButton != null)
-                        dialog.AcceptButton.PerformClick();
-                    else
-                        dialog.Close();
+                    answered.Add(dialog);
+                    dialog.BeginInvoke(new Action(() =>
+                    {
+                        answer?.Invoke(dialog);
+                        if (!dialog.Visible)
+                            return;
+                        if (dialog.AcceptButton != null)
+                            dialog.AcceptButton.PerformClick();
+                        else
+                            dialog.Close();
+                    }));
                 };
                 timer.Start();
                 action();
             }
-            return captions;
+            return answered.Select(f => f.Text).ToList();
         }
 
         private static string TempFolder()
@@ -188,6 +193,31 @@ namespace ContactExpress.Tests
                 Assert.True(((ToolStripItem)Field(form, "clearMenuItem")).Enabled);
             }
         }
+
+        [Fact]
+        public void ExportWritesTheHeaderAndEveryRow()
+        {
+            string file = Path.Combine(TempFolder(), "list.txt");
+            using (FormMain form = NewMainWindow())
+            {
+                AddRow(form, "anna@example.org", "example.org", "", "42000", "22826");
+                // The save dialog gets the file name, then the exporter's message is closed.
+                List<string> dialogs = Answering(() => Call(form, "OnExportMenuClick", form, EventArgs.Empty), dialog =>
+                {
+                    foreach (ComboBox name in Descendants(dialog).OfType<ComboBox>().Where(c => c.DropDownStyle == ComboBoxStyle.DropDown))
+                        name.Text = file;
+                });
+
+                Assert.Equal(LauncherHost.AppTitle, dialogs.Last());
+                // A header line, then the row: each cell ends with string 442, the separator.
+                string[] lines = File.ReadAllLines(file);
+                Assert.Equal(2, lines.Length);
+                Assert.Equal("anna@example.org442example.org44244242000442" + "22826442", lines[1]);
+            }
+        }
+
+        private static IEnumerable<Control> Descendants(Control parent) =>
+            parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(Descendants(c)));
 
         [Fact]
         public void ASavedListOpensAgainInEachLayoutAndClearEmptiesIt()

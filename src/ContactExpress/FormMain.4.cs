@@ -357,6 +357,12 @@ namespace ContactExpress
                 File.WriteAllText(path, text);
         }
 
+        // Exports the whole list with the program's exporter, which has no demo check.
+        private void OnExportMenuClick(object sender, EventArgs e)
+        {
+            new ListViewExport.ListViewExporter(listViewEmail, false);
+        }
+
         private void OnClearMenuClick(object sender, EventArgs e)
         {
             listViewEmail.Items.Clear();

@@ -135,6 +135,7 @@ namespace ContactExpress
             menuDocuments.Click += OpenHelp;
             menuItemSave.Click += OnSaveMenuClick;
             clearMenuItem.Click += OnClearMenuClick;
+            exportMenuItem.Click += OnExportMenuClick;
             aboutMenuItem.Click += OnAboutClick;
             statusStrip.Name = "statusStrip";
 
