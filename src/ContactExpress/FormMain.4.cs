@@ -325,7 +325,8 @@ namespace ContactExpress
         }
 
         // Saves the list as the browser window's writer does: licensed only, same dialog filter,
-        // layout chosen by the filter index.
+        // layout chosen by the filter index; the own layout carries the three cells the filter
+        // reads where that writer, whose list has no such cells, writes them empty.
         private void OnSaveMenuClick(object sender, EventArgs e)
         {
             if (!LauncherHost.IsServiceRunning)
