@@ -133,6 +133,9 @@ namespace ContactExpress
             EditMenuItem.Click += ImportEmailsToList;
             stopMenuItem.Click += buttonStop_Click;
             menuDocuments.Click += OpenHelp;
+            menuItemSave.Click += OnSaveMenuClick;
+            clearMenuItem.Click += OnClearMenuClick;
+            exportMenuItem.Click += OnExportMenuClick;
             aboutMenuItem.Click += OnAboutClick;
             statusStrip.Name = "statusStrip";
 
