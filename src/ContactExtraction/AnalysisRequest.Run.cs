@@ -4,7 +4,6 @@
  * The results pages are read in each engine's layout: Bing links its results directly, Yahoo
  * through redirect links carrying the target after RU=, Google through /url?q= links; each page
  * repeats the query in its search box. The engines' addresses live under LauncherHost.SearchHost.
- * PLACEHOLDER left: ExtractEmails with a list (the address-list import job writes it).
  */
 using System;
 using System.Collections.Specialized;
