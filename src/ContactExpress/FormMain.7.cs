@@ -501,11 +501,6 @@ namespace ContactExpress
             LauncherHost.ShowAboutBox();
         }
 
-        private void OnAboutClick(object sender, EventArgs e)
-        {
-            LauncherHost.ShowAboutBox();
-        }
-
         // Nothing in the program shows what the demo's clean-up on closing or the licensed
         // start-up's housekeeping did, so these three do nothing.
         private void ClearStoredState()

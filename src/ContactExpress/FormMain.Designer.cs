@@ -136,7 +136,7 @@ namespace ContactExpress
             menuItemSave.Click += OnSaveMenuClick;
             clearMenuItem.Click += OnClearMenuClick;
             exportMenuItem.Click += OnExportMenuClick;
-            aboutMenuItem.Click += OnAboutClick;
+            aboutMenuItem.Click += (s, e) => AppResources.LauncherHost.ShowAboutBox();
             statusStrip.Name = "statusStrip";
 
             // Result list, and the panel of buttons that opens above it after an import
