@@ -98,6 +98,7 @@ namespace ContactExpress.Tests
                 Assert.Equal("2", ((Label)Field(form, "labelListViewEmail")).Text);
                 Assert.True(((ToolStripItem)Field(form, "menuItemSave")).Available);
                 Assert.True(form.buttonStop.Enabled);
+                Assert.True(((Button)Field(form, "buttonBrowse")).Enabled);
             }
         }
 

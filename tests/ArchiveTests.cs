@@ -46,15 +46,33 @@ namespace ContactExpress.Tests
             Field<ListView>(form, list).Items.Cast<ListViewItem>().Select(item => string.Join("|", item.SubItems.Cast<ListViewItem.ListViewSubItem>().Select(s => s.Text))).ToArray();
 
         [Fact]
-        public void DemoArchiveShowsTheMailsOfItsFixedDayOnly()
+        public void TheViewMenuOpensTheDemoArchiveWithTheMailsOfItsFixedDayOnly()
         {
             NewDatabase();
-            using (var form = Open(false))
+            AppResources.LauncherHost.PrimaryForm = new Configuration.WordFilter();
+            string[] sent = null, failed = null;
+            int tabs = 0;
+            using (var main = new FormMain())
+            using (var timer = new Timer { Interval = 300 })
             {
-                Assert.Equal(new[] { "2015-04-04 08:00:00.000|first@a.org|News|me@a.org|127.0.0.1|sent" }, Rows(form, "contactList"));
-                Assert.Equal(new[] { "2015-04-04 20:00:00.000|refused@a.org|News|me@a.org|127.0.0.1|failed|550 no such user" }, Rows(form, "archivedList"));
-                Assert.Equal(3, Field<TabControl>(form, "mainTabControl").TabPages.Count);
+                // Reads the archive window that the menu opens, then closes it.
+                timer.Tick += (s, e) =>
+                {
+                    FormArchive form = Application.OpenForms.OfType<FormArchive>().FirstOrDefault();
+                    if (form == null)
+                        return;
+                    timer.Stop();
+                    sent = Rows(form, "contactList");
+                    failed = Rows(form, "archivedList");
+                    tabs = Field<TabControl>(form, "mainTabControl").TabPages.Count;
+                    form.Close();
+                };
+                timer.Start();
+                Field<ToolStripMenuItem>(main, "mailLogMenuItem").PerformClick();
             }
+            Assert.Equal(new[] { "2015-04-04 08:00:00.000|first@a.org|News|me@a.org|127.0.0.1|sent" }, sent);
+            Assert.Equal(new[] { "2015-04-04 20:00:00.000|refused@a.org|News|me@a.org|127.0.0.1|failed|550 no such user" }, failed);
+            Assert.Equal(3, tabs);
         }
 
         [Fact]

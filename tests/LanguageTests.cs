@@ -1,4 +1,7 @@
+using System;
 using System.IO;
+using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using AppResources;
 using ContactExpress;
@@ -21,6 +24,34 @@ namespace ContactExpress.Tests
             Assert.Equal("German", options.ReadString("Selected"));
             Assert.Equal("Yes", options.ReadString("DoNotAskLanguage"));
             Assert.EndsWith("language_german.ini", LauncherHost.SettingsReader.Filename);
+        }
+
+        [Fact]
+        public void TheLanguageMenuAsksAgainAndStoresTheNewChoice()
+        {
+            Directory.CreateDirectory(Path.Combine(Application.StartupPath, "Portable_Data"));
+            LauncherHost.CurrentPage = "German";
+            LauncherHost.PrimaryForm = new Configuration.WordFilter();
+            using (var main = new FormMain())
+            using (var timer = new Timer { Interval = 200 })
+            {
+                // The English flag is clicked in the language window that the menu opens.
+                timer.Tick += (s, e) =>
+                {
+                    FormLanguage asked = Application.OpenForms.OfType<FormLanguage>().FirstOrDefault();
+                    if (asked == null)
+                        return;
+                    timer.Stop();
+                    PictureBox flag = asked.Controls.OfType<PictureBox>().Single(p => (string)p.Tag == "English");
+                    typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(flag, new object[] { EventArgs.Empty });
+                };
+                timer.Start();
+                ((ToolStripMenuItem)typeof(FormMain).GetField("languageMenuItem", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(main)).PerformClick();
+            }
+
+            var options = new IniReader(Path.Combine(Application.StartupPath, "Portable_Data", "options.ini")) { Section = "Languages" };
+            Assert.Equal("English", options.ReadString("Selected"));
+            Assert.EndsWith("language_default.ini", LauncherHost.SettingsReader.Filename);
         }
 
         [Fact]
@@ -51,7 +82,6 @@ namespace ContactExpress.Tests
         {
             LauncherHost.SettingsReader = new IniReader(Path.GetTempFileName());
             Assert.Equal("Choose Language", LauncherHost.ReadIniEntry("Choose Language"));
-            Assert.Equal(string.Empty, LauncherHost.ReadIniValue("Section", "Key"));
         }
     }
 }

@@ -56,6 +56,8 @@ namespace ContactExpress.Tests
                 Assert.False(LauncherHost.IsServiceRunning);
                 Assert.True(form.timerDemonstration.Enabled);
                 Assert.Equal(LauncherHost.GetStatusText(), LauncherHost.Footer);
+                // Without a language file, a caption read through (form name, key) shows its key.
+                Assert.Equal("40850", ((ToolStripItem)typeof(FormMain).GetField("menuView", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(form)).Text);
             }
             finally
             {

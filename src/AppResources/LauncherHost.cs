@@ -124,7 +124,8 @@ namespace AppResources
 
         public static object ReadIniValue(object section, object key)
         {
-            return SettingsReader == null ? string.Empty : SettingsReader.ReadString((string)section, (string)key, string.Empty);
+            string text = SettingsReader == null ? string.Empty : SettingsReader.ReadString((string)section, (string)key, string.Empty);
+            return text.Length == 0 ? key : text;
         }
 
         public static object ReadIniEntry(object key)

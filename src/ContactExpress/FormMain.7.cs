@@ -11,6 +11,7 @@ using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 using AppResources;
 using ComponentOwl.BetterListView;
+using Org.Mentalis.Files;
 using Timer = System.Windows.Forms.Timer;
 
 namespace ContactExpress
@@ -448,11 +449,12 @@ namespace ContactExpress
         }
 
         /// <summary>
-        /// The list's buttons work only on rows and only while no search or load runs.
+        /// The list's buttons work only on rows and only while no web search runs.
         /// </summary>
         private void UpdateControlStates()
         {
-            bool enabled = StopMoteurRecherche && listViewEmail.Items.Count > 0;
+            // The start button is off only while a web search runs (RunSearch, buttonStop_Click).
+            bool enabled = startButton.Enabled && listViewEmail.Items.Count > 0;
             buttonPause.Enabled = enabled;
             buttonBrowse.Enabled = enabled;
             buttonOptions.Enabled = enabled;
@@ -478,7 +480,8 @@ namespace ContactExpress
         /// </summary>
         private void RunSearch(object sender, EventArgs e)
         {
-            RunModalDialog(new FormConfiguration());
+            using (FormConfiguration setup = new FormConfiguration())
+                RunModalDialog(setup);
             Configuration.WordFilter filter = (Configuration.WordFilter)LauncherHost.PrimaryForm;
             if (!filter.IsInitialized)
                 return;
@@ -486,6 +489,18 @@ namespace ContactExpress
             StopMoteurRecherche = false;
             SetControlEnabled(startButton, false);
             UpdateControlStates();
+        }
+
+        /// <summary>
+        /// Asks for the language again (with the stored "do not ask" state) and re-captions the
+        /// window in it.
+        /// </summary>
+        private void OnLanguageMenuClick(object sender, EventArgs e)
+        {
+            IniReader options = new IniReader(Application.StartupPath + @"\Portable_Data\options.ini");
+            using (FormLanguage form = new FormLanguage(options.ReadString("Languages", "DoNotAskLanguage", string.Empty) == "Yes"))
+                form.ShowDialog();
+            ApplyLocalizedText();
         }
 
         // Whether an import may start now: nothing in the code vetoes one.

@@ -22,6 +22,9 @@ namespace ContactExpress
             parent.Controls.Add(child);
         }
 
+        private ToolStripMenuItem mailLogMenuItem;
+        private ToolStripMenuItem blackListMenuItem;
+
         private void InitializeComponent()
         {
             components = new Container();
@@ -68,6 +71,8 @@ namespace ContactExpress
             menuLog = new ToolStripMenuItem();
             debugSeparator = new ToolStripSeparator();
             debugMenuItem = new ToolStripMenuItem();
+            mailLogMenuItem = new ToolStripMenuItem();
+            blackListMenuItem = new ToolStripMenuItem();
             menuTools = new ToolStripMenuItem();
             menuSettings = new ToolStripMenuItem();
             languageMenuItem = new ToolStripMenuItem();
@@ -113,7 +118,7 @@ namespace ContactExpress
             // Menu
             fileMenuItem.DropDownItems.AddRange(new ToolStripItem[] { openMenuItem, importMenuItem, FirstMenuItem, SecondMenuItem, FirstSeparator, menuItemSave, exportMenuItem, importMenuItem2, exportSeparator, exportAllMenuItem, SecondSeparator, exitMenuItem });
             menuEdit.DropDownItems.AddRange(new ToolStripItem[] { EditMenuItem, clearMenuItem, filterSeparator, filterMenuItem, arrangeSeparator, arrangeMenuItem, ThirdMenuItem });
-            menuView.DropDownItems.AddRange(new ToolStripItem[] { menuLog, debugSeparator, debugMenuItem });
+            menuView.DropDownItems.AddRange(new ToolStripItem[] { menuLog, debugSeparator, debugMenuItem, mailLogMenuItem, blackListMenuItem });
             menuTools.DropDownItems.AddRange(new ToolStripItem[] { menuSettings, languageMenuItem, menuTheme, stopSeparator, stopMenuItem });
             menuWindow.DropDownItems.AddRange(new ToolStripItem[] { editMenuItem, windowSeparator });
             helpMenuItem.DropDownItems.AddRange(new ToolStripItem[] { menuDocuments, helpSeparator, menuUpdates, licenseSeparator, licenseMenuItem, aboutMenuItem });
@@ -137,6 +142,12 @@ namespace ContactExpress
             clearMenuItem.Click += OnClearMenuClick;
             exportMenuItem.Click += OnExportMenuClick;
             aboutMenuItem.Click += (s, e) => AppResources.LauncherHost.ShowAboutBox();
+            languageMenuItem.Click += OnLanguageMenuClick;
+            // The archive window in its two modes, captioned with the title it gives itself.
+            mailLogMenuItem.Text = ReadStoredValue(LookupByIndex(25454));
+            mailLogMenuItem.Click += (s, e) => { using (FormArchive archive = new FormArchive(false)) RunModalDialog(archive); };
+            blackListMenuItem.Text = ReadStoredValue(LookupByIndex(25446));
+            blackListMenuItem.Click += (s, e) => { using (FormArchive archive = new FormArchive(true)) RunModalDialog(archive); };
             statusStrip.Name = "statusStrip";
 
             // Result list, and the panel of buttons that opens above it after an import
@@ -148,7 +159,7 @@ namespace ContactExpress
             SetPanelBorderStyle(listPanel, BorderStyle.FixedSingle);
             Place(listPanel, buttonPause = new Button(), "buttonPause", 6, 6, 150, 27);
             Place(listPanel, buttonBrowse = new Button(), "buttonBrowse", 162, 6, 150, 27);
-            buttonBrowse.Click += (s, e) => RunModalDialog(new FormNavigateur());
+            buttonBrowse.Click += (s, e) => { using (FormNavigateur browser = new FormNavigateur()) RunModalDialog(browser); };
             Place(listPanel, buttonOptions = new Button(), "buttonOptions", 318, 6, 150, 27);
             Place(bottomPanel2, listViewEmail, "listViewEmail", 0, 0, 840, 598);
             listViewEmail.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
