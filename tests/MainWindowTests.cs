@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using System.Drawing;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using AppResources;
 using ComponentOwl.BetterListView;
@@ -57,7 +58,7 @@ namespace ContactExpress.Tests
                 Assert.True(form.timerDemonstration.Enabled);
                 Assert.Equal(LauncherHost.GetStatusText(), LauncherHost.Footer);
                 // Without a language file, a caption read through (form name, key) shows its key.
-                Assert.Equal("40850", ((ToolStripItem)typeof(FormMain).GetField("menuView", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(form)).Text);
+                Assert.Equal("40850", ((ToolStripItem)typeof(FormMain).GetField("menuView", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form)).Text);
             }
             finally
             {

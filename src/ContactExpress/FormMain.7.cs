@@ -78,6 +78,13 @@ namespace ContactExpress
             return ((Form)form).ShowDialog();
         }
 
+        /// <summary>Shows a window that the main window opens for itself and frees it once closed.</summary>
+        internal static void RunModalDialogOnce(Form form)
+        {
+            using (form)
+                form.ShowDialog();
+        }
+
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void CloseFormInstance(object form)
         {
@@ -480,8 +487,7 @@ namespace ContactExpress
         /// </summary>
         private void RunSearch(object sender, EventArgs e)
         {
-            using (FormConfiguration setup = new FormConfiguration())
-                RunModalDialog(setup);
+            RunModalDialogOnce(new FormConfiguration());
             Configuration.WordFilter filter = (Configuration.WordFilter)LauncherHost.PrimaryForm;
             if (!filter.IsInitialized)
                 return;
@@ -498,8 +504,7 @@ namespace ContactExpress
         private void OnLanguageMenuClick(object sender, EventArgs e)
         {
             IniReader options = new IniReader(Application.StartupPath + @"\Portable_Data\options.ini");
-            using (FormLanguage form = new FormLanguage(options.ReadString("Languages", "DoNotAskLanguage", string.Empty) == "Yes"))
-                form.ShowDialog();
+            RunModalDialogOnce(new FormLanguage(options.ReadString("Languages", "DoNotAskLanguage", string.Empty) == "Yes"));
             ApplyLocalizedText();
         }
 

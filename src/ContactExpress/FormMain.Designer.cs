@@ -145,9 +145,9 @@ namespace ContactExpress
             languageMenuItem.Click += OnLanguageMenuClick;
             // The archive window in its two modes, captioned with the title it gives itself.
             mailLogMenuItem.Text = ReadStoredValue(LookupByIndex(25454));
-            mailLogMenuItem.Click += (s, e) => { using (FormArchive archive = new FormArchive(false)) RunModalDialog(archive); };
+            mailLogMenuItem.Click += (s, e) => RunModalDialogOnce(new FormArchive(false));
             blackListMenuItem.Text = ReadStoredValue(LookupByIndex(25446));
-            blackListMenuItem.Click += (s, e) => { using (FormArchive archive = new FormArchive(true)) RunModalDialog(archive); };
+            blackListMenuItem.Click += (s, e) => RunModalDialogOnce(new FormArchive(true));
             statusStrip.Name = "statusStrip";
 
             // Result list, and the panel of buttons that opens above it after an import
@@ -159,7 +159,7 @@ namespace ContactExpress
             SetPanelBorderStyle(listPanel, BorderStyle.FixedSingle);
             Place(listPanel, buttonPause = new Button(), "buttonPause", 6, 6, 150, 27);
             Place(listPanel, buttonBrowse = new Button(), "buttonBrowse", 162, 6, 150, 27);
-            buttonBrowse.Click += (s, e) => { using (FormNavigateur browser = new FormNavigateur()) RunModalDialog(browser); };
+            buttonBrowse.Click += (s, e) => RunModalDialogOnce(new FormNavigateur());
             Place(listPanel, buttonOptions = new Button(), "buttonOptions", 318, 6, 150, 27);
             Place(bottomPanel2, listViewEmail, "listViewEmail", 0, 0, 840, 598);
             listViewEmail.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
