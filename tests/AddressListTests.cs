@@ -140,6 +140,17 @@ namespace ContactExpress.Tests
                 Assert.Equal(2, Answering(() => Call(form, "StartSearch", form, EventArgs.Empty)).Count);
                 Assert.True(form.buttonStop.Enabled);
                 Assert.Equal(2, form.listViewEmail.Items.Count);
+
+                // A file that another program holds locked is skipped; the scan reads the rest.
+                folderDialog.SelectedPath = TempFolder();
+                string locked = Path.Combine(folderDialog.SelectedPath, "42054");
+                File.WriteAllText(locked, "fay@locked.example.net");
+                Directory.CreateDirectory(Path.Combine(folderDialog.SelectedPath, "sub"));
+                File.WriteAllText(Path.Combine(folderDialog.SelectedPath, "sub", "42054"), "gus@sub.example.net");
+                using (new FileStream(locked, FileMode.Open, FileAccess.ReadWrite, FileShare.None))
+                    Answering(() => Call(form, "StartSearch", form, EventArgs.Empty));
+                Assert.Contains("gus@sub.example.net", form.listViewEmail.Items.Select(i => i.Text));
+                Assert.DoesNotContain("fay@locked.example.net", form.listViewEmail.Items.Select(i => i.Text));
             }
         }
 
@@ -150,10 +161,13 @@ namespace ContactExpress.Tests
             {
                 AddRow(form, "anna@example.org", "", "", "", "");
                 // Validate hands over what the dialog lists (with the stand-in, string 23966, the
-                // characters it keeps, lets no typed address through, so the row is listed here).
+                // characters it keeps, lets no typed address through, so the rows are listed here).
                 Answering(() => Call(form, "ImportEmailsToList", form, EventArgs.Empty), dialog =>
                 {
-                    ((ListView)dialog.Controls.Find("4792", true).Single()).Items.Add("zoe@example.com");
+                    // Only the ticked rows are handed over.
+                    var list = (ListView)dialog.Controls.Find("4792", true).Single();
+                    list.Items.Add("zoe@example.com").Checked = true;
+                    list.Items.Add("unticked@example.com");
                     ((Button)dialog.Controls.Find("24244", true).Single()).PerformClick();
                 });
 

@@ -89,6 +89,20 @@ namespace ContactExpress.Tests
         }
 
         [Fact]
+        public void TheGridStopsAtItsRowsAndAnEmptyScalarKeepsItsDefault()
+        {
+            NewDatabase();
+            var store = new OleDbStore();
+            store.Connect(OleDbStore.DataSource);
+            store.ExecuteStatement("INSERT INTO BlackList (Email, AddedDate, Subject, Reason) VALUES (?, ?, ?, ?)", "yes@b.org", new DateTime(2011, 1, 1), "New", "asked");
+            const string all = "SELECT Email FROM BlackList ORDER BY Email";
+            Assert.Equal(1, store.LoadGrid(all, 1, 1));
+            Assert.Equal("no@b.org", store.GetCell(1, store.GetRowCount()));
+            Assert.Equal(StringResources.GetString(372), store.QueryScalar("SELECT Email FROM BlackList WHERE Email = 'none@b.org'"));
+            store.Disconnect();
+        }
+
+        [Fact]
         public void ExportWritesAHeaderAndOneLinePerRowEachFieldFollowedByTheSeparator()
         {
             string sep = (string)StringResources.GetString(442);

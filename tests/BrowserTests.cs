@@ -47,6 +47,11 @@ namespace ContactExpress.Tests
                 foreach (string rejected in new[] { "abc14566x15650", "ab14566x15650", "abc", "abc14566x",
                     "abc19468z14566x15650", "abc14566x15650" + new string('y', 21), "abc14566x15650 39090" })
                     Assert.False((bool)Call(form, "AdresseValide", rejected), rejected);
+
+                // Enter on an address that is no URI leaves the page as it is.
+                Field<TextBox>(form, "txtAdresse").Text = "no address";
+                Call(form, "txtAdresse_KeyUp", form, new KeyEventArgs(Keys.Return));
+                Assert.Null(Field<WebBrowser>(form, "webBrowser").Url);
             }
         }
 

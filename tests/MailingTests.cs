@@ -75,13 +75,17 @@ namespace ContactExpress.Tests
                 Field<NumericUpDown>(settings, "nudPort").Value = port;
                 Field<TextBox>(settings, "txtFEmail").Text = "news@example.org";
                 Field<ComboBox>(settings, "cmbDelay").SelectedIndex = 0;
+                Field<TextBox>(settings, "txtPassword").Text = "s3cret";
                 settings.Close();
             }
+            // The password is not kept as plain text, yet the mailing window reads it back.
+            Assert.DoesNotContain("s3cret", File.ReadAllText(Application.StartupPath + Lookup.StringResources.GetString(35338)));
             var list = new ListBox();
             list.Items.Add(recipient + Lookup.StringResources.GetString(15704) + "GhostWhite");
             var form = new FormSendMail(false);
             form._InitListeMail(list);
             form.Show();
+            Assert.Equal("s3cret", Field<string>(form, "smtpPassword"));
             form.TextBoxSubject.Text = subject;
             form.htmlDocument.body.innerHTML = html;
             if (attachment != null)

@@ -302,7 +302,8 @@ internal partial class OleDbStore
             reader = (OdbcDataReader)RunReader(NewCommand(sql, Connection, values));                     
             if (ReaderHasRows(reader))
             {
-                while (ReadRow(reader))
+                // The grid holds maxRows rows; rows beyond them are left unread.
+                while (RowCount < maxRows - 1 && ReadRow(reader))
                 {
                     RowCount++;                    
                     for (column = 0; column < columns; column++)
@@ -318,7 +319,11 @@ internal partial class OleDbStore
         catch(Exception ex)
         {
             // Any exception ends the load early, and RowCount keeps the number of rows stored
-            // before it.
+            // before it; a reader opened before it is closed.
+            if (reader != null)
+            {
+            CloseReader(reader);
+            }
             if(ShowErrors)
             {
             ShowMessage(GetErrorMessage(ex));
@@ -389,15 +394,16 @@ internal partial class OleDbStore
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public string QueryScalar(string sql)
     {
-        // Starts from the resource string with id 372 and keeps it only if LoadGrid or GetCell
-        // throws.
+        // Starts from the resource string with id 372 and keeps it when the query gives no row.
         string result = (string)LoadResource(372);    
         try
         {
             // Builds a one-column, one-row grid, so cell (1,1) is the first column of the first
             // row.
-            LoadGrid(sql, 1, 1);               
+            if (LoadGrid(sql, 1, 1) > 0)
+            {
             result = GetCell(1, 1);
+            }
         }
         catch(Exception ex)
         {

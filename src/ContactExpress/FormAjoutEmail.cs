@@ -3,7 +3,7 @@
  * window. Every edit of the rich text box rebuilds the list view from scratch. Each line first
  * loses any character outside an allowed set read from string resources. It then goes through
  * shape checks, and each survivor is shown checked on a green background. Validate copies every
- * listed item into the main form's EMail_Ajout_Manuel list and closes; cancel only closes.
+ * checked item into the main form's EMail_Ajout_Manuel list and closes; cancel only closes.
  */
 using System;
 using System.Drawing;
@@ -39,7 +39,7 @@ namespace ContactExpress
 
         private void buttonValidate_Click(Object e, EventArgs o)
         {
-            foreach (ListViewItem item in listViewEmails.Items)
+            foreach (ListViewItem item in listViewEmails.CheckedItems)
             {
                 ((FormMain)(LauncherHost.MainForm)).EMail_Ajout_Manuel.Add(item.Text.Trim());
             }

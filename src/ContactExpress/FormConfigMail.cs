@@ -13,6 +13,7 @@ using System.ComponentModel;
 using System.Diagnostics;
 using System.Drawing;
 using System.IO;
+using System.Security.Cryptography;
 using System.Text;
 using System.Windows.Forms;
 
@@ -257,8 +258,8 @@ namespace ContactExpress
 
         private void FormConfigMail_FormClosing(object sender, FormClosingEventArgs e)
         {
-            // All values are written as displayed. Booleans are written as "True" or "False", and
-            // decimals use their ToString form.
+            // All values but the password (see ProtectPassword) are written as displayed. Booleans
+            // are written as "True" or "False", and decimals use their ToString form.
             IniReader writer = new IniReader(this.strConfigFile);
             writer.Section = LookupString(14314);
             writer.Write(LookupString(1138), this.cmbEncoding.Text);
@@ -267,7 +268,7 @@ namespace ContactExpress
             writer.Write(LookupString(1038), this.txtSmtpServer.Text);
             writer.Write(LookupString(14366), this.chkAuth.Checked.ToString());
             writer.Write(LookupString(1010), this.txtUsername.Text);
-            writer.Write(LookupString(14332), this.txtPassword.Text);
+            writer.Write(LookupString(14332), ProtectPassword(this.txtPassword.Text));
             writer.Write(LookupString(14410), this.chkUseSSL.Checked.ToString());
             writer.Write(LookupString(14440), this.chkOauth.Checked.ToString());
             writer.Write(LookupString(14514), this.nudGMailRetries.Value.ToString());
@@ -318,6 +319,34 @@ namespace ContactExpress
             this.cmbEncoding.SelectedIndex = selectedIndex;
         }
 
+        /// <summary>
+        /// The SMTP password is kept in the INI encrypted for the current user (DPAPI), as Base64.
+        /// </summary>
+        internal static string ProtectPassword(string password)
+        {
+            return Convert.ToBase64String(ProtectedData.Protect(Encoding.UTF8.GetBytes(password), null, DataProtectionScope.CurrentUser));
+        }
+
+        /// <summary>
+        /// Reads back what ProtectPassword wrote; a password an earlier version stored as plain
+        /// text is returned as it is.
+        /// </summary>
+        internal static string UnprotectPassword(string stored)
+        {
+            try
+            {
+                return Encoding.UTF8.GetString(ProtectedData.Unprotect(Convert.FromBase64String(stored), null, DataProtectionScope.CurrentUser));
+            }
+            catch (FormatException)
+            {
+                return stored;
+            }
+            catch (CryptographicException)
+            {
+                return stored;
+            }
+        }
+
         private void LoadConfig()
         {
             IniReader reader = new IniReader(this.strConfigFile);
@@ -325,7 +354,7 @@ namespace ContactExpress
             this.cmbEncoding.Text = reader.ReadString(LookupString(1138));
             this.txtSmtpServer.Text = reader.ReadString(LookupString(1038));
             this.txtUsername.Text = reader.ReadString(LookupString(1010));
-            this.txtPassword.Text = reader.ReadString(LookupString(14332));
+            this.txtPassword.Text = UnprotectPassword(reader.ReadString(LookupString(14332)));
             this.chkOwnServer.Checked = reader.ReadBoolean(LookupString(1104));
             this.chkPort25.Checked = reader.ReadBoolean(LookupString(14344));
             this.chkAuth.Checked = reader.ReadBoolean(LookupString(14366));

@@ -28,7 +28,7 @@ namespace ContactExpress
             // or the text lacks a looked-up string. Any failure ends in the same message.
             bool loaded = true;
             // A throwaway RichTextBox that is never added to the form; it only serves to read the
-            // file as plain text.
+            // file as plain text, and is disposed once its text is read.
             RichTextBox textBox = new System.Windows.Forms.RichTextBox();
             try
             {
@@ -55,6 +55,7 @@ namespace ContactExpress
                 ShowMessage(ResolveStoredPair(GetControlName(this), LookupByIndex(42034)), LauncherHost.AppTitle, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                 // The menu is re-enabled on failure so the user can pick another file.
                 SetControlEnabled(menuStrip, true);
+                DisposeObject(textBox);
                 return;
             }
 
@@ -66,6 +67,7 @@ namespace ContactExpress
             StartListViewUpdate(listViewEmail);
             // The source is the file the text comes from.
             searchEngine.ExtractEmails((string)GetControlText(textBox), ref listViewEmail, path);
+            DisposeObject(textBox);
             EndListUpdate(listViewEmail);
 
             int count = GetListViewItemCount(GetListViewItems(listViewEmail));
@@ -182,7 +184,13 @@ namespace ContactExpress
                     // case does not matter.
                     if (GetFileLength(fileInfo) < 10000000L && AreStringsDifferent(ToLowerText(GetFileExtension(fileInfo)), LookupByIndex(42074)) && AreStringsDifferent(ToLowerText(GetFileExtension(fileInfo)), LookupByIndex(42086)))
                     {
-                        searchEngine.ExtractEmails((string)ReadFileText(files[index]), ref listViewEmail, files[index]);
+                        // A file that can't be read (locked, or gone since the listing) is skipped.
+                        try
+                        {
+                            searchEngine.ExtractEmails((string)ReadFileText(files[index]), ref listViewEmail, files[index]);
+                        }
+                        catch (IOException) { }
+                        catch (UnauthorizedAccessException) { }
                         PumpMessages();
                     }
                 }

@@ -88,7 +88,13 @@ namespace ContactExtraction
 
                 // Reads the whole response as UTF-8. Any download or read failure clears the slot
                 // and returns without logging.
-                try { code = (string)ReadAllText(new StreamReader((Stream)OpenReadUrl(webDownload, url_recherche), (Encoding)GetUtf8Encoding())); }
+                try
+                {
+                    using (StreamReader reader = new StreamReader((Stream)OpenReadUrl(webDownload, url_recherche), (Encoding)GetUtf8Encoding()))
+                    {
+                        code = (string)ReadAllText(reader);
+                    }
+                }
 
                 catch { ((byte[])this.statusFlags)[idl] = 0; return; }
 

@@ -122,7 +122,10 @@ namespace ContactExtraction
 				{
 					// The whole response is read as UTF-8; any failure to open or read returns
 					// quietly with the flag reset and no log line, unlike the outer catch.
-					pageContent = (string)ReadAllText(new StreamReader((Stream)OpenReadUrl(webDownload, URL), (Encoding)GetUtf8Encoding()));
+					using (StreamReader reader = new StreamReader((Stream)OpenReadUrl(webDownload, URL), (Encoding)GetUtf8Encoding()))
+					{
+						pageContent = (string)ReadAllText(reader);
+					}
 				}
 				catch
 				{

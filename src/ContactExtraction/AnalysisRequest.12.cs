@@ -109,7 +109,10 @@ namespace ContactExtraction
                     // Reads the whole response as UTF-8 text. Any failure here, whether a bad
                     // address, a timeout or a read error, resets the flag and returns without
                     // logging, unlike errors later in the method.
-                    page = (string)ReadAllText(new System.IO.StreamReader((System.IO.Stream)OpenReadUrl(destination, url), (Encoding)GetUtf8Encoding())); //On lit le contenu de l'objet réseau avec un "streamReader"  
+                    using (System.IO.StreamReader reader = new System.IO.StreamReader((System.IO.Stream)OpenReadUrl(destination, url), (Encoding)GetUtf8Encoding()))
+                    {
+                        page = (string)ReadAllText(reader); //On lit le contenu de l'objet réseau avec un "streamReader"  
+                    }
                 }
                 catch
                 {

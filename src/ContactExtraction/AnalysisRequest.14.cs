@@ -116,7 +116,10 @@ namespace ContactExtraction
                 try {
                     // The whole response is decoded as UTF-8. Any failure, such as a timeout or a
                     // bad URL, clears the flag and returns without logging.
-                    page = (string)ReadAllText(new StreamReader((Stream)OpenReadUrl(download, url), (Encoding)GetUtf8Encoding()));
+                    using (StreamReader reader = new StreamReader((Stream)OpenReadUrl(download, url), (Encoding)GetUtf8Encoding()))
+                    {
+                        page = (string)ReadAllText(reader);
+                    }
                 }
                 catch
                 {

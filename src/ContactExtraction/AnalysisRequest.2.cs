@@ -306,6 +306,9 @@ namespace ContactExtraction
 
                 if (AppResources.LauncherHost.IsConfigLoaded)
                 {
+                    // The list box is emptied to match the cleared GoogleResult queue.
+                    ClearItems(GetItems(((ContactExpress.FormMain)AppResources.LauncherHost.MainForm).listBox_Yahoo__Requette_Moteur));
+
                     SetBackColor(((ContactExpress.FormMain)AppResources.LauncherHost.MainForm).panelYahoo, GetRedColor());
                 }
             }

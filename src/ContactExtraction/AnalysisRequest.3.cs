@@ -336,7 +336,7 @@ namespace ContactExtraction
             }
 
             // This counter rises only for Yahoo links that reach the queue.
-            FailureCount++;
+            YahooCount++;
             // The entry is built with the same prefix, query, tags and url layout as for Bing, so
             // both lists can be read the same way.
             url = (string)ConcatStrings(new string[] {(string)LookupString(19012), query, (string)LookupString(19036), tags, (string)LookupString(15704), url});

@@ -144,7 +144,10 @@ namespace ContactExtraction
 				{
 					// A failed download or read only clears the slot flag and returns. Unlike the
 					// outer catch, it writes no log line and never queues the host.
-					pageText = (string)ReadAllText(new StreamReader((Stream)OpenReadUrl(webDownload, pageUrl), (Encoding)GetUtf8Encoding()));
+					using (StreamReader reader = new StreamReader((Stream)OpenReadUrl(webDownload, pageUrl), (Encoding)GetUtf8Encoding()))
+					{
+						pageText = (string)ReadAllText(reader);
+					}
 				}
 				catch
 				{

@@ -118,7 +118,10 @@ namespace ContactExtraction
 				{
 					// Any download or read failure clears the flag and returns silently. It skips
 					// the outer catch, so no log line is written and no host is enqueued.
-					page = (string)ReadAllText(new StreamReader((Stream)OpenReadUrl(client, url), (Encoding)GetUtf8Encoding()));
+					using (StreamReader reader = new StreamReader((Stream)OpenReadUrl(client, url), (Encoding)GetUtf8Encoding()))
+					{
+						page = (string)ReadAllText(reader);
+					}
 				}
 				catch
 				{

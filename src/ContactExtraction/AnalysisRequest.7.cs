@@ -141,7 +141,10 @@ namespace ContactExtraction
                 {
                     // The whole body is read as UTF-8 text. Any failure to open or read ends the
                     // job with the slot cleared and nothing logged.
-                    page=(string)ReadAllText(new StreamReader((Stream)OpenReadUrl(wd, url), (Encoding)GetUtf8Encoding()));
+                    using (StreamReader reader = new StreamReader((Stream)OpenReadUrl(wd, url), (Encoding)GetUtf8Encoding()))
+                    {
+                        page=(string)ReadAllText(reader);
+                    }
                 }
                 catch
                 {

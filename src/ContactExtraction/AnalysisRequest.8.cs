@@ -142,7 +142,10 @@ namespace ContactExtraction
                 try
                 {
                     // The body is always decoded as UTF-8, whatever charset the page declares.
-                    page = new StreamReader(download.OpenRead(pageUrl), Encoding.UTF8).ReadToEnd();
+                    using (StreamReader reader = new StreamReader(download.OpenRead(pageUrl), Encoding.UTF8))
+                    {
+                        page = reader.ReadToEnd();
+                    }
                 }
                 catch
                 {

@@ -124,7 +124,10 @@ namespace ContactExtraction
                     // Reads the whole response as UTF-8 text. Any download or decoding failure
                     // clears the flag and ends the call, skipping both the keyword logic and the
                     // enqueue fallback in the outer catch.
-                    pageText = (string)ReadAllText(new System.IO.StreamReader((System.IO.Stream)OpenReadUrl(download, resultUrl), (System.Text.Encoding)GetUtf8Encoding()));
+                    using (System.IO.StreamReader reader = new System.IO.StreamReader((System.IO.Stream)OpenReadUrl(download, resultUrl), (System.Text.Encoding)GetUtf8Encoding()))
+                    {
+                        pageText = (string)ReadAllText(reader);
+                    }
                 }
                 catch
                 {

@@ -211,7 +211,7 @@ namespace ContactExtraction
             for (int slot = 1; slot <= 10; slot++)
                 busy += statusFlags[slot] == 0 ? 0 : 1;
             int emails = GetElementCount(GetListViewItems(form.listViewEmail));
-            int sites = BingCount + FailureCount + GoogleCount - links;
+            int sites = BingCount + YahooCount + GoogleCount - links;
             double minutes = Math.Max(ElapsedSpan.TotalMinutes, 1.0 / 60);
             EmailMinuteValue = ToInt16FromDouble(emails / minutes);
             SiteMinuteValue = ToInt16FromDouble(sites / minutes);
@@ -222,7 +222,7 @@ namespace ContactExtraction
             SetGaugeValue(form.aGaugeSiteMinute, SiteMinuteValue);
             UpdateEmailCounter(form, IntToText(emails));
             SetText(form.labelBingNbr, IntToText(BingCount));
-            SetText(form.labelYahooNbr, IntToText(FailureCount));
+            SetText(form.labelYahooNbr, IntToText(YahooCount));
             SetText(form.labelGoogleNbr, IntToText(GoogleCount));
             SetText(form.labelMotCleCompteurBing, IntToText(GetCount(YahooResult)));
             SetText(form.labelMotCleCompteurYahoo, IntToText(GetCount(GoogleResult)));

@@ -57,7 +57,7 @@ namespace ContactExtraction
 
 		private int BingCount;
 
-		private int FailureCount;
+		private int YahooCount;
 
 		private int GoogleCount;
 

@@ -37,9 +37,9 @@ namespace ListViewExport
         }
         private void OnFileOk(Object sender, System.ComponentModel.CancelEventArgs e)
         {
-            // The array is sized from all items plus one header slot, even when only checked rows
-            // are exported, so in that mode the slots after the last checked row stay null.
-            String[] lines = new String[GetItemCount(GetItems(listView)) + 1];
+            // The array is sized from the exported rows (all items, or the checked ones) plus one
+            // header slot.
+            String[] lines = new String[(checkedOnly ? GetCheckedItemCount(GetCheckedItems(listView)) : GetItemCount(GetItems(listView))) + 1];
             String line = string.Empty;
             for (int column = 0; column != GetColumnCount(GetColumns(listView)); column++)
             {

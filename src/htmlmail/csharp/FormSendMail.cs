@@ -360,7 +360,7 @@ namespace htmlmail.csharp
             smtpPort = ReadIniInteger(reader, LoadString(14502));
             useAuth = ReadIniBoolean(reader, LoadString(14366));
             smtpUser = (string)ReadIniString(reader, LoadString(1010));
-            smtpPassword = (string)ReadIniString(reader, LoadString(14332));
+            smtpPassword = ContactExpress.FormConfigMail.UnprotectPassword((string)ReadIniString(reader, LoadString(14332)));
             useSsl = ReadIniBoolean(reader, LoadString(14410));
             fromAddress = (string)ReadIniString(reader, LoadString(2538));
             delay = ReadIniInteger(reader, LoadString(14470));
