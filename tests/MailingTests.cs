@@ -92,7 +92,8 @@ namespace ContactExpress.Tests
                 form.attachments.Add(attachment);
             Field<ToolStripMenuItem>(form, "MenuSend").PerformClick();
             ListViewItem item = form.ListViewRecipients.Items[0];
-            for (int i = 0; i < 600 && item.SubItems[1].Text.Length == 0; i++)
+            // Send is enabled again once the mail is sent and logged.
+            for (int i = 0; i < 600 && !Field<ToolStripMenuItem>(form, "MenuSend").Enabled; i++)
             {
                 Application.DoEvents();
                 Thread.Sleep(50);

@@ -489,11 +489,30 @@ namespace htmlmail.csharp
                 {
                     error = ex.Message;
                 }
-                Invoke(new MethodInvoker(() => ShowMailResult(recipient, error)));
+                bool open = InvokeIfOpen(() => ShowMailResult(recipient, error));
                 Config.ExecuteStatement("INSERT INTO MailLog (SentDate, Email, Subject, Sender, Server, Status, Error) VALUES (?, ?, ?, ?, ?, ?, ?)",
                     DateTime.Now, recipient, subject, fromAddress, smtpServer, error == null ? "sent" : "failed", error ?? string.Empty);
+                if (!open)
+                    return;
             }
-            Invoke(new MethodInvoker(() => UpdateControlStates(true)));
+            InvokeIfOpen(() => UpdateControlStates(true));
+        }
+
+        /// <summary>
+        /// Runs an action on the window's thread; false once the window has been closed, which
+        /// ends the send.
+        /// </summary>
+        private bool InvokeIfOpen(MethodInvoker action)
+        {
+            try
+            {
+                Invoke(action);
+                return true;
+            }
+            catch (InvalidOperationException)
+            {
+                return false;
+            }
         }
 
         /// <summary>
