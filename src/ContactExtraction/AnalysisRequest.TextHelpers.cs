@@ -1,7 +1,7 @@
 /*
  * The rest of AnalysisRequest's one-call helpers: each casts its object arguments to one concrete
  * type and makes a single framework call on strings, string collections, list boxes, controls,
- * timers, web clients and the console log, like those of AnalysisRequest.18.cs.
+ * timers, web clients and the console log, like those of AnalysisRequest.FrameworkHelpers.cs.
  */
 namespace ContactExtraction
 {
