@@ -268,7 +268,7 @@ namespace ContactExtraction {
 																    , searchUrl);
 						// Chooses the scanner by slotIndex and passes slotIndex on. These branches
 						// return without clearing statusFlags here; with slotIndex 9 the page goes
-						// to ScanContacts.
+						// to ScanDomains.
 						switch (slotIndex) {
 						case 1:
 							ScanDomains(page, searchUrl, engineLabel, slotIndex);

@@ -33,15 +33,15 @@ namespace ContactExtraction
             {
                 // Returns at once when all three queues are empty, clearing the slot first so the
                 // flag never stays set on an early exit.
-                if (GetCount(this.bingUrls) == 0 && GetCount(this.yahooUrls) == 0 && GetCount(this.googleUrls) == 0) { ((byte[])this.statusFlags)[idl] = 0; return; }
+                if (GetCount(this.bingUrls) == 0 && GetCount(this.yahooUrls) == 0 && GetCount(this.googleUrls) == 0) { this.statusFlags[idl] = 0; return; }
 
                 #region/*LANGUEURS*/
                 // The branches below handle results 0, 1 and 2. If the chosen queue is empty, the
                 // call returns without trying another engine.
-                int intLangueur = NextRandom(this.engineSelector, 3);
-                if (intLangueur == 0)
+                int engine = NextRandom(this.engineSelector, 3);
+                if (engine == 0)
                 {
-                    if (GetCount(this.bingUrls) == 0) { ((byte[])this.statusFlags)[idl] = 0; return; }
+                    if (GetCount(this.bingUrls) == 0) { this.statusFlags[idl] = 0; return; }
                     SEARCH_ENGINE = (string)LookupString(16104);
                     // Takes the head of the queue and removes it, so each entry is processed by at
                     // most one call.
@@ -54,10 +54,10 @@ namespace ContactExtraction
                     KEYWORDS_EXLUDED = (string)((object[])SplitString(url, new char[] { '|' }))[1];
                     url_recherche = (string)((object[])SplitString(url, new char[] { '|' }))[2];
                 }
-                if (intLangueur == 1)
+                if (engine == 1)
                 {
                     // Same steps as the Bing branch, applied to the Yahoo queue and list box.
-                    if (GetCount(this.yahooUrls) == 0) { ((byte[])this.statusFlags)[idl] = 0; return; }
+                    if (GetCount(this.yahooUrls) == 0) { this.statusFlags[idl] = 0; return; }
                     SEARCH_ENGINE = (string)LookupString(16116);
                     string url = (string)GetStringAt(this.yahooUrls, 0);
                     RemoveFromStringCollection(this.yahooUrls, url);
@@ -66,10 +66,10 @@ namespace ContactExtraction
                     KEYWORDS_EXLUDED = (string)((object[])SplitString(url, new char[] { '|' }))[1];
                     url_recherche = (string)((object[])SplitString(url, new char[] { '|' }))[2];
                 }
-                if (intLangueur == 2)
+                if (engine == 2)
                 {
                     // Same steps as the Bing branch, applied to the Google queue and list box.
-                    if (GetCount(this.googleUrls) == 0) { ((byte[])this.statusFlags)[idl] = 0; return; }
+                    if (GetCount(this.googleUrls) == 0) { this.statusFlags[idl] = 0; return; }
                     SEARCH_ENGINE = (string)LookupString(16130);
                     string url = (string)GetStringAt(this.googleUrls, 0);
                     RemoveFromStringCollection(this.googleUrls, url);
@@ -96,7 +96,7 @@ namespace ContactExtraction
                     }
                 }
 
-                catch { ((byte[])this.statusFlags)[idl] = 0; return; }
+                catch { this.statusFlags[idl] = 0; return; }
 
                 // The fold below lists only lowercase accented letters, so capitals depend on this
                 // step to be folded.
@@ -176,16 +176,16 @@ namespace ContactExtraction
                 {
                     // Any allowList entry found inside the capture sets bypassed. The loop stops
                     // at the first hit, so one match is enough.
-                    foreach (string blacklist in (StringCollection)this.allowList)
+                    foreach (string allowed in this.allowList)
                     {
-                        if (ContainsText(url_base, blacklist)) { bypassed = true; break; }
+                        if (ContainsText(url_base, allowed)) { bypassed = true; break; }
                     }
 
                     // Any blockList entry found inside the capture sets ignored. Both flags can be
                     // true at the same time.
-                    foreach (string whitelist in (StringCollection)this.blockList)
+                    foreach (string blocked in this.blockList)
                     {
-                        if (ContainsText(url_base, whitelist)) { ignored = true; break; }
+                        if (ContainsText(url_base, blocked)) { ignored = true; break; }
                     }
                 }
 
@@ -212,14 +212,14 @@ namespace ContactExtraction
                 url_basePrivate = (string)GetCaptureValue(GetGroupAt(GetGroups(MatchText(code, LookupString(21910))), 1));
                 if (GetLength(url_basePrivate) > 10)
                 {
-                    foreach (string blacklist in (StringCollection)this.allowList)
+                    foreach (string allowed in this.allowList)
                     {
-                        if (ContainsText(url_basePrivate, blacklist)) { bypassedPrivate = true; break; }
+                        if (ContainsText(url_basePrivate, allowed)) { bypassedPrivate = true; break; }
                     }
 
-                    foreach (string whitelist in (StringCollection)this.blockList)
+                    foreach (string blocked in this.blockList)
                     {
-                        if (ContainsText(url_basePrivate, whitelist)) { ignoredPrivate = true; break; }
+                        if (ContainsText(url_basePrivate, blocked)) { ignoredPrivate = true; break; }
                     }
                 }
 
@@ -234,7 +234,7 @@ namespace ContactExtraction
                 // ContactsCount is the total of all matches, so two patterns matching 3 and 1
                 // times give 4.
                 int ContactsCount = 0;
-                foreach (string contact in (StringCollection)this.allowList)
+                foreach (string contact in this.allowList)
                 {
                     matches = (MatchCollection)MatchesRegex(code, contact);
                     ContactsCount += GetMatchCount(matches);
@@ -253,7 +253,7 @@ namespace ContactExtraction
                     {
                         url_recherche = (string)ConcatStrings(new string[] { urlWithoutWWW, (string)LookupString(15704), SEARCH_OPTION, (string)LookupString(15704), KEYWORDS_EXLUDED, (string)LookupString(15704), provider, (string)LookupString(15704), ContactsCount.ToString(), (string)LookupString(15704), url_recherche });
                         // idl picks which parser receives the page and record. With idl at 6,
-                        // ScanTextAlternate is called, and the return skips the host queueing
+                        // ScanDomains is called, and the return skips the host queueing
                         // below.
                         if (idl == 1) { ScanDomains(code, url_recherche, SEARCH_ENGINE, idl); return; }
                         else if (idl == 2) { ScanDomainsAlternate(code, url_recherche, SEARCH_ENGINE, idl); return; }
@@ -265,7 +265,7 @@ namespace ContactExtraction
                         else if (idl == 8) { ScanDomainsDeferred(code, url_recherche, SEARCH_ENGINE, idl); return; }
                         else if (idl == 9) { ScanDomains(code, url_recherche, SEARCH_ENGINE, idl); return; }
                         else if (idl == 10) { ScanDomains(code, url_recherche, SEARCH_ENGINE, idl); return; }
-                        else { ((byte[])this.statusFlags)[idl] = 0; return; }
+                        else { this.statusFlags[idl] = 0; return; }
                     }
 
                     string BaseUrl = String.Empty;
@@ -290,13 +290,13 @@ namespace ContactExtraction
                                 // Counts blockList regex matches over the page and stops as soon
                                 // as the total reaches 2. For example, matches of 1 and then 1
                                 // stop after the second pattern.
-                                int mailsTypedMostUsed = 0;
-                                foreach (string whitelist in (StringCollection)this.blockList)
+                                int blockMatches = 0;
+                                foreach (string blocked in this.blockList)
                                 {
-                                    mailsTypedMostUsed += GetMatchCount(MatchesRegex(code, whitelist));
-                                    if (mailsTypedMostUsed >= 2) { break; }
+                                    blockMatches += GetMatchCount(MatchesRegex(code, blocked));
+                                    if (blockMatches >= 2) { break; }
                                 }
-                                if (mailsTypedMostUsed >= 2 || LauncherHost.IsFirstRun) { EnqueueUrl(BaseUrl); }
+                                if (blockMatches >= 2 || LauncherHost.IsFirstRun) { EnqueueUrl(BaseUrl); }
                             }
                         }
                         else
@@ -308,7 +308,7 @@ namespace ContactExtraction
                     }
                 }
 
-                ((byte[])this.statusFlags)[idl] = 0;
+                this.statusFlags[idl] = 0;
                 #endregion /*Fin Finaliser*/
 
             }//Fin try
@@ -318,7 +318,7 @@ namespace ContactExtraction
                 // between looked-up labels.
                 WriteLine(ConcatStrings(new string[] { (string)LookupString(21992), idl.ToString(), (string)LookupString(22040), url_recherche, (string)LookupString(8474), (string)GetExceptionMessage(ex), (string)LookupString(14796) }));
 
-                ((byte[])this.statusFlags)[idl] = 0;
+                this.statusFlags[idl] = 0;
 
                 // Reads as (not strict and marker A present) or (strict and marker B present and
                 // marker A present). When true, the host is still queued despite the failure.
