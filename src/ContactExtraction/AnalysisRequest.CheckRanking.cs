@@ -35,7 +35,7 @@ namespace ContactExtraction
 				// no network work.
 				if (GetCount(bingUrls) == 0 && GetCount(yahooUrls) == 0 && GetCount(googleUrls) == 0)
                 {
-					((byte[])statusFlags)[index] = 0;
+					statusFlags[index] = 0;
 					return;
                 }
                 // Picks engine 0, 1 or 2 at random. If the chosen queue is empty, the call ends
@@ -46,7 +46,7 @@ namespace ContactExtraction
                 {
 					if (GetCount(bingUrls) == 0)
 					{
-						((byte[])statusFlags)[index] = 0;
+						statusFlags[index] = 0;
 						return;
 					}
                     engineLabel = (string)LookupString(16104);
@@ -68,7 +68,7 @@ namespace ContactExtraction
                 {
 					if (GetCount(yahooUrls) == 0)
 					{
-						((byte[])statusFlags)[index] = 0;
+						statusFlags[index] = 0;
 						return;
 					}
                     engineLabel = (string)LookupString(16116);
@@ -84,7 +84,7 @@ namespace ContactExtraction
                 {
 					if (GetCount(googleUrls) == 0)
 					{
-						((byte[])statusFlags)[index] = 0;
+						statusFlags[index] = 0;
 						return;
 					}
                     engineLabel = (string)LookupString(16130);
@@ -98,25 +98,25 @@ namespace ContactExtraction
                 }
                 // Uses a fresh downloader per call. It gets one extra request header and the
                 // control timeout defined on the downloader itself.
-                ContactExpress.WebDownload destination = new ContactExpress.WebDownload();
+                ContactExpress.WebDownload download = new ContactExpress.WebDownload();
                 string page = string.Empty;
 
-                AddNameValue(GetWebHeaders(destination), LookupString(21488), LookupString(21512));
-                SetDownloadTimeout(destination, destination.DOWNLOAD_TIMER_CONTROLE);
+                AddNameValue(GetWebHeaders(download), LookupString(21488), LookupString(21512));
+                SetDownloadTimeout(download, download.DOWNLOAD_TIMER_CONTROLE);
 
                 try
                 {
                     // Reads the whole response as UTF-8 text. Any failure here, whether a bad
                     // address, a timeout or a read error, resets the flag and returns without
                     // logging, unlike errors later in the method.
-                    using (System.IO.StreamReader reader = new System.IO.StreamReader((System.IO.Stream)OpenReadUrl(destination, url), (Encoding)GetUtf8Encoding()))
+                    using (System.IO.StreamReader reader = new System.IO.StreamReader((System.IO.Stream)OpenReadUrl(download, url), (Encoding)GetUtf8Encoding()))
                     {
                         page = (string)ReadAllText(reader); //On lit le contenu de l'objet réseau avec un "streamReader"  
                     }
                 }
                 catch
                 {
-					((byte[])statusFlags)[index] = 0;
+					statusFlags[index] = 0;
 					return;
                 }
                 // Lower-casing comes first so the accent map below only has to list lower-case
@@ -207,8 +207,8 @@ namespace ContactExtraction
                     enumerator = (StringEnumerator)GetStringEnumerator(allowList);
                     while (MoveNextString(enumerator))
                     {
-                        string mail = (string)GetStringCurrent(enumerator);
-                        if (ContainsText(emails, mail))
+                        string allowed = (string)GetStringCurrent(enumerator);
+                        if (ContainsText(emails, allowed))
                         {
                             emailInAllowList = true;
                             break;
@@ -247,8 +247,8 @@ namespace ContactExtraction
                     enumerator = (StringEnumerator)GetStringEnumerator(allowList);
                     while (MoveNextString(enumerator))
                     {
-                        string mail = (string)GetStringCurrent(enumerator);
-                        if (ContainsText(phones, mail))
+                        string allowed = (string)GetStringCurrent(enumerator);
+                        if (ContainsText(phones, allowed))
                         {
                             phoneInAllowList = true;
                             break;
@@ -279,8 +279,8 @@ namespace ContactExtraction
                 enumerator = (StringEnumerator)GetStringEnumerator(allowList);
                 while (MoveNextString(enumerator))
                 {
-                    string raison = (string)GetStringCurrent(enumerator);
-                    MatchCollection matches = (MatchCollection)MatchesRegex(page, raison);
+                    string pattern = (string)GetStringCurrent(enumerator);
+                    MatchCollection matches = (MatchCollection)MatchesRegex(page, pattern);
                     contactCount += GetMatchCount(matches); //Add Contact Count
                 }
 
@@ -402,14 +402,14 @@ namespace ContactExtraction
                         }
                     }
                 }
-				((byte[])statusFlags)[index] = 0;
+				statusFlags[index] = 0;
             }        
 			catch (Exception ex) 
 			{
 				// Any other failure is logged with the status index, the current url value and the
 				// exception message, then the flag is reset.
 				WriteLine(ConcatStrings(new string[] { (string)LookupString(21992), index.ToString(), (string)LookupString(22040), url, (string)LookupString(8474), (string)GetExceptionMessage(ex), (string)LookupString(14796) }));
-				((byte[])statusFlags)[index] = 0;
+				statusFlags[index] = 0;
 				// A failed page may still have its host queued. In non-strict mode this happens
 				// when the filter holds one marker; in strict mode, when it holds both that marker
 				// and the strict marker used above.
@@ -419,9 +419,9 @@ namespace ContactExtraction
                     {
                         // If the address cannot be parsed into a host, a second log line is
                         // written instead and nothing is queued.
-                        string bannedHost = (string)GetDnsSafeHost(new Uri(url));
-                        bannedHost = (string)ReplaceText(bannedHost, LookupString(18968), string.Empty);
-                        EnqueueUrl(bannedHost);
+                        string fallbackHost = (string)GetDnsSafeHost(new Uri(url));
+                        fallbackHost = (string)ReplaceText(fallbackHost, LookupString(18968), string.Empty);
+                        EnqueueUrl(fallbackHost);
                     }
                     catch
 					{WriteLine(ConcatStrings(new string[] { (string)LookupString(22048), url, (string)LookupString(8474), (string)GetExceptionMessage(ex), (string)LookupString(14796) }));
