@@ -44,7 +44,7 @@ namespace ContactExtraction
 				// returns before any download or random draw.
 				if (GetCount(bingUrls) == 0 && GetCount(yahooUrls) == 0 && GetCount(googleUrls) == 0)
 				{
-					((byte[])statusFlags)[typeMoteur] = 0;
+					statusFlags[typeMoteur] = 0;
 					return;
 				}
 				// NextRandom(engineSelector, 3) chooses the queue; each branch below rechecks its
@@ -55,7 +55,7 @@ namespace ContactExtraction
 				{
 					if (GetCount(bingUrls) == 0)
 					{
-						((byte[])statusFlags)[typeMoteur] = 0;
+						statusFlags[typeMoteur] = 0;
 						return;
 					}
 					nomMoteur = (string)LookupString(16104);
@@ -80,7 +80,7 @@ namespace ContactExtraction
 				{
 					if (GetCount(yahooUrls) == 0)
 					{
-						((byte[])statusFlags)[typeMoteur] = 0;
+						statusFlags[typeMoteur] = 0;
 						return;
 					}
 					nomMoteur = (string)LookupString(16116);
@@ -98,7 +98,7 @@ namespace ContactExtraction
 				{
 					if (GetCount(googleUrls) == 0)
 					{
-						((byte[])statusFlags)[typeMoteur] = 0;
+						statusFlags[typeMoteur] = 0;
 						return;
 					}
 					nomMoteur = (string)LookupString(16130);
@@ -129,7 +129,7 @@ namespace ContactExtraction
 				}
 				catch
 				{
-					((byte[])statusFlags)[typeMoteur] = 0;
+					statusFlags[typeMoteur] = 0;
 					return;
 				}
 				// The accent map below lists only lowercase accented letters, so it relies on this
@@ -244,9 +244,9 @@ namespace ContactExtraction
 					}
 					finally
 					{
-						if ((object)enumerator is IDisposable)
+						if (enumerator is IDisposable)
 						{
-							DisposeObject((object)enumerator);
+							DisposeObject(enumerator);
 						}
 					}
 					enumerator = (StringEnumerator)GetStringEnumerator(blockList);
@@ -263,9 +263,9 @@ namespace ContactExtraction
 					}
 					finally
 					{
-						if ((object)enumerator is IDisposable)
+						if (enumerator is IDisposable)
 						{
-							DisposeObject((object)enumerator);
+							DisposeObject(enumerator);
 						}
 					}
 				}
@@ -302,9 +302,9 @@ namespace ContactExtraction
 					}
 					finally
 					{
-						if ((object)enumerator is IDisposable)
+						if (enumerator is IDisposable)
 						{
-							DisposeObject((object)enumerator);
+							DisposeObject(enumerator);
 						}
 					}
 					enumerator = (StringEnumerator)GetStringEnumerator(blockList);
@@ -321,9 +321,9 @@ namespace ContactExtraction
 					}
 					finally
 					{
-						if ((object)enumerator is IDisposable)
+						if (enumerator is IDisposable)
 						{
-							DisposeObject((object)enumerator);
+							DisposeObject(enumerator);
 						}
 					}
 				}
@@ -352,9 +352,9 @@ namespace ContactExtraction
 				}
 				finally
 				{
-					if ((object)enumerator is IDisposable)
+					if (enumerator is IDisposable)
 					{
-						DisposeObject((object)enumerator);
+						DisposeObject(enumerator);
 					}
 				}
 				// The page goes on to routing if it had at least one match, or if the host has a
@@ -463,9 +463,9 @@ namespace ContactExtraction
 									}
 									finally
 									{
-										if ((object)enumerator is IDisposable)
+										if (enumerator is IDisposable)
 										{
-											DisposeObject((object)enumerator);
+											DisposeObject(enumerator);
 										}
 									}
 									if (blockCount >= 2 || global::AppResources.LauncherHost.IsFirstRun)
@@ -481,7 +481,7 @@ namespace ContactExtraction
 						}
 					}
 				}
-				((byte[])statusFlags)[typeMoteur] = 0;
+				statusFlags[typeMoteur] = 0;
 			}
 			catch (Exception ex)
 			{
@@ -497,7 +497,7 @@ namespace ContactExtraction
 					(string)GetExceptionMessage(ex),
 					(string)LookupString(14796)
 				}));
-				((byte[])statusFlags)[typeMoteur] = 0;
+				statusFlags[typeMoteur] = 0;
 				// Outside strict mode, one criteria marker is enough to queue the host; in strict
 				// mode, criteria must contain both that marker and the strict-mode marker.
 				if ((!((global::Configuration.WordFilter)global::AppResources.LauncherHost.PrimaryForm).IsStrict && ContainsText(criteria, LookupString(18980))) || (((global::Configuration.WordFilter)global::AppResources.LauncherHost.PrimaryForm).IsStrict && ContainsText(criteria, LookupString(18996)) && ContainsText(criteria, LookupString(18980))))

@@ -138,7 +138,7 @@ namespace ContactExtraction
                 WriteLine(ConcatStrings(new string[] { (string)LookupString(22186), slot.ToString(), (string)LookupString(8786), (string)GetExceptionMessage(ex), (string)LookupString(22232), source }));
             }
 
-            ((byte[])statusFlags)[slot] = 0;
+            statusFlags[slot] = 0;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(
@@ -273,7 +273,7 @@ namespace ContactExtraction
                 WriteLine(ConcatStrings(new string[] { (string)LookupString(22186), slot.ToString(), (string)LookupString(8786), (string)GetExceptionMessage(ex), (string)LookupString(22232), source }));
             }
 
-            ((byte[])statusFlags)[slot] = 0;
+            statusFlags[slot] = 0;
         }
     }
 }

@@ -179,10 +179,10 @@ namespace ContactExtraction
             {
                 // Any exception ends processing for the rest of this page, but addresses already
                 // queued stay queued; the log line names the slot, the message and the URL.
-                WriteLine((string)ConcatStrings(new string[] { (string)LookupString(22186), slotIndex.ToString(), (string)LookupString(8786), (string)GetExceptionMessage(ex), (string)LookupString(22232), sourceUrl }));
+                WriteLine(ConcatStrings(new string[] { (string)LookupString(22186), slotIndex.ToString(), (string)LookupString(8786), (string)GetExceptionMessage(ex), (string)LookupString(22232), sourceUrl }));
             }
 
-            ((byte[])statusFlags)[slotIndex] = 0;
+            statusFlags[slotIndex] = 0;
         }
 
         /// <summary>
@@ -324,10 +324,10 @@ namespace ContactExtraction
             {
                 // Logging is the only handling; the method continues on to release its slot
                 // afterwards.
-                WriteLine((string)ConcatStrings(new string[] { (string)LookupString(22186), slotIndex.ToString(), (string)LookupString(8786), (string)GetExceptionMessage(ex), (string)LookupString(22232), sourceUrl }));
+                WriteLine(ConcatStrings(new string[] { (string)LookupString(22186), slotIndex.ToString(), (string)LookupString(8786), (string)GetExceptionMessage(ex), (string)LookupString(22232), sourceUrl }));
             }
 
-            ((byte[])statusFlags)[slotIndex] = 0;
+            statusFlags[slotIndex] = 0;
         }
     }
 }

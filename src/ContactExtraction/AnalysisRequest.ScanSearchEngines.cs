@@ -48,7 +48,7 @@ namespace ContactExtraction
                 // and the method ends.
                 if (GetCount(bingUrls) == 0 && GetCount(yahooUrls) == 0 && GetCount(googleUrls) == 0)
                 {
-                    ((byte[])statusFlags)[slot] = 0;
+                    statusFlags[slot] = 0;
                     return;
                 }
                 // The switch handles results 0, 1 and 2. If the chosen queue is empty the call
@@ -59,7 +59,7 @@ namespace ContactExtraction
                     case 0:
                         if (GetCount(bingUrls) == 0)
                         {
-                            ((byte[])statusFlags)[slot] = 0;
+                            statusFlags[slot] = 0;
                             return;
                         }
                         engineName = (string)LookupString(16104);
@@ -79,7 +79,7 @@ namespace ContactExtraction
                     case 1:
                         if (GetCount(yahooUrls) == 0)
                         {
-                            ((byte[])statusFlags)[slot] = 0;
+                            statusFlags[slot] = 0;
                             return;
                         }
                         engineName = (string)LookupString(16116);
@@ -94,7 +94,7 @@ namespace ContactExtraction
                     case 2:
                         if (GetCount(googleUrls) == 0)
                         {
-                            ((byte[])statusFlags)[slot] = 0;
+                            statusFlags[slot] = 0;
                             return;
                         }
                         engineName = (string)LookupString(16130);
@@ -123,7 +123,7 @@ namespace ContactExtraction
                 }
                 catch
                 {
-                    ((byte[])statusFlags)[slot] = 0;
+                    statusFlags[slot] = 0;
                     return;
                 }
                 // Lowercasing comes first, so the character table below only needs the lowercase
@@ -339,7 +339,7 @@ namespace ContactExtraction
                             ScanDomains(page, url, engineName, slot);
                             return;
                         }
-                        ((byte[])statusFlags)[slot] = 0;
+                        statusFlags[slot] = 0;
                         return;
                     }
                     string host = string.Empty;
@@ -386,14 +386,14 @@ namespace ContactExtraction
                             EnqueueUrl(host);
                     }
                 }
-                ((byte[])statusFlags)[slot] = 0;
+                statusFlags[slot] = 0;
             }
             catch (Exception ex)
             {
                 // The log line records slot, url and the exception message between fixed
                 // LookupString fragments.
                 WriteLine(ConcatStrings(new string[] { (string)LookupString(21992), slot.ToString(), (string)LookupString(22040), url, (string)LookupString(8474), (string)GetExceptionMessage(ex), (string)LookupString(14796) }));
-                ((byte[])statusFlags)[slot] = 0;
+                statusFlags[slot] = 0;
                 // Even after an error the host may be queued: in non-strict mode when the criteria
                 // contain the first marker, and in strict mode only when they contain both
                 // markers.
