@@ -165,7 +165,7 @@ namespace ContactExtraction
                 #endregion
 
                 #region/*Finaliser l'analyse: RÉCUPÉRATION + PARSE*/
-                string provider = string.Empty;
+                string baseTags = string.Empty;
                 bool bypassed = false, ignored = false;
                 // Takes group 1 of the first match of a looked-up pattern. Without a match the
                 // capture is empty and fails the length test below.
@@ -189,26 +189,26 @@ namespace ContactExtraction
                     }
                 }
 
-                // provider starts as a fixed tag, and each flag appends its own suffix. With both
+                // baseTags starts as a fixed tag, and each flag appends its own suffix. With both
                 // flags true it carries both suffixes, in this order.
-                provider = (string)LookupString(21892);
+                baseTags = (string)LookupString(21892);
                 if (bypassed)
                 {
-                    provider += (string)LookupString(18234);
+                    baseTags += (string)LookupString(18234);
                 }
 
                 if (ignored)
                 {
-                    provider += (string)LookupString(18240);
+                    baseTags += (string)LookupString(18240);
                 }
 
                 #region RECONSTRUCTION de la privée
 
-                string url_basePrivate = String.Empty, urlWithoutWWW = String.Empty;
+                string url_basePrivate = String.Empty, privateTags = String.Empty;
                 bool bypassedPrivate = false, ignoredPrivate = false;
 
                 // Repeats the same capture and list checks with a second pattern. The results feed
-                // the urlWithoutWWW tag and the strict-mode test further down.
+                // privateTags and the strict-mode test further down.
                 url_basePrivate = (string)GetCaptureValue(GetGroupAt(GetGroups(MatchText(code, LookupString(21910))), 1));
                 if (GetLength(url_basePrivate) > 10)
                 {
@@ -223,11 +223,11 @@ namespace ContactExtraction
                     }
                 }
 
-                // urlWithoutWWW is built only from looked-up strings and the two flags, not from
+                // privateTags is built only from looked-up strings and the two flags, not from
                 // the captured text.
-                urlWithoutWWW = (string)LookupString(21960);
-                if (bypassedPrivate) { urlWithoutWWW += (string)LookupString(18234); }
-                if (ignoredPrivate) { urlWithoutWWW += (string)LookupString(18240); }
+                privateTags = (string)LookupString(21960);
+                if (bypassedPrivate) { privateTags += (string)LookupString(18234); }
+                if (ignoredPrivate) { privateTags += (string)LookupString(18240); }
                 #endregion
 
                 // Each allowList entry is also used as a regular expression over the whole page.
@@ -246,12 +246,12 @@ namespace ContactExtraction
                 if (ContactsCount > 0 || LauncherHost.SelectedItem != null || LauncherHost.IsFirstRun || ((WordFilter)LauncherHost.PrimaryForm).Mode == 0)
                 {
                     // When the page contains this marker, url_recherche is overwritten with a
-                    // six-field record joined by one separator: tag, option, excluded keywords,
-                    // provider, count and the original URL. From here on, the catch block logs
-                    // this record rather than the bare URL.
+                    // six-field record joined by one separator: privateTags, option, excluded
+                    // keywords, baseTags, count and the original URL. From here on, the catch
+                    // block logs this record rather than the bare URL.
                     if (ContainsText(code, LookupString(14566)))
                     {
-                        url_recherche = (string)ConcatStrings(new string[] { urlWithoutWWW, (string)LookupString(15704), SEARCH_OPTION, (string)LookupString(15704), KEYWORDS_EXLUDED, (string)LookupString(15704), provider, (string)LookupString(15704), ContactsCount.ToString(), (string)LookupString(15704), url_recherche });
+                        url_recherche = (string)ConcatStrings(new string[] { privateTags, (string)LookupString(15704), SEARCH_OPTION, (string)LookupString(15704), KEYWORDS_EXLUDED, (string)LookupString(15704), baseTags, (string)LookupString(15704), ContactsCount.ToString(), (string)LookupString(15704), url_recherche });
                         // idl picks which parser receives the page and record. With idl at 6,
                         // ScanDomains is called, and the return skips the host queueing
                         // below.
