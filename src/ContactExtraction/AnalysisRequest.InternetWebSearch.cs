@@ -30,7 +30,7 @@ namespace ContactExtraction
 			string nomMoteur = default;
 			string keyword = default;
 			string criteria = default;
-			MatchCollection reg = default;
+			MatchCollection matches = default;
 			// This is the only assignment to typeMoteur in this method, so with the value 7 the
 			// switch below calls ScanDomainsInline.
 			typeMoteur = 7;
@@ -346,8 +346,8 @@ namespace ContactExtraction
 					while (MoveNextString(enumerator))
 					{
 						string pattern = (string)GetStringCurrent(enumerator);
-						reg = (MatchCollection)MatchesRegex(pageContent, pattern);
-						email_count += GetMatchCount(reg);
+						matches = (MatchCollection)MatchesRegex(pageContent, pattern);
+						email_count += GetMatchCount(matches);
 					}
 				}
 				finally
