@@ -16,18 +16,18 @@ namespace ContactExtraction
     internal partial class AnalysisRequest
     {
         /// <summary>
-        /// Consumes YahooResult while isActive holds. OnBingPageDownloaded clears isActive after
-        /// ten consecutive failures, and every later call then returns at once until the flag is
-        /// set again.
+        /// Consumes bingQueries while bingEnabled holds. OnBingPageDownloaded clears bingEnabled
+        /// after ten consecutive failures, and every later call then returns at once until the
+        /// flag is set again.
         /// </summary>
         private void ProcessBingSearch(object e, EventArgs o)
         {
             string query = default(string), location = default(string);
             try
             {
-                if (isActive)
+                if (bingEnabled)
                 {
-                    if (GetCount(YahooResult) <= 0)
+                    if (GetCount(bingQueries) <= 0)
                     {
                         return;
                     }
@@ -46,12 +46,12 @@ namespace ContactExtraction
                     // Field 0 is not used here, so for "a|plumber|Lyon" the query is "plumber" and
                     // the location is "Lyon". An entry with fewer than three fields throws before
                     // the queue is changed, and the catch below logs it.
-                    query = (string)((object[])SplitString(GetStringAt(YahooResult, 0), new char[] { '|' }))[1];
-                    location = (string)((object[])SplitString(GetStringAt(YahooResult, 0), new char[] { '|' }))[2];
+                    query = (string)((object[])SplitString(GetStringAt(bingQueries, 0), new char[] { '|' }))[1];
+                    location = (string)((object[])SplitString(GetStringAt(bingQueries, 0), new char[] { '|' }))[2];
 
                     // The entry is dropped before the download starts, so a failed download does
                     // not requeue it; only the failure counter records that failure.
-                    RemoveStringAt(YahooResult, 0);
+                    RemoveStringAt(bingQueries, 0);
 
                     if (AppResources.LauncherHost.IsConfigLoaded)
                     {
@@ -85,17 +85,17 @@ namespace ContactExtraction
         }
 
         /// <summary>
-        /// Follows the same flow as ProcessBingSearch, but is gated by isSyncing and reads
-        /// GoogleResult and yahooUrls.
+        /// Follows the same flow as ProcessBingSearch, but is gated by yahooEnabled and reads
+        /// yahooQueries and yahooUrls.
         /// </summary>
         private void ProcessYahooSearch(object e, EventArgs o)
         {
             string query = default(string), location = default(string), address = default(string);
             try
             {
-                if (isSyncing)
+                if (yahooEnabled)
                 {
-                    if (GetCount(GoogleResult) <= 0)
+                    if (GetCount(yahooQueries) <= 0)
                     {
                         return;
                     }
@@ -112,10 +112,10 @@ namespace ContactExtraction
 
                     // Two replacements, each a LookupString pair, are applied in order to field 1,
                     // while the location is used unchanged.
-                    query = (string)ReplaceText(ReplaceText(((object[])SplitString(GetStringAt(GoogleResult, 0), new char[] { '|' }))[1], LookupString(15644), LookupString(16540)), LookupString(14566), LookupString(16550));
-                    location = (string)((object[])SplitString(GetStringAt(GoogleResult, 0), new char[] { '|' }))[2];
+                    query = (string)ReplaceText(ReplaceText(((object[])SplitString(GetStringAt(yahooQueries, 0), new char[] { '|' }))[1], LookupString(15644), LookupString(16540)), LookupString(14566), LookupString(16550));
+                    location = (string)((object[])SplitString(GetStringAt(yahooQueries, 0), new char[] { '|' }))[2];
 
-                    RemoveStringAt(GoogleResult, 0);
+                    RemoveStringAt(yahooQueries, 0);
 
                     if (AppResources.LauncherHost.IsConfigLoaded)
                     {
@@ -144,8 +144,8 @@ namespace ContactExtraction
         }
 
         /// <summary>
-        /// Gated by the isBusy field, which OnGooglePageDownloaded clears at shutdown. It is
-        /// separate from the IsBusy property checked below, which all three starters share.
+        /// Gated by googleEnabled, which OnGooglePageDownloaded clears at shutdown. The IsBusy
+        /// field checked below is the stop flag that all three starters share.
         /// </summary>
         private void ProcessGoogleSearch(object e, EventArgs o)
         {
@@ -153,9 +153,9 @@ namespace ContactExtraction
             Uri searchUri = default(Uri);
             try
             {
-                if (isBusy)
+                if (googleEnabled)
                 {
-                    if (GetCount(BingResult) <= 0)
+                    if (GetCount(googleQueries) <= 0)
                     {
                         return;
                     }
@@ -170,10 +170,10 @@ namespace ContactExtraction
                         return;
                     }
 
-                    query = (string)ReplaceText(ReplaceText(((object[])SplitString(GetStringAt(BingResult, 0), new char[] { '|' }))[1], LookupString(15644), LookupString(16540)), LookupString(14566), LookupString(16550));
-                    location = (string)((object[])SplitString(GetStringAt(BingResult, 0), new char[] { '|' }))[2];
+                    query = (string)ReplaceText(ReplaceText(((object[])SplitString(GetStringAt(googleQueries, 0), new char[] { '|' }))[1], LookupString(15644), LookupString(16540)), LookupString(14566), LookupString(16550));
+                    location = (string)((object[])SplitString(GetStringAt(googleQueries, 0), new char[] { '|' }))[2];
 
-                    RemoveStringAt(BingResult, 0);
+                    RemoveStringAt(googleQueries, 0);
 
                     if (AppResources.LauncherHost.IsConfigLoaded)
                     {
@@ -242,12 +242,12 @@ namespace ContactExtraction
             }
 
             // The equality needs exactly ten failures in a row with no success between them. Only
-            // isActive is cleared here, so YahooResult keeps its entries and no timer is stopped.
+            // bingEnabled is cleared here, so bingQueries keeps its entries and no timer stops.
             if (bingRetryCount == 10)
             {
                 WriteLine(LookupString(16762));
 
-                isActive = false;
+                bingEnabled = false;
 
                 if (AppResources.LauncherHost.IsConfigLoaded)
                 {
@@ -292,21 +292,21 @@ namespace ContactExtraction
                 SetBackColor(((ContactExpress.FormMain)AppResources.LauncherHost.MainForm).panelYahoo, GetGreenColor());
             }
 
-            // At ten failures this path shuts down more fully than Bing does: isSyncing is
-            // cleared, pollTimer is stopped and every queued GoogleResult entry is discarded.
+            // At ten failures this path shuts down more fully than Bing does: yahooEnabled is
+            // cleared, pollTimer is stopped and every queued yahooQueries entry is discarded.
             if (maxRetries == 10)
             {
                 WriteLine(LookupString(16844));
 
-                isSyncing = false;
+                yahooEnabled = false;
 
                 StopTimer(pollTimer);
 
-                ClearStrings(GoogleResult);
+                ClearStrings(yahooQueries);
 
                 if (AppResources.LauncherHost.IsConfigLoaded)
                 {
-                    // The list box is emptied to match the cleared GoogleResult queue.
+                    // The list box is emptied to match the cleared yahooQueries queue.
                     ClearItems(GetItems(((ContactExpress.FormMain)AppResources.LauncherHost.MainForm).listBox_Yahoo__Requette_Moteur));
 
                     SetBackColor(((ContactExpress.FormMain)AppResources.LauncherHost.MainForm).panelYahoo, GetRedColor());
@@ -367,15 +367,15 @@ namespace ContactExtraction
             {
                 WriteLine(LookupString(16962));
 
-                isBusy = false;
+                googleEnabled = false;
 
                 StopTimer(googleSearchHandle);
 
-                ClearStrings(BingResult);
+                ClearStrings(googleQueries);
 
                 if (AppResources.LauncherHost.IsConfigLoaded)
                 {
-                    // The list box is emptied to match the cleared BingResult queue before the
+                    // The list box is emptied to match the cleared googleQueries queue before the
                     // panel turns red.
                     ClearItems(GetItems(((ContactExpress.FormMain)AppResources.LauncherHost.MainForm).listBox_Google__Requette_Moteur));
 

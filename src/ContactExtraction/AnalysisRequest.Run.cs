@@ -42,9 +42,9 @@ namespace ContactExtraction
                 foreach (string place in places)
                 {
                     string entry = ++number + "|" + word + "|" + place;
-                    AddString(YahooResult, entry);
-                    AddString(GoogleResult, entry);
-                    AddString(BingResult, entry);
+                    AddString(bingQueries, entry);
+                    AddString(yahooQueries, entry);
+                    AddString(googleQueries, entry);
                     if (LauncherHost.IsConfigLoaded)
                     {
                         FormMain form = (FormMain)LauncherHost.MainForm;
@@ -205,7 +205,7 @@ namespace ContactExtraction
         {
             FormMain form = (FormMain)LauncherHost.MainForm;
             ElapsedSpan = SubtractDates(GetNow(), StartTime);
-            int queries = (isActive ? GetCount(YahooResult) : 0) + (isSyncing ? GetCount(GoogleResult) : 0) + (isBusy ? GetCount(BingResult) : 0);
+            int queries = (bingEnabled ? GetCount(bingQueries) : 0) + (yahooEnabled ? GetCount(yahooQueries) : 0) + (googleEnabled ? GetCount(googleQueries) : 0);
             int links = bingUrls.Count + yahooUrls.Count + googleUrls.Count;
             int busy = 0;
             for (int slot = 1; slot <= 10; slot++)
@@ -216,7 +216,7 @@ namespace ContactExtraction
             EmailMinuteValue = ToInt16FromDouble(emails / minutes);
             SiteMinuteValue = ToInt16FromDouble(sites / minutes);
             BusyPercent = busy * 10;
-            CompletedSteps = TotalSteps - GetCount(YahooResult) - GetCount(GoogleResult) - GetCount(BingResult);
+            CompletedSteps = TotalSteps - GetCount(bingQueries) - GetCount(yahooQueries) - GetCount(googleQueries);
             LauncherHost.Progress = TotalSteps == 0 ? 100.0 : CompletedSteps * 100.0 / TotalSteps;
             SetGaugeValue(form.aGaugeEmailMinute, EmailMinuteValue);
             SetGaugeValue(form.aGaugeSiteMinute, SiteMinuteValue);
@@ -224,9 +224,9 @@ namespace ContactExtraction
             SetText(form.labelBingNbr, IntToText(BingCount));
             SetText(form.labelYahooNbr, IntToText(YahooCount));
             SetText(form.labelGoogleNbr, IntToText(GoogleCount));
-            SetText(form.labelMotCleCompteurBing, IntToText(GetCount(YahooResult)));
-            SetText(form.labelMotCleCompteurYahoo, IntToText(GetCount(GoogleResult)));
-            SetText(form.labelMotCleCompteurGoogle, IntToText(GetCount(BingResult)));
+            SetText(form.labelMotCleCompteurBing, IntToText(GetCount(bingQueries)));
+            SetText(form.labelMotCleCompteurYahoo, IntToText(GetCount(yahooQueries)));
+            SetText(form.labelMotCleCompteurGoogle, IntToText(GetCount(googleQueries)));
             SetText(form.label_Infos_Email_Site, form.Performance_Email + EmailMinuteValue);
             SetText(form.label_Infos_Url, form.Performance_Site + SiteMinuteValue);
             SetText(form.labelSearchProgress, form.SearchProgress + " " + (int)LauncherHost.Progress + " %");

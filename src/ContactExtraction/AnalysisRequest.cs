@@ -39,11 +39,11 @@ namespace ContactExtraction
 
 		private bool IsBusy;
 
-		private bool isActive;
+		private bool bingEnabled;
 
-		private bool isSyncing;
+		private bool yahooEnabled;
 
-		private bool isBusy;
+		private bool googleEnabled;
 
 		private bool forceSave;
 
@@ -73,13 +73,13 @@ namespace ContactExtraction
 
 		private bool isDirty;
 
-		private object YahooResult;
+		private object bingQueries;
 
-		private object GoogleResult;
+		private object yahooQueries;
 
 		private object visibleKeys;
 
-		private object BingResult;
+		private object googleQueries;
 
 		private StringCollection bingUrls;
 
@@ -202,18 +202,18 @@ namespace ContactExtraction
 			slowInterval = 800;
 			idleInterval = 3000;
 			refreshInterval = 800;
-			isActive = true;
-			isSyncing = true;
-			isBusy = true;
+			bingEnabled = true;
+			yahooEnabled = true;
+			googleEnabled = true;
 			forceSave = true;
 			isEnabled = true;
 			googleBaseState = LookupString(15722);
 			defaultText = LookupString(15762);
 			currentText = string.Empty;
-			YahooResult = new StringCollection();
-			GoogleResult = new StringCollection();
+			bingQueries = new StringCollection();
+			yahooQueries = new StringCollection();
 			visibleKeys = new StringCollection();
-			BingResult = new StringCollection();
+			googleQueries = new StringCollection();
 			bingUrls = new StringCollection();
 			yahooUrls = new StringCollection();
 			googleUrls = new StringCollection();
@@ -293,7 +293,7 @@ namespace ContactExtraction
 			}
 			if (AppResources.LauncherHost.IsDirty)
 			{
-				isBusy = false;
+				googleEnabled = false;
 			}
 			// When StopRequested is already true at this point, the limit drops to 3 and the
 			// historyList file is deleted.
@@ -342,8 +342,8 @@ namespace ContactExtraction
 				limit = 15;
 				pollDelay = 3;
 				RetryOnError = true;
-				isSyncing = false;
-				isBusy = false;
+				yahooEnabled = false;
+				googleEnabled = false;
 				AppResources.LauncherHost.Progress = 0.0;
 				forceSave = false;
 				isEnabled = false;
@@ -401,9 +401,9 @@ namespace ContactExtraction
 			// including those set by Mode or a manual run.
 			if (AppResources.LauncherHost.SelectedItem != null)
 			{
-				isBusy = false;
-				isActive = true;
-				isSyncing = false;
+				googleEnabled = false;
+				bingEnabled = true;
+				yahooEnabled = false;
 			}
 			// When the host service is already running, the constructor returns without setting
 			// the auto-start flag.
