@@ -293,14 +293,14 @@ namespace ContactExtraction
             }
 
             // At ten failures this path shuts down more fully than Bing does: yahooEnabled is
-            // cleared, pollTimer is stopped and every queued yahooQueries entry is discarded.
+            // cleared, yahooTimer is stopped and every queued yahooQueries entry is discarded.
             if (maxRetries == 10)
             {
                 WriteLine(LookupString(16844));
 
                 yahooEnabled = false;
 
-                StopTimer(pollTimer);
+                StopTimer(yahooTimer);
 
                 ClearStrings(yahooQueries);
 
@@ -369,7 +369,7 @@ namespace ContactExtraction
 
                 googleEnabled = false;
 
-                StopTimer(googleSearchHandle);
+                StopTimer(googleTimer);
 
                 ClearStrings(googleQueries);
 

@@ -21,13 +21,13 @@ namespace ContactExtraction {
             if (!RetryOnError) {
                 SetText(((ContactExpress.FormMain)(AppResources.LauncherHost.MainForm)).buttonStop, GetTextResource(LookupString(22314)));
             }
-            SetTimerEnabled(IntervalValue, false);
-            SetTimerEnabled(refreshTimer, false);
-            SetTimerEnabled(gotoButton, false);
-            SetTimerEnabled(retryTimer, false);
-            SetTimerEnabled(googleSearchHandle, false);
-            SetTimerEnabled(pollTimer, false);
-            SetTimerEnabled(clearButton, false);
+            SetTimerEnabled(robotTimer, false);
+            SetTimerEnabled(urlTimer, false);
+            SetTimerEnabled(sendTimer, false);
+            SetTimerEnabled(bingTimer, false);
+            SetTimerEnabled(googleTimer, false);
+            SetTimerEnabled(yahooTimer, false);
+            SetTimerEnabled(secondTimer, false);
             // IsBusy set here is what makes EnqueueUrl return early from now on.
             this.Completed = true;
             this.IsBusy = true;

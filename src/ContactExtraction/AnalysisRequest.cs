@@ -127,19 +127,19 @@ namespace ContactExtraction
 
 		private object enabledStates;
 
-		private object retryTimer;
+		private object bingTimer;
 
-		private object pollTimer;
+		private object yahooTimer;
 
-		private object googleSearchHandle;
+		private object googleTimer;
 
-		private object IntervalValue;
+		private object robotTimer;
 
-		private object gotoButton;
+		private object sendTimer;
 
-		private object refreshTimer;
+		private object urlTimer;
 
-		private object clearButton;
+		private object secondTimer;
 
 		private object queryText;
 
@@ -234,13 +234,13 @@ namespace ContactExtraction
 			statusFlags = new byte[11];
 			labelNames = new string[11];
 			enabledStates = new bool[11];
-			retryTimer = new System.Windows.Forms.Timer();
-			pollTimer = new System.Windows.Forms.Timer();
-			googleSearchHandle = new System.Windows.Forms.Timer();
-			IntervalValue = new System.Windows.Forms.Timer();
-			gotoButton = new System.Windows.Forms.Timer();
-			refreshTimer = new System.Windows.Forms.Timer();
-			clearButton = new System.Windows.Forms.Timer();
+			bingTimer = new System.Windows.Forms.Timer();
+			yahooTimer = new System.Windows.Forms.Timer();
+			googleTimer = new System.Windows.Forms.Timer();
+			robotTimer = new System.Windows.Forms.Timer();
+			sendTimer = new System.Windows.Forms.Timer();
+			urlTimer = new System.Windows.Forms.Timer();
+			secondTimer = new System.Windows.Forms.Timer();
 			queryText = string.Empty;
 			domainFilter = LookupString(15804);
 			backupKeys = new StringCollection();
@@ -360,40 +360,40 @@ namespace ContactExtraction
 			LoadSearchKeywords();
 			// The Bing timer (500 ms) and the OnActivated timer (200 ms) always start. The Yahoo
 			// (800 ms) and Google (3000 ms) timers start only for non-manual runs.
-			SetTimerInterval(retryTimer, mediumInterval);
-			AddTimerTick(retryTimer, new EventHandler(ProcessBingSearch));
-			StartTimer(retryTimer);
-			SetTimerInterval(pollTimer, slowInterval);
-			AddTimerTick(pollTimer, new EventHandler(ProcessYahooSearch));
+			SetTimerInterval(bingTimer, mediumInterval);
+			AddTimerTick(bingTimer, new EventHandler(ProcessBingSearch));
+			StartTimer(bingTimer);
+			SetTimerInterval(yahooTimer, slowInterval);
+			AddTimerTick(yahooTimer, new EventHandler(ProcessYahooSearch));
 			if (!manual)
 			{
-				StartTimer(pollTimer);
+				StartTimer(yahooTimer);
 			}
-			SetTimerInterval(googleSearchHandle, idleInterval);
-			AddTimerTick(googleSearchHandle, new EventHandler(ProcessGoogleSearch));
+			SetTimerInterval(googleTimer, idleInterval);
+			AddTimerTick(googleTimer, new EventHandler(ProcessGoogleSearch));
 			if (!manual)
 			{
-				StartTimer(googleSearchHandle);
+				StartTimer(googleTimer);
 			}
-			SetTimerInterval(IntervalValue, fastInterval);
-			AddTimerTick(IntervalValue, new EventHandler(OnActivated));
-			StartTimer(IntervalValue);
-			SetTimerInterval(refreshTimer, refreshInterval);
-			AddTimerTick(refreshTimer, new EventHandler(ProcessNextUrl));
+			SetTimerInterval(robotTimer, fastInterval);
+			AddTimerTick(robotTimer, new EventHandler(OnActivated));
+			StartTimer(robotTimer);
+			SetTimerInterval(urlTimer, refreshInterval);
+			AddTimerTick(urlTimer, new EventHandler(ProcessNextUrl));
 			// isEnabled is false after Mode 4 or a manual run, so the URL timer is wired but stays
 			// stopped in those cases.
 			if (isEnabled)
 			{
-				StartTimer(refreshTimer);
+				StartTimer(urlTimer);
 			}
 			// OnSecondTick fires once a second, and OnSendTimerTick fires every 400 ms, whatever
 			// the mode.
-			SetTimerInterval(clearButton, 1000);
-			AddTimerTick(clearButton, new EventHandler(OnSecondTick));
-			StartTimer(clearButton);
-			SetTimerInterval(gotoButton, 400);
-			AddTimerTick(gotoButton, new EventHandler(OnSendTimerTick));
-			StartTimer(gotoButton);
+			SetTimerInterval(secondTimer, 1000);
+			AddTimerTick(secondTimer, new EventHandler(OnSecondTick));
+			StartTimer(secondTimer);
+			SetTimerInterval(sendTimer, 400);
+			AddTimerTick(sendTimer, new EventHandler(OnSendTimerTick));
+			StartTimer(sendTimer);
 			// Set after the timers start. Windows Forms timers tick through the message loop, so
 			// if this runs on the UI thread no tick is handled before StartTime is set.
 			StartTime = GetNow();
