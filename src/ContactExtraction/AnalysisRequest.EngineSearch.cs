@@ -20,7 +20,7 @@ namespace ContactExtraction
         /// after ten consecutive failures, and every later call then returns at once until the
         /// flag is set again.
         /// </summary>
-        private void ProcessBingSearch(object e, EventArgs o)
+        private void ProcessBingSearch(object sender, EventArgs e)
         {
             string query = default(string), location = default(string);
             try
@@ -88,7 +88,7 @@ namespace ContactExtraction
         /// Follows the same flow as ProcessBingSearch, but is gated by yahooEnabled and reads
         /// yahooQueries and yahooUrls.
         /// </summary>
-        private void ProcessYahooSearch(object e, EventArgs o)
+        private void ProcessYahooSearch(object sender, EventArgs e)
         {
             string query = default(string), location = default(string), address = default(string);
             try
@@ -147,7 +147,7 @@ namespace ContactExtraction
         /// Gated by googleEnabled, which OnGooglePageDownloaded clears at shutdown. The IsBusy
         /// field checked below is the stop flag that all three starters share.
         /// </summary>
-        private void ProcessGoogleSearch(object e, EventArgs o)
+        private void ProcessGoogleSearch(object sender, EventArgs e)
         {
             string query = default(string), location = default(string);
             Uri searchUri = default(Uri);
@@ -202,22 +202,22 @@ namespace ContactExtraction
         }
 
         /// <summary>
-        /// bingRetryCount counts consecutive failures, because any success sets it back to zero.
+        /// bingFailures counts consecutive failures, because any success sets it back to zero.
         /// </summary>
-        private void OnBingPageDownloaded(object e, DownloadStringCompletedEventArgs o)
+        private void OnBingPageDownloaded(object sender, DownloadStringCompletedEventArgs e)
         {
             string page = default(string);
 
             // A cancelled download counts as a failure, just like one that ended with an error.
-            if (IsCancelled(o) || GetAsyncError(o) != null)
+            if (IsCancelled(e) || GetAsyncError(e) != null)
             {
-                WriteLine(ConcatObjects(LookupString(16728), GetAsyncError(o)));
+                WriteLine(ConcatObjects(LookupString(16728), GetAsyncError(e)));
 
-                bingRetryCount++;
+                bingFailures++;
             }
             else
             {
-                page = GetDownloadResult(o).ToString();
+                page = GetDownloadResult(e).ToString();
 
                 // The second pass runs only when IsStrict is false and either IsFirstRun is set or
                 // Mode is at most 2. With Mode 3 on a later run, only ImportEntries runs.
@@ -231,7 +231,7 @@ namespace ContactExtraction
 
                 ImportEntries(page);
 
-                bingRetryCount = 0;
+                bingFailures = 0;
             }
 
             // Green is set on every completion, so the threshold check below must come after it to
@@ -243,7 +243,7 @@ namespace ContactExtraction
 
             // The equality needs exactly ten failures in a row with no success between them. Only
             // bingEnabled is cleared here, so bingQueries keeps its entries and no timer stops.
-            if (bingRetryCount == 10)
+            if (bingFailures == 10)
             {
                 WriteLine(LookupString(16762));
 
@@ -257,22 +257,22 @@ namespace ContactExtraction
         }
 
         /// <summary>
-        /// Mirrors OnBingPageDownloaded, with maxRetries as the consecutive-failure count and
+        /// Mirrors OnBingPageDownloaded, with yahooFailures as the consecutive-failure count and
         /// ImportEntriesFromText running before the optional second pass.
         /// </summary>
-        private void OnYahooPageDownloaded(object e, DownloadStringCompletedEventArgs o)
+        private void OnYahooPageDownloaded(object sender, DownloadStringCompletedEventArgs e)
         {
             string page = default(string);
 
-            if (IsCancelled(o) || GetAsyncError(o) != null)
+            if (IsCancelled(e) || GetAsyncError(e) != null)
             {
-                WriteLine(ConcatObjects(LookupString(16808), GetAsyncError(o)));
+                WriteLine(ConcatObjects(LookupString(16808), GetAsyncError(e)));
 
-                maxRetries++;
+                yahooFailures++;
             }
             else
             {
-                page = GetDownloadResult(o).ToString();
+                page = GetDownloadResult(e).ToString();
 
                 ImportEntriesFromText(page);
 
@@ -284,7 +284,7 @@ namespace ContactExtraction
                     }
                 }
 
-                maxRetries = 0;
+                yahooFailures = 0;
             }
 
             if (AppResources.LauncherHost.IsConfigLoaded)
@@ -294,7 +294,7 @@ namespace ContactExtraction
 
             // At ten failures this path shuts down more fully than Bing does: yahooEnabled is
             // cleared, yahooTimer is stopped and every queued yahooQueries entry is discarded.
-            if (maxRetries == 10)
+            if (yahooFailures == 10)
             {
                 WriteLine(LookupString(16844));
 
@@ -315,20 +315,20 @@ namespace ContactExtraction
         }
 
         /// <summary>
-        /// Failures are counted in batchSize without a log line and are checked against two
+        /// Failures are counted in googleFailures without a log line and are checked against two
         /// thresholds below.
         /// </summary>
-        private void OnGooglePageDownloaded(object e, DownloadStringCompletedEventArgs o)
+        private void OnGooglePageDownloaded(object sender, DownloadStringCompletedEventArgs e)
         {
             string page = default(string);
 
-            if (IsCancelled(o) || GetAsyncError(o) != null)
+            if (IsCancelled(e) || GetAsyncError(e) != null)
             {
-                batchSize++;
+                googleFailures++;
             }
             else
             {
-                page = GetDownloadResult(o).ToString();
+                page = GetDownloadResult(e).ToString();
 
                 ExtractEmails(page);
 
@@ -340,7 +340,7 @@ namespace ContactExtraction
                     }
                 }
 
-                batchSize = 0;
+                googleFailures = 0;
             }
 
             if (AppResources.LauncherHost.IsConfigLoaded)
@@ -351,19 +351,19 @@ namespace ContactExtraction
             // After three consecutive failures while currentText equals googleBaseState,
             // currentText switches to defaultText and the count resets, so six more failures are
             // needed to reach the shutdown below.
-            if (batchSize == 3 && StringEquals(currentText, googleBaseState))
+            if (googleFailures == 3 && StringEquals(currentText, googleBaseState))
             {
                 WriteLine(LookupString(16892));
 
                 currentText = defaultText;
 
-                batchSize = 0;
+                googleFailures = 0;
             }
 
             // Six failures in a row while currentText equals defaultText stop the engine. For
             // example, three failures under googleBaseState switch the text, and six more stop it,
             // nine in all; if currentText starts as defaultText, six are enough.
-            if (batchSize == 6 && StringEquals(currentText, defaultText))
+            if (googleFailures == 6 && StringEquals(currentText, defaultText))
             {
                 WriteLine(LookupString(16962));
 

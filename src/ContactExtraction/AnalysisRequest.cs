@@ -49,11 +49,11 @@ namespace ContactExtraction
 
 		private bool isEnabled;
 
-		private int bingRetryCount;
+		private int bingFailures;
 
-		private int maxRetries;
+		private int yahooFailures;
 
-		private int batchSize;
+		private int googleFailures;
 
 		private int BingCount;
 
