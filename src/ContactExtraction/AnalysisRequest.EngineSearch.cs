@@ -71,10 +71,10 @@ namespace ContactExtraction
                         SetBackColor(((ContactExpress.FormMain)AppResources.LauncherHost.MainForm).panelBing, GetRedColor());
                     }
 
-                    // The LookupString template takes query and location as its two arguments. A
-                    // result that is not an absolute URI makes the Uri constructor throw, and the
-                    // catch handles it.
-                    Uri searchUri = new Uri(BuildMessage((string)LookupString(16462), query, location));
+                    // BuildSearchUrl gives the engine's results-page address for the query and
+                    // location. A result that is not an absolute URI makes the Uri constructor
+                    // throw, and the catch handles it.
+                    Uri searchUri = new Uri(BuildSearchUrl((string)LookupString(16462), query, location));
 
                     DownloadStringAsync2(client, searchUri);
                 }
@@ -122,7 +122,7 @@ namespace ContactExtraction
                         RemoveItemAt(GetItems(((ContactExpress.FormMain)AppResources.LauncherHost.MainForm).listBox_Yahoo__Requette_Moteur), 0);
                     }
 
-                    address = BuildMessage((string)LookupString(16560), query, location);
+                    address = BuildSearchUrl((string)LookupString(16560), query, location);
 
                     WebClient client = new WebClient();
 
@@ -180,7 +180,7 @@ namespace ContactExtraction
                         RemoveItemAt(GetItems(((ContactExpress.FormMain)AppResources.LauncherHost.MainForm).listBox_Google__Requette_Moteur), 0);
                     }
 
-                    searchUri = new Uri(BuildMessage((string)LookupString(16642), query, location));
+                    searchUri = new Uri(BuildSearchUrl((string)LookupString(16642), query, location));
 
                     WebClient client = new WebClient();
 
@@ -220,16 +220,16 @@ namespace ContactExtraction
                 page = GetDownloadResult(e).ToString();
 
                 // The second pass runs only when IsStrict is false and either IsFirstRun is set or
-                // Mode is at most 2. With Mode 3 on a later run, only ImportEntries runs.
+                // Mode is at most 2. With Mode 3 on a later run, only ParseBingResults runs.
                 if (!((Configuration.WordFilter)AppResources.LauncherHost.PrimaryForm).IsStrict)
                 {
                     if (AppResources.LauncherHost.IsFirstRun || ((Configuration.WordFilter)AppResources.LauncherHost.PrimaryForm).Mode <= 2)
                     {
-                        NormalizeUrl(page);
+                        QueueBingPageEmails(page);
                     }
                 }
 
-                ImportEntries(page);
+                ParseBingResults(page);
 
                 bingFailures = 0;
             }
@@ -258,7 +258,7 @@ namespace ContactExtraction
 
         /// <summary>
         /// Mirrors OnBingPageDownloaded, with yahooFailures as the consecutive-failure count and
-        /// ImportEntriesFromText running before the optional second pass.
+        /// ParseYahooResults running before the optional second pass.
         /// </summary>
         private void OnYahooPageDownloaded(object sender, DownloadStringCompletedEventArgs e)
         {
@@ -274,13 +274,13 @@ namespace ContactExtraction
             {
                 page = GetDownloadResult(e).ToString();
 
-                ImportEntriesFromText(page);
+                ParseYahooResults(page);
 
                 if (!((Configuration.WordFilter)AppResources.LauncherHost.PrimaryForm).IsStrict)
                 {
                     if (AppResources.LauncherHost.IsFirstRun || ((Configuration.WordFilter)AppResources.LauncherHost.PrimaryForm).Mode <= 2)
                     {
-                        CleanDomainName(page);
+                        QueueYahooPageEmails(page);
                     }
                 }
 
@@ -330,13 +330,13 @@ namespace ContactExtraction
             {
                 page = GetDownloadResult(e).ToString();
 
-                ExtractEmails(page);
+                ParseGoogleResults(page);
 
                 if (!((Configuration.WordFilter)AppResources.LauncherHost.PrimaryForm).IsStrict)
                 {
                     if (AppResources.LauncherHost.IsFirstRun || ((Configuration.WordFilter)AppResources.LauncherHost.PrimaryForm).Mode <= 2)
                     {
-                        ParseDomainName(page);
+                        QueueGooglePageEmails(page);
                     }
                 }
 

@@ -3,7 +3,7 @@
  * extraction. Each method lowercases the link, takes its host, and scans the keyword list UrlLines
  * and, under strict filtering, blockList, noting whether a word hit the host or only the wider
  * link. The hits become tags. A link whose keyword hit is only outside the host is passed to
- * pendingUrls and AnalyzeUrl instead of being queued. Every other link gets a prefix built from the
+ * pendingUrls and EnqueueHost and is not queued. Every other link gets a prefix built from the
  * query and tags and goes to the engine's list box and its URL collection, with tagged links
  * placed first.
  */
@@ -162,7 +162,7 @@ namespace ContactExtraction
             if ((!global::AppResources.LauncherHost.IsFirstRun || ((global::Configuration.WordFilter)global::AppResources.LauncherHost.PrimaryForm).Mode != 0) && urlMatched && !hostMatched && StringNotEquals(host, string.Empty))
             {
                 AddString(pendingUrls, url);
-                AnalyzeUrl(url);
+                EnqueueHost(url);
                 return;
             }
 
@@ -331,7 +331,7 @@ namespace ContactExtraction
             if ((!global::AppResources.LauncherHost.IsFirstRun || ((global::Configuration.WordFilter)global::AppResources.LauncherHost.PrimaryForm).Mode != 0) && urlMatched && !hostMatched && StringNotEquals(host, string.Empty))
             {
                 AddString(pendingUrls, url);
-                AnalyzeUrl(url);
+                EnqueueHost(url);
                 return;
             }
 

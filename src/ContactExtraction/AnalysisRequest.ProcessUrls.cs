@@ -1,9 +1,9 @@
 /*
  * Sorts each search-result address using two word lists and either follows it or records it, and
- * separately pulls candidate contact addresses out of page text. ProcessUrls checks the address
+ * also pulls candidate contact addresses out of page text. ProcessGoogleUrl checks the address
  * and its host against UrlLines and, in strict mode, blockList, and builds a tag from the matches.
- * It then either hands the address to AnalyzeUrl or stores a labelled entry in googleUrls and the
- * main form's list. NormalizeUrl cleans the text, scans it with a regex and passes filtered,
+ * It then either hands the address to EnqueueHost or stores a labelled entry in googleUrls and the
+ * main form's list. QueueBingPageEmails cleans the text, scans it with a regex and passes filtered,
  * unseen matches to QueueContactEmail.
  */
 using System;
@@ -20,7 +20,7 @@ namespace ContactExtraction
         /// Host matches take precedence over address-only matches, both for the tag and for whether
         /// the link is followed.
         /// </summary>
-        private void ProcessUrls(string url, string keyword)
+        private void ProcessGoogleUrl(string url, string keyword)
         {
             if (StopRequested)
             {
@@ -104,14 +104,14 @@ namespace ContactExtraction
                 }
             }
 
-            // On a first run with Mode 0, every address is listed and none is sent to AnalyzeUrl.
+            // On a first run with Mode 0, every address is listed and none is sent to EnqueueHost.
             bool listAll = LauncherHost.IsFirstRun && ((WordFilter)LauncherHost.PrimaryForm).Mode == 0;
             // Only a link whose address matches but whose non-empty host does not is followed;
             // such links are neither counted nor listed.
             if (!listAll && urlMatchesLine && !hostMatchesLine && StringNotEquals(host, string.Empty))
             {
                 AddString(pendingUrls, url);
-                AnalyzeUrl(url);
+                EnqueueHost(url);
                 return;
             }
 
@@ -141,7 +141,7 @@ namespace ContactExtraction
         /// <summary>
         /// Any exception ends the whole scan and is written out with its message.
         /// </summary>
-        private void NormalizeUrl(string content)
+        private void QueueBingPageEmails(string content)
         {
             Match match;
             string address;

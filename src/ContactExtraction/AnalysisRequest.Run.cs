@@ -1,6 +1,6 @@
 /*
- * Members of the search run that no file holds: the keyword loading, the results-page address,
- * the results-page parsers, the contact rating, the three timer handlers and the text import.
+ * The search run's keyword loading, results-page address, results-page parsers, contact rating,
+ * three timer handlers and text import.
  * The results pages are read in each engine's layout: Bing links its results directly, Yahoo
  * through redirect links carrying the target after RU=, Google through /url?q= links; each page
  * repeats the query in its search box. The engines' addresses live under LauncherHost.SearchHost.
@@ -18,7 +18,8 @@ namespace ContactExtraction
 {
     internal partial class AnalysisRequest
     {
-        // Links set aside by ProcessBingUrl/ProcessYahooUrl/ProcessUrls (same collection in all three).
+        // Links set aside by ProcessBingUrl, ProcessYahooUrl and ProcessGoogleUrl (one collection
+        // for all three).
         private StringCollection pendingUrls = new StringCollection();
 
         /// <summary>
@@ -61,7 +62,7 @@ namespace ContactExtraction
         /// The engine's results-page address on SearchHost for the query and place, asking for
         /// limit results.
         /// </summary>
-        private string BuildMessage(string engineKey, string query, string location)
+        private string BuildSearchUrl(string engineKey, string query, string location)
         {
             string words = Uri.EscapeDataString((query + " " + location).Trim());
             if (StringEquals(engineKey, LookupString(16560)))
@@ -77,32 +78,32 @@ namespace ContactExtraction
         }
 
         // Bing: the result titles link to the sites.
-        private void ImportEntries(string page)
+        private void ParseBingResults(string page)
         {
             foreach (Match link in Regex.Matches(page, "<h2><a href=\"(http[^\"]+)\""))
                 ProcessBingUrl(HttpUtility.HtmlDecode(link.Groups[1].Value), QueryOf(page, "q"));
         }
 
         // Yahoo: the result links go through the engine, the site's address follows RU=.
-        private void ImportEntriesFromText(string page)
+        private void ParseYahooResults(string page)
         {
             foreach (Match link in Regex.Matches(page, "/RU=([^/\"]+)/RK="))
                 ProcessYahooUrl((string)UrlDecodeText(link.Groups[1].Value), QueryOf(page, "p"));
         }
 
         // Google: the result links are /url?q= links carrying the site's address.
-        private void ExtractEmails(string page)
+        private void ParseGoogleResults(string page)
         {
             foreach (Match link in Regex.Matches(page, "/url\\?q=([^&\"]+)"))
-                ProcessUrls((string)UrlDecodeText(link.Groups[1].Value), QueryOf(page, "q"));
+                ProcessGoogleUrl((string)UrlDecodeText(link.Groups[1].Value), QueryOf(page, "q"));
         }
 
-        private void CleanDomainName(string page)
+        private void QueueYahooPageEmails(string page)
         {
             QueueResultsPageEmails(page, (string)LookupString(16116));
         }
 
-        private void ParseDomainName(string page)
+        private void QueueGooglePageEmails(string page)
         {
             QueueResultsPageEmails(page, (string)LookupString(16130));
         }
@@ -146,7 +147,7 @@ namespace ContactExtraction
         }
 
         // A link whose keyword is in its path only: its site goes to the probable-address queue.
-        private void AnalyzeUrl(string url)
+        private void EnqueueHost(string url)
         {
             EnqueueUrl(new Uri(url).DnsSafeHost);
         }
@@ -177,7 +178,7 @@ namespace ContactExtraction
         /// Hands each free slot (statusFlags 0) a robot thread while result links wait, and shows
         /// the slots busy (red) or free (green).
         /// </summary>
-        private void OnActivated(object sender, EventArgs e)
+        private void OnRobotTimerTick(object sender, EventArgs e)
         {
             ThreadStart[] robots = { ProcessSearchJob, CheckSearchEngines, RunSearchJob, ProcessQueue, ScanSearchResults, RunSearchScrape, InternetWebSearch, CheckRanking, CheckSearchRanking, ScanSearchEngines };
             FormMain form = (FormMain)LauncherHost.MainForm;

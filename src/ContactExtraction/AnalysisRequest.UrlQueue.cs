@@ -1,5 +1,5 @@
 /*
- * Runs a queue of candidate URLs that three methods share. EnqueueUrl adds a URL to PendingValue
+ * Runs a queue of candidate URLs that three methods share. EnqueueUrl adds a URL to potentialUrls
  * and shows it in the form's listBoxUrlPotentiel. ProcessNextUrl removes the head of both, builds
  * a target from lastKey and that URL, and queues a contact message. It skips the target if it
  * matches a domain in seenDomains or is already in visitedUrls. UpdateButtonStates(true) turns off
@@ -36,17 +36,17 @@ namespace ContactExtraction {
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void ProcessNextUrl(object sender, System.EventArgs args) {
             try {
-                if ((GetCount(PendingValue) != 0)) {
+                if ((GetCount(potentialUrls) != 0)) {
                     if (IsPaused) {
                         // With lastKey empty, the head item stays queued and is taken on a later
                         // call.
                         if (StringEquals(lastKey, string.Empty)) {
                             return;
                         }
-                        string url = (string)GetStringAt(PendingValue, 0);
-                        // Removing index 0 from both PendingValue and the list box keeps them in
+                        string url = (string)GetStringAt(potentialUrls, 0);
+                        // Removing index 0 from both potentialUrls and the list box keeps them in
                         // step, since EnqueueUrl appends to both together.
-                        RemoveStringAt(PendingValue, 0);
+                        RemoveStringAt(potentialUrls, 0);
                         RemoveItemAt(GetItems(((ContactExpress.FormMain)(AppResources.LauncherHost.MainForm)).listBoxUrlPotentiel), 0);
                         string target = (string)ConcatThree(lastKey, LookupString(14566), url);
                         bool found = false;
@@ -98,10 +98,10 @@ namespace ContactExtraction {
                 }
                 // Duplicates are dropped so each URL appears once in the queue and in the list
                 // box.
-                if (ContainsString(PendingValue, url)) {
+                if (ContainsString(potentialUrls, url)) {
                     return;
                 }
-                AddString(PendingValue, url);
+                AddString(potentialUrls, url);
                 AddItem(GetItems(((ContactExpress.FormMain)(AppResources.LauncherHost.MainForm)).listBoxUrlPotentiel), url);
             }
             catch (System.Exception ex) {

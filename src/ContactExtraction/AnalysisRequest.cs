@@ -169,7 +169,7 @@ namespace ContactExtraction
 
 		private object lastKey;
 
-		private object PendingValue;
+		private object potentialUrls;
 
 		private object visitedUrls;
 
@@ -246,7 +246,7 @@ namespace ContactExtraction
 			backupKeys = new StringCollection();
 			archiveKeys = new StringCollection();
 			lastKey = string.Empty;
-			PendingValue = new StringCollection();
+			potentialUrls = new StringCollection();
 			visitedUrls = new StringCollection();
 			historyList = LookupString(15856);
 			messageKeys = new StringCollection();
@@ -358,7 +358,7 @@ namespace ContactExtraction
 			// Called only after inputKeys and blockList hold the caller's collections, so it works
 			// on the caller's data and not on the empty placeholders.
 			LoadSearchKeywords();
-			// The Bing timer (500 ms) and the OnActivated timer (200 ms) always start. The Yahoo
+			// The Bing timer (500 ms) and the robot timer (200 ms) always start. The Yahoo
 			// (800 ms) and Google (3000 ms) timers start only for non-manual runs.
 			SetTimerInterval(bingTimer, mediumInterval);
 			AddTimerTick(bingTimer, new EventHandler(ProcessBingSearch));
@@ -376,7 +376,7 @@ namespace ContactExtraction
 				StartTimer(googleTimer);
 			}
 			SetTimerInterval(robotTimer, fastInterval);
-			AddTimerTick(robotTimer, new EventHandler(OnActivated));
+			AddTimerTick(robotTimer, new EventHandler(OnRobotTimerTick));
 			StartTimer(robotTimer);
 			SetTimerInterval(urlTimer, refreshInterval);
 			AddTimerTick(urlTimer, new EventHandler(ProcessNextUrl));
