@@ -311,7 +311,7 @@ namespace ContactExtraction
                         // allowMatches, original URL. Extractors receive it in place of the bare
                         // URL, so this order must match how they split it.
                         pageUrl = string.Concat(new string[] { secondLabel, separator, keyword, separator, zone, separator, firstLabel, separator, allowMatches.ToString(), separator, pageUrl });
-                        // Because index is 4, this always reaches ExtractEntriesV2. Each case
+                        // Because index is 4, this always reaches ScanDomains. Each case
                         // returns before statusFlags is cleared at the end of the method.
                         switch (index)
                         {

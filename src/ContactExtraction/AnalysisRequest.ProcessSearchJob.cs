@@ -256,8 +256,8 @@ namespace ContactExtraction
 					// only records that some entry matched, not how many.
 					while (MoveNextString(enumerator))
 					{
-						string value = (string)GetStringCurrent(enumerator);
-						if (ContainsText(title, value))
+						string word = (string)GetStringCurrent(enumerator);
+						if (ContainsText(title, word))
 						{
 							titleAllowed = true;
 							break;
@@ -266,8 +266,8 @@ namespace ContactExtraction
 					enumerator = (StringEnumerator)GetStringEnumerator(blockList);
 					while (MoveNextString(enumerator))
 					{
-						string value2 = (string)GetStringCurrent(enumerator);
-						if (ContainsText(title, value2))
+						string word = (string)GetStringCurrent(enumerator);
+						if (ContainsText(title, word))
 						{
 							titleBlocked = true;
 							break;
@@ -297,8 +297,8 @@ namespace ContactExtraction
 					enumerator = (StringEnumerator)GetStringEnumerator(allowList);
 					while (MoveNextString(enumerator))
 					{
-						string value3 = (string)GetStringCurrent(enumerator);
-						if (ContainsText(description, value3))
+						string word = (string)GetStringCurrent(enumerator);
+						if (ContainsText(description, word))
 						{
 							descriptionAllowed = true;
 							break;
@@ -307,8 +307,8 @@ namespace ContactExtraction
 					enumerator = (StringEnumerator)GetStringEnumerator(blockList);
 					while (MoveNextString(enumerator))
 					{
-						string value4 = (string)GetStringCurrent(enumerator);
-						if (ContainsText(description, value4))
+						string word = (string)GetStringCurrent(enumerator);
+						if (ContainsText(description, word))
 						{
 							descriptionBlocked = true;
 							break;
@@ -417,8 +417,8 @@ namespace ContactExtraction
 									// host is queued.
 									while (MoveNextString(enumerator))
 									{
-										string value5 = (string)GetStringCurrent(enumerator);
-										blockedHits += GetMatchCount(MatchesRegex(pageText, value5));
+										string word = (string)GetStringCurrent(enumerator);
+										blockedHits += GetMatchCount(MatchesRegex(pageText, word));
 										if (blockedHits >= 2)
 										{
 											break;

@@ -33,7 +33,7 @@ namespace ContactExtraction
             string engineName;
             System.Text.RegularExpressions.MatchCollection matches;
 
-            // Fixed at 3, so the dispatch switch further down always calls ExtractEntries.
+            // Fixed at 3, so the dispatch switch further down always calls ScanDomains.
             slot=3;
             // Starts empty so the catch block can log and parse it even when the failure comes
             // before an entry is taken.

@@ -20,7 +20,7 @@ namespace ContactExtraction
         private void ScanSearchResults()
         {
             // This is the slot of this robot in statusFlags and the key for the dispatch further
-            // down. With the value 5, the dispatch reaches ScanText.
+            // down. With the value 5, the dispatch reaches ScanDomains.
             int robotIndex = 5;
             // These are declared outside the try so the catch handler can still log the URL and
             // test the snippet after a failure. They stay empty if the failure happens before an
