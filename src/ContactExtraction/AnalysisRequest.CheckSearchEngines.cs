@@ -224,7 +224,7 @@ namespace ContactExtraction
 				string title = (string)GetCaptureValue(GetGroupAt(GetGroups(MatchText(page, LookupString(21846))), 1));
 				if (GetLength(title) > 10)
 				{
-					foreach (string word in (StringCollection)allowList)
+					foreach (string word in allowList)
 					{
 						if (ContainsText(title, word))
 						{
@@ -232,7 +232,7 @@ namespace ContactExtraction
 							break;
 						}
 					}
-					foreach (string word in (StringCollection)blockList)
+					foreach (string word in blockList)
 					{
 						if (ContainsText(title, word))
 						{
@@ -260,7 +260,7 @@ namespace ContactExtraction
 				string description = (string)GetCaptureValue(GetGroupAt(GetGroups(MatchText(page, LookupString(21910))), 1));
 				if (GetLength(description) > 10)
 				{
-					foreach (string word in (StringCollection)allowList)
+					foreach (string word in allowList)
 					{
 						if (ContainsText(description, word))
 						{
@@ -268,7 +268,7 @@ namespace ContactExtraction
 							break;
 						}
 					}
-					foreach (string word in (StringCollection)blockList)
+					foreach (string word in blockList)
 					{
 						if (ContainsText(description, word))
 						{
@@ -291,7 +291,7 @@ namespace ContactExtraction
 				// counts are summed. For example, words matching 2 and 3 times give hits = 5, and
 				// text matched by two words counts twice.
 				int hits = 0;
-				foreach (string word in (StringCollection)allowList)
+				foreach (string word in allowList)
 				{
 					MatchCollection matches = (MatchCollection)MatchesRegex(page, word);
 					hits += GetMatchCount(matches);
@@ -352,7 +352,7 @@ namespace ContactExtraction
 								// total reaches 2. For example, two block words matching once each
 								// give 2, and the host is enqueued.
 								int blockHits = 0;
-								foreach (string word in (StringCollection)blockList)
+								foreach (string word in blockList)
 								{
 									blockHits += GetMatchCount(MatchesRegex(page, word));
 									if (blockHits >= 2)

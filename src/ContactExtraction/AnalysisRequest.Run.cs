@@ -157,17 +157,17 @@ namespace ContactExtraction
         /// (22826), any other keyword mark is medium (18234), none leaves it unrated; in strict
         /// mode a contact with no place mark at all is refused. The detail is the number of marks.
         /// </summary>
-        private string AnalyzeContact(string details, string email, string url, string allowCount, bool aGeo, bool ctxGeo, bool geoInAddress, bool tag19004, bool tag18996, bool f2Geo, bool bGeo, bool aKw, bool ctxKw, bool kwInAddress, bool tag18988, bool tag18980, bool f2Kw, bool bKw, string category, int geoCount)
+        private string AnalyzeContact(string details, string email, string url, string allowCount, bool aGeo, bool ctxGeo, bool geoInAddress, bool geoInLink, bool geoInHost, bool f2Geo, bool bGeo, bool aKw, bool ctxKw, bool kwInAddress, bool kwInLink, bool kwInHost, bool f2Kw, bool bKw, string category, int geoCount)
         {
             int keywordMarks = 0, placeMarks = geoCount > 0 ? 1 : 0;
-            foreach (bool mark in new[] { aKw, ctxKw, kwInAddress, tag18988, tag18980, f2Kw, bKw })
+            foreach (bool mark in new[] { aKw, ctxKw, kwInAddress, kwInLink, kwInHost, f2Kw, bKw })
                 keywordMarks += mark ? 1 : 0;
-            foreach (bool mark in new[] { aGeo, ctxGeo, geoInAddress, tag19004, tag18996, f2Geo, bGeo })
+            foreach (bool mark in new[] { aGeo, ctxGeo, geoInAddress, geoInLink, geoInHost, f2Geo, bGeo })
                 placeMarks += mark ? 1 : 0;
             string status = string.Empty;
             if (keywordMarks > 0)
                 status = (string)LookupString(18234);
-            if (kwInAddress || tag18980)
+            if (kwInAddress || kwInHost)
                 status = (string)LookupString(22826);
             if (((Configuration.WordFilter)LauncherHost.PrimaryForm).IsStrict && placeMarks == 0)
                 status = "refused";
