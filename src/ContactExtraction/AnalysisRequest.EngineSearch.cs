@@ -16,18 +16,18 @@ namespace ContactExtraction
     internal partial class AnalysisRequest
     {
         /// <summary>
-        /// Consumes YahooResult while isActive holds. OnBingPageDownloaded clears isActive after
-        /// ten consecutive failures, and every later call then returns at once until the flag is
-        /// set again.
+        /// Consumes bingQueries while bingEnabled holds. OnBingPageDownloaded clears bingEnabled
+        /// after ten consecutive failures, and every later call then returns at once until the
+        /// flag is set again.
         /// </summary>
-        private void ProcessBingSearch(object e, EventArgs o)
+        private void ProcessBingSearch(object sender, EventArgs e)
         {
             string query = default(string), location = default(string);
             try
             {
-                if (isActive)
+                if (bingEnabled)
                 {
-                    if (GetCount(YahooResult) <= 0)
+                    if (GetCount(bingQueries) <= 0)
                     {
                         return;
                     }
@@ -46,12 +46,12 @@ namespace ContactExtraction
                     // Field 0 is not used here, so for "a|plumber|Lyon" the query is "plumber" and
                     // the location is "Lyon". An entry with fewer than three fields throws before
                     // the queue is changed, and the catch below logs it.
-                    query = (string)((object[])SplitString(GetStringAt(YahooResult, 0), new char[] { '|' }))[1];
-                    location = (string)((object[])SplitString(GetStringAt(YahooResult, 0), new char[] { '|' }))[2];
+                    query = (string)((object[])SplitString(GetStringAt(bingQueries, 0), new char[] { '|' }))[1];
+                    location = (string)((object[])SplitString(GetStringAt(bingQueries, 0), new char[] { '|' }))[2];
 
                     // The entry is dropped before the download starts, so a failed download does
                     // not requeue it; only the failure counter records that failure.
-                    RemoveStringAt(YahooResult, 0);
+                    RemoveStringAt(bingQueries, 0);
 
                     if (AppResources.LauncherHost.IsConfigLoaded)
                     {
@@ -71,10 +71,10 @@ namespace ContactExtraction
                         SetBackColor(((ContactExpress.FormMain)AppResources.LauncherHost.MainForm).panelBing, GetRedColor());
                     }
 
-                    // The LookupString template takes query and location as its two arguments. A
-                    // result that is not an absolute URI makes the Uri constructor throw, and the
-                    // catch handles it.
-                    Uri searchUri = new Uri(BuildMessage((string)LookupString(16462), query, location));
+                    // BuildSearchUrl gives the engine's results-page address for the query and
+                    // location. A result that is not an absolute URI makes the Uri constructor
+                    // throw, and the catch handles it.
+                    Uri searchUri = new Uri(BuildSearchUrl((string)LookupString(16462), query, location));
 
                     DownloadStringAsync2(client, searchUri);
                 }
@@ -85,17 +85,17 @@ namespace ContactExtraction
         }
 
         /// <summary>
-        /// Follows the same flow as ProcessBingSearch, but is gated by isSyncing and reads
-        /// GoogleResult and yahooUrls.
+        /// Follows the same flow as ProcessBingSearch, but is gated by yahooEnabled and reads
+        /// yahooQueries and yahooUrls.
         /// </summary>
-        private void ProcessYahooSearch(object e, EventArgs o)
+        private void ProcessYahooSearch(object sender, EventArgs e)
         {
             string query = default(string), location = default(string), address = default(string);
             try
             {
-                if (isSyncing)
+                if (yahooEnabled)
                 {
-                    if (GetCount(GoogleResult) <= 0)
+                    if (GetCount(yahooQueries) <= 0)
                     {
                         return;
                     }
@@ -112,17 +112,17 @@ namespace ContactExtraction
 
                     // Two replacements, each a LookupString pair, are applied in order to field 1,
                     // while the location is used unchanged.
-                    query = (string)ReplaceText(ReplaceText(((object[])SplitString(GetStringAt(GoogleResult, 0), new char[] { '|' }))[1], LookupString(15644), LookupString(16540)), LookupString(14566), LookupString(16550));
-                    location = (string)((object[])SplitString(GetStringAt(GoogleResult, 0), new char[] { '|' }))[2];
+                    query = (string)ReplaceText(ReplaceText(((object[])SplitString(GetStringAt(yahooQueries, 0), new char[] { '|' }))[1], LookupString(15644), LookupString(16540)), LookupString(14566), LookupString(16550));
+                    location = (string)((object[])SplitString(GetStringAt(yahooQueries, 0), new char[] { '|' }))[2];
 
-                    RemoveStringAt(GoogleResult, 0);
+                    RemoveStringAt(yahooQueries, 0);
 
                     if (AppResources.LauncherHost.IsConfigLoaded)
                     {
                         RemoveItemAt(GetItems(((ContactExpress.FormMain)AppResources.LauncherHost.MainForm).listBox_Yahoo__Requette_Moteur), 0);
                     }
 
-                    address = BuildMessage((string)LookupString(16560), query, location);
+                    address = BuildSearchUrl((string)LookupString(16560), query, location);
 
                     WebClient client = new WebClient();
 
@@ -144,18 +144,18 @@ namespace ContactExtraction
         }
 
         /// <summary>
-        /// Gated by the isBusy field, which OnGooglePageDownloaded clears at shutdown. It is
-        /// separate from the IsBusy property checked below, which all three starters share.
+        /// Gated by googleEnabled, which OnGooglePageDownloaded clears at shutdown. The IsBusy
+        /// field checked below is the stop flag that all three starters share.
         /// </summary>
-        private void ProcessGoogleSearch(object e, EventArgs o)
+        private void ProcessGoogleSearch(object sender, EventArgs e)
         {
             string query = default(string), location = default(string);
             Uri searchUri = default(Uri);
             try
             {
-                if (isBusy)
+                if (googleEnabled)
                 {
-                    if (GetCount(BingResult) <= 0)
+                    if (GetCount(googleQueries) <= 0)
                     {
                         return;
                     }
@@ -170,17 +170,17 @@ namespace ContactExtraction
                         return;
                     }
 
-                    query = (string)ReplaceText(ReplaceText(((object[])SplitString(GetStringAt(BingResult, 0), new char[] { '|' }))[1], LookupString(15644), LookupString(16540)), LookupString(14566), LookupString(16550));
-                    location = (string)((object[])SplitString(GetStringAt(BingResult, 0), new char[] { '|' }))[2];
+                    query = (string)ReplaceText(ReplaceText(((object[])SplitString(GetStringAt(googleQueries, 0), new char[] { '|' }))[1], LookupString(15644), LookupString(16540)), LookupString(14566), LookupString(16550));
+                    location = (string)((object[])SplitString(GetStringAt(googleQueries, 0), new char[] { '|' }))[2];
 
-                    RemoveStringAt(BingResult, 0);
+                    RemoveStringAt(googleQueries, 0);
 
                     if (AppResources.LauncherHost.IsConfigLoaded)
                     {
                         RemoveItemAt(GetItems(((ContactExpress.FormMain)AppResources.LauncherHost.MainForm).listBox_Google__Requette_Moteur), 0);
                     }
 
-                    searchUri = new Uri(BuildMessage((string)LookupString(16642), query, location));
+                    searchUri = new Uri(BuildSearchUrl((string)LookupString(16642), query, location));
 
                     WebClient client = new WebClient();
 
@@ -202,36 +202,36 @@ namespace ContactExtraction
         }
 
         /// <summary>
-        /// bingRetryCount counts consecutive failures, because any success sets it back to zero.
+        /// bingFailures counts consecutive failures, because any success sets it back to zero.
         /// </summary>
-        private void OnBingPageDownloaded(object e, DownloadStringCompletedEventArgs o)
+        private void OnBingPageDownloaded(object sender, DownloadStringCompletedEventArgs e)
         {
             string page = default(string);
 
             // A cancelled download counts as a failure, just like one that ended with an error.
-            if (IsCancelled(o) || GetAsyncError(o) != null)
+            if (IsCancelled(e) || GetAsyncError(e) != null)
             {
-                WriteLine(ConcatObjects(LookupString(16728), GetAsyncError(o)));
+                WriteLine(ConcatObjects(LookupString(16728), GetAsyncError(e)));
 
-                bingRetryCount++;
+                bingFailures++;
             }
             else
             {
-                page = GetDownloadResult(o).ToString();
+                page = GetDownloadResult(e).ToString();
 
                 // The second pass runs only when IsStrict is false and either IsFirstRun is set or
-                // Mode is at most 2. With Mode 3 on a later run, only ImportEntries runs.
+                // Mode is at most 2. With Mode 3 on a later run, only ParseBingResults runs.
                 if (!((Configuration.WordFilter)AppResources.LauncherHost.PrimaryForm).IsStrict)
                 {
                     if (AppResources.LauncherHost.IsFirstRun || ((Configuration.WordFilter)AppResources.LauncherHost.PrimaryForm).Mode <= 2)
                     {
-                        NormalizeUrl(page);
+                        QueueBingPageEmails(page);
                     }
                 }
 
-                ImportEntries(page);
+                ParseBingResults(page);
 
-                bingRetryCount = 0;
+                bingFailures = 0;
             }
 
             // Green is set on every completion, so the threshold check below must come after it to
@@ -242,12 +242,12 @@ namespace ContactExtraction
             }
 
             // The equality needs exactly ten failures in a row with no success between them. Only
-            // isActive is cleared here, so YahooResult keeps its entries and no timer is stopped.
-            if (bingRetryCount == 10)
+            // bingEnabled is cleared here, so bingQueries keeps its entries and no timer stops.
+            if (bingFailures == 10)
             {
                 WriteLine(LookupString(16762));
 
-                isActive = false;
+                bingEnabled = false;
 
                 if (AppResources.LauncherHost.IsConfigLoaded)
                 {
@@ -257,34 +257,34 @@ namespace ContactExtraction
         }
 
         /// <summary>
-        /// Mirrors OnBingPageDownloaded, with maxRetries as the consecutive-failure count and
-        /// ImportEntriesFromText running before the optional second pass.
+        /// Mirrors OnBingPageDownloaded, with yahooFailures as the consecutive-failure count and
+        /// ParseYahooResults running before the optional second pass.
         /// </summary>
-        private void OnYahooPageDownloaded(object e, DownloadStringCompletedEventArgs o)
+        private void OnYahooPageDownloaded(object sender, DownloadStringCompletedEventArgs e)
         {
             string page = default(string);
 
-            if (IsCancelled(o) || GetAsyncError(o) != null)
+            if (IsCancelled(e) || GetAsyncError(e) != null)
             {
-                WriteLine(ConcatObjects(LookupString(16808), GetAsyncError(o)));
+                WriteLine(ConcatObjects(LookupString(16808), GetAsyncError(e)));
 
-                maxRetries++;
+                yahooFailures++;
             }
             else
             {
-                page = GetDownloadResult(o).ToString();
+                page = GetDownloadResult(e).ToString();
 
-                ImportEntriesFromText(page);
+                ParseYahooResults(page);
 
                 if (!((Configuration.WordFilter)AppResources.LauncherHost.PrimaryForm).IsStrict)
                 {
                     if (AppResources.LauncherHost.IsFirstRun || ((Configuration.WordFilter)AppResources.LauncherHost.PrimaryForm).Mode <= 2)
                     {
-                        CleanDomainName(page);
+                        QueueYahooPageEmails(page);
                     }
                 }
 
-                maxRetries = 0;
+                yahooFailures = 0;
             }
 
             if (AppResources.LauncherHost.IsConfigLoaded)
@@ -292,21 +292,21 @@ namespace ContactExtraction
                 SetBackColor(((ContactExpress.FormMain)AppResources.LauncherHost.MainForm).panelYahoo, GetGreenColor());
             }
 
-            // At ten failures this path shuts down more fully than Bing does: isSyncing is
-            // cleared, pollTimer is stopped and every queued GoogleResult entry is discarded.
-            if (maxRetries == 10)
+            // At ten failures this path shuts down more fully than Bing does: yahooEnabled is
+            // cleared, yahooTimer is stopped and every queued yahooQueries entry is discarded.
+            if (yahooFailures == 10)
             {
                 WriteLine(LookupString(16844));
 
-                isSyncing = false;
+                yahooEnabled = false;
 
-                StopTimer(pollTimer);
+                StopTimer(yahooTimer);
 
-                ClearStrings(GoogleResult);
+                ClearStrings(yahooQueries);
 
                 if (AppResources.LauncherHost.IsConfigLoaded)
                 {
-                    // The list box is emptied to match the cleared GoogleResult queue.
+                    // The list box is emptied to match the cleared yahooQueries queue.
                     ClearItems(GetItems(((ContactExpress.FormMain)AppResources.LauncherHost.MainForm).listBox_Yahoo__Requette_Moteur));
 
                     SetBackColor(((ContactExpress.FormMain)AppResources.LauncherHost.MainForm).panelYahoo, GetRedColor());
@@ -315,32 +315,32 @@ namespace ContactExtraction
         }
 
         /// <summary>
-        /// Failures are counted in batchSize without a log line and are checked against two
+        /// Failures are counted in googleFailures without a log line and are checked against two
         /// thresholds below.
         /// </summary>
-        private void OnGooglePageDownloaded(object e, DownloadStringCompletedEventArgs o)
+        private void OnGooglePageDownloaded(object sender, DownloadStringCompletedEventArgs e)
         {
             string page = default(string);
 
-            if (IsCancelled(o) || GetAsyncError(o) != null)
+            if (IsCancelled(e) || GetAsyncError(e) != null)
             {
-                batchSize++;
+                googleFailures++;
             }
             else
             {
-                page = GetDownloadResult(o).ToString();
+                page = GetDownloadResult(e).ToString();
 
-                ExtractEmails(page);
+                ParseGoogleResults(page);
 
                 if (!((Configuration.WordFilter)AppResources.LauncherHost.PrimaryForm).IsStrict)
                 {
                     if (AppResources.LauncherHost.IsFirstRun || ((Configuration.WordFilter)AppResources.LauncherHost.PrimaryForm).Mode <= 2)
                     {
-                        ParseDomainName(page);
+                        QueueGooglePageEmails(page);
                     }
                 }
 
-                batchSize = 0;
+                googleFailures = 0;
             }
 
             if (AppResources.LauncherHost.IsConfigLoaded)
@@ -351,31 +351,31 @@ namespace ContactExtraction
             // After three consecutive failures while currentText equals googleBaseState,
             // currentText switches to defaultText and the count resets, so six more failures are
             // needed to reach the shutdown below.
-            if (batchSize == 3 && StringEquals(currentText, googleBaseState))
+            if (googleFailures == 3 && StringEquals(currentText, googleBaseState))
             {
                 WriteLine(LookupString(16892));
 
                 currentText = defaultText;
 
-                batchSize = 0;
+                googleFailures = 0;
             }
 
             // Six failures in a row while currentText equals defaultText stop the engine. For
             // example, three failures under googleBaseState switch the text, and six more stop it,
             // nine in all; if currentText starts as defaultText, six are enough.
-            if (batchSize == 6 && StringEquals(currentText, defaultText))
+            if (googleFailures == 6 && StringEquals(currentText, defaultText))
             {
                 WriteLine(LookupString(16962));
 
-                isBusy = false;
+                googleEnabled = false;
 
-                StopTimer(googleSearchHandle);
+                StopTimer(googleTimer);
 
-                ClearStrings(BingResult);
+                ClearStrings(googleQueries);
 
                 if (AppResources.LauncherHost.IsConfigLoaded)
                 {
-                    // The list box is emptied to match the cleared BingResult queue before the
+                    // The list box is emptied to match the cleared googleQueries queue before the
                     // panel turns red.
                     ClearItems(GetItems(((ContactExpress.FormMain)AppResources.LauncherHost.MainForm).listBox_Google__Requette_Moteur));
 

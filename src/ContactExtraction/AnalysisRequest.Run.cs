@@ -1,6 +1,6 @@
 /*
- * Members of the search run that no file holds: the keyword loading, the results-page address,
- * the results-page parsers, the contact rating, the three timer handlers and the text import.
+ * The search run's keyword loading, results-page address, results-page parsers, contact rating,
+ * three timer handlers and text import.
  * The results pages are read in each engine's layout: Bing links its results directly, Yahoo
  * through redirect links carrying the target after RU=, Google through /url?q= links; each page
  * repeats the query in its search box. The engines' addresses live under LauncherHost.SearchHost.
@@ -18,7 +18,8 @@ namespace ContactExtraction
 {
     internal partial class AnalysisRequest
     {
-        // Links set aside by ProcessBingUrl/ProcessYahooUrl/ProcessUrls (same collection in all three).
+        // Links set aside by ProcessBingUrl, ProcessYahooUrl and ProcessGoogleUrl (one collection
+        // for all three).
         private StringCollection pendingUrls = new StringCollection();
 
         /// <summary>
@@ -42,9 +43,9 @@ namespace ContactExtraction
                 foreach (string place in places)
                 {
                     string entry = ++number + "|" + word + "|" + place;
-                    AddString(YahooResult, entry);
-                    AddString(GoogleResult, entry);
-                    AddString(BingResult, entry);
+                    AddString(bingQueries, entry);
+                    AddString(yahooQueries, entry);
+                    AddString(googleQueries, entry);
                     if (LauncherHost.IsConfigLoaded)
                     {
                         FormMain form = (FormMain)LauncherHost.MainForm;
@@ -61,7 +62,7 @@ namespace ContactExtraction
         /// The engine's results-page address on SearchHost for the query and place, asking for
         /// limit results.
         /// </summary>
-        private string BuildMessage(string engineKey, string query, string location)
+        private string BuildSearchUrl(string engineKey, string query, string location)
         {
             string words = Uri.EscapeDataString((query + " " + location).Trim());
             if (StringEquals(engineKey, LookupString(16560)))
@@ -77,32 +78,32 @@ namespace ContactExtraction
         }
 
         // Bing: the result titles link to the sites.
-        private void ImportEntries(string page)
+        private void ParseBingResults(string page)
         {
             foreach (Match link in Regex.Matches(page, "<h2><a href=\"(http[^\"]+)\""))
                 ProcessBingUrl(HttpUtility.HtmlDecode(link.Groups[1].Value), QueryOf(page, "q"));
         }
 
         // Yahoo: the result links go through the engine, the site's address follows RU=.
-        private void ImportEntriesFromText(string page)
+        private void ParseYahooResults(string page)
         {
             foreach (Match link in Regex.Matches(page, "/RU=([^/\"]+)/RK="))
                 ProcessYahooUrl((string)UrlDecodeText(link.Groups[1].Value), QueryOf(page, "p"));
         }
 
         // Google: the result links are /url?q= links carrying the site's address.
-        private void ExtractEmails(string page)
+        private void ParseGoogleResults(string page)
         {
             foreach (Match link in Regex.Matches(page, "/url\\?q=([^&\"]+)"))
-                ProcessUrls((string)UrlDecodeText(link.Groups[1].Value), QueryOf(page, "q"));
+                ProcessGoogleUrl((string)UrlDecodeText(link.Groups[1].Value), QueryOf(page, "q"));
         }
 
-        private void CleanDomainName(string page)
+        private void QueueYahooPageEmails(string page)
         {
             QueueResultsPageEmails(page, (string)LookupString(16116));
         }
 
-        private void ParseDomainName(string page)
+        private void QueueGooglePageEmails(string page)
         {
             QueueResultsPageEmails(page, (string)LookupString(16130));
         }
@@ -146,7 +147,7 @@ namespace ContactExtraction
         }
 
         // A link whose keyword is in its path only: its site goes to the probable-address queue.
-        private void AnalyzeUrl(string url)
+        private void EnqueueHost(string url)
         {
             EnqueueUrl(new Uri(url).DnsSafeHost);
         }
@@ -156,17 +157,17 @@ namespace ContactExtraction
         /// (22826), any other keyword mark is medium (18234), none leaves it unrated; in strict
         /// mode a contact with no place mark at all is refused. The detail is the number of marks.
         /// </summary>
-        private string AnalyzeContact(string details, string email, string url, string allowCount, bool aGeo, bool ctxGeo, bool geoInAddress, bool tag19004, bool tag18996, bool f2Geo, bool bGeo, bool aKw, bool ctxKw, bool kwInAddress, bool tag18988, bool tag18980, bool f2Kw, bool bKw, string category, int geoCount)
+        private string AnalyzeContact(string details, string email, string url, string allowCount, bool aGeo, bool ctxGeo, bool geoInAddress, bool geoInLink, bool geoInHost, bool f2Geo, bool bGeo, bool aKw, bool ctxKw, bool kwInAddress, bool kwInLink, bool kwInHost, bool f2Kw, bool bKw, string category, int geoCount)
         {
             int keywordMarks = 0, placeMarks = geoCount > 0 ? 1 : 0;
-            foreach (bool mark in new[] { aKw, ctxKw, kwInAddress, tag18988, tag18980, f2Kw, bKw })
+            foreach (bool mark in new[] { aKw, ctxKw, kwInAddress, kwInLink, kwInHost, f2Kw, bKw })
                 keywordMarks += mark ? 1 : 0;
-            foreach (bool mark in new[] { aGeo, ctxGeo, geoInAddress, tag19004, tag18996, f2Geo, bGeo })
+            foreach (bool mark in new[] { aGeo, ctxGeo, geoInAddress, geoInLink, geoInHost, f2Geo, bGeo })
                 placeMarks += mark ? 1 : 0;
             string status = string.Empty;
             if (keywordMarks > 0)
                 status = (string)LookupString(18234);
-            if (kwInAddress || tag18980)
+            if (kwInAddress || kwInHost)
                 status = (string)LookupString(22826);
             if (((Configuration.WordFilter)LauncherHost.PrimaryForm).IsStrict && placeMarks == 0)
                 status = "refused";
@@ -177,7 +178,7 @@ namespace ContactExtraction
         /// Hands each free slot (statusFlags 0) a robot thread while result links wait, and shows
         /// the slots busy (red) or free (green).
         /// </summary>
-        private void OnActivated(object sender, EventArgs e)
+        private void OnRobotTimerTick(object sender, EventArgs e)
         {
             ThreadStart[] robots = { ProcessSearchJob, CheckSearchEngines, RunSearchJob, ProcessQueue, ScanSearchResults, RunSearchScrape, InternetWebSearch, CheckRanking, CheckSearchRanking, ScanSearchEngines };
             FormMain form = (FormMain)LauncherHost.MainForm;
@@ -205,7 +206,7 @@ namespace ContactExtraction
         {
             FormMain form = (FormMain)LauncherHost.MainForm;
             ElapsedSpan = SubtractDates(GetNow(), StartTime);
-            int queries = (isActive ? GetCount(YahooResult) : 0) + (isSyncing ? GetCount(GoogleResult) : 0) + (isBusy ? GetCount(BingResult) : 0);
+            int queries = (bingEnabled ? GetCount(bingQueries) : 0) + (yahooEnabled ? GetCount(yahooQueries) : 0) + (googleEnabled ? GetCount(googleQueries) : 0);
             int links = bingUrls.Count + yahooUrls.Count + googleUrls.Count;
             int busy = 0;
             for (int slot = 1; slot <= 10; slot++)
@@ -216,7 +217,7 @@ namespace ContactExtraction
             EmailMinuteValue = ToInt16FromDouble(emails / minutes);
             SiteMinuteValue = ToInt16FromDouble(sites / minutes);
             BusyPercent = busy * 10;
-            CompletedSteps = TotalSteps - GetCount(YahooResult) - GetCount(GoogleResult) - GetCount(BingResult);
+            CompletedSteps = TotalSteps - GetCount(bingQueries) - GetCount(yahooQueries) - GetCount(googleQueries);
             LauncherHost.Progress = TotalSteps == 0 ? 100.0 : CompletedSteps * 100.0 / TotalSteps;
             SetGaugeValue(form.aGaugeEmailMinute, EmailMinuteValue);
             SetGaugeValue(form.aGaugeSiteMinute, SiteMinuteValue);
@@ -224,9 +225,9 @@ namespace ContactExtraction
             SetText(form.labelBingNbr, IntToText(BingCount));
             SetText(form.labelYahooNbr, IntToText(YahooCount));
             SetText(form.labelGoogleNbr, IntToText(GoogleCount));
-            SetText(form.labelMotCleCompteurBing, IntToText(GetCount(YahooResult)));
-            SetText(form.labelMotCleCompteurYahoo, IntToText(GetCount(GoogleResult)));
-            SetText(form.labelMotCleCompteurGoogle, IntToText(GetCount(BingResult)));
+            SetText(form.labelMotCleCompteurBing, IntToText(GetCount(bingQueries)));
+            SetText(form.labelMotCleCompteurYahoo, IntToText(GetCount(yahooQueries)));
+            SetText(form.labelMotCleCompteurGoogle, IntToText(GetCount(googleQueries)));
             SetText(form.label_Infos_Email_Site, form.Performance_Email + EmailMinuteValue);
             SetText(form.label_Infos_Url, form.Performance_Site + SiteMinuteValue);
             SetText(form.labelSearchProgress, form.SearchProgress + " " + (int)LauncherHost.Progress + " %");

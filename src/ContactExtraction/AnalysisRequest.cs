@@ -39,21 +39,21 @@ namespace ContactExtraction
 
 		private bool IsBusy;
 
-		private bool isActive;
+		private bool bingEnabled;
 
-		private bool isSyncing;
+		private bool yahooEnabled;
 
-		private bool isBusy;
+		private bool googleEnabled;
 
 		private bool forceSave;
 
 		private bool isEnabled;
 
-		private int bingRetryCount;
+		private int bingFailures;
 
-		private int maxRetries;
+		private int yahooFailures;
 
-		private int batchSize;
+		private int googleFailures;
 
 		private int BingCount;
 
@@ -73,13 +73,13 @@ namespace ContactExtraction
 
 		private bool isDirty;
 
-		private object YahooResult;
+		private object bingQueries;
 
-		private object GoogleResult;
+		private object yahooQueries;
 
 		private object visibleKeys;
 
-		private object BingResult;
+		private object googleQueries;
 
 		private StringCollection bingUrls;
 
@@ -127,19 +127,19 @@ namespace ContactExtraction
 
 		private object enabledStates;
 
-		private object retryTimer;
+		private object bingTimer;
 
-		private object pollTimer;
+		private object yahooTimer;
 
-		private object googleSearchHandle;
+		private object googleTimer;
 
-		private object IntervalValue;
+		private object robotTimer;
 
-		private object gotoButton;
+		private object sendTimer;
 
-		private object refreshTimer;
+		private object urlTimer;
 
-		private object clearButton;
+		private object secondTimer;
 
 		private object queryText;
 
@@ -169,7 +169,7 @@ namespace ContactExtraction
 
 		private object lastKey;
 
-		private object PendingValue;
+		private object potentialUrls;
 
 		private object visitedUrls;
 
@@ -202,18 +202,18 @@ namespace ContactExtraction
 			slowInterval = 800;
 			idleInterval = 3000;
 			refreshInterval = 800;
-			isActive = true;
-			isSyncing = true;
-			isBusy = true;
+			bingEnabled = true;
+			yahooEnabled = true;
+			googleEnabled = true;
 			forceSave = true;
 			isEnabled = true;
 			googleBaseState = LookupString(15722);
 			defaultText = LookupString(15762);
 			currentText = string.Empty;
-			YahooResult = new StringCollection();
-			GoogleResult = new StringCollection();
+			bingQueries = new StringCollection();
+			yahooQueries = new StringCollection();
 			visibleKeys = new StringCollection();
-			BingResult = new StringCollection();
+			googleQueries = new StringCollection();
 			bingUrls = new StringCollection();
 			yahooUrls = new StringCollection();
 			googleUrls = new StringCollection();
@@ -234,19 +234,19 @@ namespace ContactExtraction
 			statusFlags = new byte[11];
 			labelNames = new string[11];
 			enabledStates = new bool[11];
-			retryTimer = new System.Windows.Forms.Timer();
-			pollTimer = new System.Windows.Forms.Timer();
-			googleSearchHandle = new System.Windows.Forms.Timer();
-			IntervalValue = new System.Windows.Forms.Timer();
-			gotoButton = new System.Windows.Forms.Timer();
-			refreshTimer = new System.Windows.Forms.Timer();
-			clearButton = new System.Windows.Forms.Timer();
+			bingTimer = new System.Windows.Forms.Timer();
+			yahooTimer = new System.Windows.Forms.Timer();
+			googleTimer = new System.Windows.Forms.Timer();
+			robotTimer = new System.Windows.Forms.Timer();
+			sendTimer = new System.Windows.Forms.Timer();
+			urlTimer = new System.Windows.Forms.Timer();
+			secondTimer = new System.Windows.Forms.Timer();
 			queryText = string.Empty;
 			domainFilter = LookupString(15804);
 			backupKeys = new StringCollection();
 			archiveKeys = new StringCollection();
 			lastKey = string.Empty;
-			PendingValue = new StringCollection();
+			potentialUrls = new StringCollection();
 			visitedUrls = new StringCollection();
 			historyList = LookupString(15856);
 			messageKeys = new StringCollection();
@@ -293,7 +293,7 @@ namespace ContactExtraction
 			}
 			if (AppResources.LauncherHost.IsDirty)
 			{
-				isBusy = false;
+				googleEnabled = false;
 			}
 			// When StopRequested is already true at this point, the limit drops to 3 and the
 			// historyList file is deleted.
@@ -342,8 +342,8 @@ namespace ContactExtraction
 				limit = 15;
 				pollDelay = 3;
 				RetryOnError = true;
-				isSyncing = false;
-				isBusy = false;
+				yahooEnabled = false;
+				googleEnabled = false;
 				AppResources.LauncherHost.Progress = 0.0;
 				forceSave = false;
 				isEnabled = false;
@@ -358,42 +358,42 @@ namespace ContactExtraction
 			// Called only after inputKeys and blockList hold the caller's collections, so it works
 			// on the caller's data and not on the empty placeholders.
 			LoadSearchKeywords();
-			// The Bing timer (500 ms) and the OnActivated timer (200 ms) always start. The Yahoo
+			// The Bing timer (500 ms) and the robot timer (200 ms) always start. The Yahoo
 			// (800 ms) and Google (3000 ms) timers start only for non-manual runs.
-			SetTimerInterval(retryTimer, mediumInterval);
-			AddTimerTick(retryTimer, new EventHandler(ProcessBingSearch));
-			StartTimer(retryTimer);
-			SetTimerInterval(pollTimer, slowInterval);
-			AddTimerTick(pollTimer, new EventHandler(ProcessYahooSearch));
+			SetTimerInterval(bingTimer, mediumInterval);
+			AddTimerTick(bingTimer, new EventHandler(ProcessBingSearch));
+			StartTimer(bingTimer);
+			SetTimerInterval(yahooTimer, slowInterval);
+			AddTimerTick(yahooTimer, new EventHandler(ProcessYahooSearch));
 			if (!manual)
 			{
-				StartTimer(pollTimer);
+				StartTimer(yahooTimer);
 			}
-			SetTimerInterval(googleSearchHandle, idleInterval);
-			AddTimerTick(googleSearchHandle, new EventHandler(ProcessGoogleSearch));
+			SetTimerInterval(googleTimer, idleInterval);
+			AddTimerTick(googleTimer, new EventHandler(ProcessGoogleSearch));
 			if (!manual)
 			{
-				StartTimer(googleSearchHandle);
+				StartTimer(googleTimer);
 			}
-			SetTimerInterval(IntervalValue, fastInterval);
-			AddTimerTick(IntervalValue, new EventHandler(OnActivated));
-			StartTimer(IntervalValue);
-			SetTimerInterval(refreshTimer, refreshInterval);
-			AddTimerTick(refreshTimer, new EventHandler(ProcessNextUrl));
+			SetTimerInterval(robotTimer, fastInterval);
+			AddTimerTick(robotTimer, new EventHandler(OnRobotTimerTick));
+			StartTimer(robotTimer);
+			SetTimerInterval(urlTimer, refreshInterval);
+			AddTimerTick(urlTimer, new EventHandler(ProcessNextUrl));
 			// isEnabled is false after Mode 4 or a manual run, so the URL timer is wired but stays
 			// stopped in those cases.
 			if (isEnabled)
 			{
-				StartTimer(refreshTimer);
+				StartTimer(urlTimer);
 			}
 			// OnSecondTick fires once a second, and OnSendTimerTick fires every 400 ms, whatever
 			// the mode.
-			SetTimerInterval(clearButton, 1000);
-			AddTimerTick(clearButton, new EventHandler(OnSecondTick));
-			StartTimer(clearButton);
-			SetTimerInterval(gotoButton, 400);
-			AddTimerTick(gotoButton, new EventHandler(OnSendTimerTick));
-			StartTimer(gotoButton);
+			SetTimerInterval(secondTimer, 1000);
+			AddTimerTick(secondTimer, new EventHandler(OnSecondTick));
+			StartTimer(secondTimer);
+			SetTimerInterval(sendTimer, 400);
+			AddTimerTick(sendTimer, new EventHandler(OnSendTimerTick));
+			StartTimer(sendTimer);
 			// Set after the timers start. Windows Forms timers tick through the message loop, so
 			// if this runs on the UI thread no tick is handled before StartTime is set.
 			StartTime = GetNow();
@@ -401,9 +401,9 @@ namespace ContactExtraction
 			// including those set by Mode or a manual run.
 			if (AppResources.LauncherHost.SelectedItem != null)
 			{
-				isBusy = false;
-				isActive = true;
-				isSyncing = false;
+				googleEnabled = false;
+				bingEnabled = true;
+				yahooEnabled = false;
 			}
 			// When the host service is already running, the constructor returns without setting
 			// the auto-start flag.
