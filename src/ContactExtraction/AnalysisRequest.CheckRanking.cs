@@ -129,7 +129,7 @@ namespace ContactExtraction
                 // feed into a space, one character at a time. For example, "élève\n" becomes
                 // "eleve ". Carriage returns and accented letters not listed pass through
                 // unchanged.
-                foreach (char car in (char[])ToCharArray2(page))
+                foreach (char car in ToCharArray(page))
                 {
                     if (car == 'à' || car == 'á' || car == 'â' || car == 'ã' || car == 'ä' || car == 'å')
                         AppendChar(builder, 'a');

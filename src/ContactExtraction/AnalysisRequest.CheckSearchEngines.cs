@@ -133,7 +133,7 @@ namespace ContactExtraction
 				// example, "Été\nCafé" becomes "ete cafe".
 				page = (string)ToLowerText(page);
 				StringBuilder folded = new StringBuilder();
-				foreach (char c in (char[])ToCharArray2(page))
+				foreach (char c in ToCharArray(page))
 				{
 					if (c == 'ä' || c == 'á' || c == 'à' || c == 'â' || c == 'ã' || c == 'å')
 					{

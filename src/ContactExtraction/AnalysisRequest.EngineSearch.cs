@@ -2,7 +2,7 @@
  * Three starter methods each take the head entry of a pipe-separated queue, build a search URL
  * from its second and third fields, and download it asynchronously with a new WebClient. A starter
  * runs only while its own enable flag is set, its queue holds an entry, its URL list is empty and
- * the shared IsBusy gate is clear, so each call issues at most one request. When the form is
+ * the shared isStopped gate is clear, so each call issues at most one request. When the form is
  * loaded, the starter removes the matching list-box row and turns the engine panel red, and the
  * completion handler turns it green again. Each handler mines a successful page and resets its
  * failure counter, while a failure increments it. Reaching a fixed count clears the engine's
@@ -38,7 +38,7 @@ namespace ContactExtraction
                         return;
                     }
 
-                    if (IsBusy)
+                    if (isStopped)
                     {
                         return;
                     }
@@ -76,7 +76,7 @@ namespace ContactExtraction
                     // throw, and the catch handles it.
                     Uri searchUri = new Uri(BuildSearchUrl((string)LookupString(16462), query, location));
 
-                    DownloadStringAsync2(client, searchUri);
+                    DownloadStringAsync(client, searchUri);
                 }
             } catch (Exception ex)
             {
@@ -105,7 +105,7 @@ namespace ContactExtraction
                         return;
                     }
 
-                    if (IsBusy)
+                    if (isStopped)
                     {
                         return;
                     }
@@ -135,7 +135,7 @@ namespace ContactExtraction
 
                     Uri searchUri = new Uri(address);
 
-                    DownloadStringAsync2(client, searchUri);
+                    DownloadStringAsync(client, searchUri);
                 }
             } catch (Exception ex)
             {
@@ -144,7 +144,7 @@ namespace ContactExtraction
         }
 
         /// <summary>
-        /// Gated by googleEnabled, which OnGooglePageDownloaded clears at shutdown. The IsBusy
+        /// Gated by googleEnabled, which OnGooglePageDownloaded clears at shutdown. The isStopped
         /// field checked below is the stop flag that all three starters share.
         /// </summary>
         private void ProcessGoogleSearch(object sender, EventArgs e)
@@ -165,7 +165,7 @@ namespace ContactExtraction
                         return;
                     }
 
-                    if (IsBusy)
+                    if (isStopped)
                     {
                         return;
                     }
@@ -188,7 +188,7 @@ namespace ContactExtraction
 
                     // Unlike the other two starters, this one turns the panel red only after the
                     // download has been started.
-                    DownloadStringAsync2(client, searchUri);
+                    DownloadStringAsync(client, searchUri);
 
                     if (AppResources.LauncherHost.IsConfigLoaded)
                     {

@@ -232,7 +232,7 @@ namespace ContactExtraction
             return ((System.IO.TextReader)reader).ReadToEnd();
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static object ToCharArray2(object text)
+        internal static char[] ToCharArray(object text)
         {
             // Returns a new array, so changing its elements leaves the string untouched.
             return ((string)text).ToCharArray();

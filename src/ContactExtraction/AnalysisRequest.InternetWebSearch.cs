@@ -138,7 +138,7 @@ namespace ContactExtraction
 				StringBuilder stringBuilder = new StringBuilder();
 				// The text is rebuilt one character at a time; for example, "café\nété" becomes
 				// "cafe ete". Only '\n' becomes a space, and '\r' passes through unchanged.
-				foreach (char c in (char[])ToCharArray2(pageContent))
+				foreach (char c in ToCharArray(pageContent))
 				{
 					if (c == '\u00e4' || c == '\u00e1' || c == '\u00e0' || c == '\u00e2' || c == '\u00e3' || c == '\u00e5')
 					{

@@ -158,7 +158,7 @@ namespace ContactExtraction
 				// letters. For example, "É" becomes "é" and then "e", and "Ñ" ends up as "n".
 				pageText = (string)ToLowerText(pageText);
 				StringBuilder stringBuilder = new StringBuilder();
-				char[] characters = (char[])ToCharArray2(pageText);
+				char[] characters = ToCharArray(pageText);
 				foreach (char c in characters)
 				{
 					if (c == '\u00e4' || c == '\u00e1' || c == '\u00e0' || c == '\u00e2' || c == '\u00e3' || c == '\u00e5')

@@ -221,8 +221,8 @@ namespace ContactExtraction
                         continue;
                     }
                     address = (string)ToLowerText(address);
-                    // An address already in seenDomains is not queued again.
-                    if (ContainsString(seenDomains, address))
+                    // An address already in seenEmails is not queued again.
+                    if (ContainsString(seenEmails, address))
                     {
                         continue;
                     }

@@ -1,10 +1,10 @@
 /*
  * Filters one scraped email address and adds it as a row to the main results list, or queues it
- * when another call is still working. The hasChanges flag marks a call in progress: it is set
+ * when another call is still working. The isQueueingEmail flag marks a call in progress: it is set
  * before filtering and cleared on every exit path. The pipe-separated details string is turned
  * into option flags, checked against the shared UrlLines, blockList, addedKeys and domainList
  * collections, and passed to AnalyzeContact, whose status sets the row's label and colour.
- * Afterwards the local part is counted in backupKeys and archiveKeys, which can set IsPaused.
+ * Afterwards the local part is counted in seenLocalParts and repeatedLocalParts, which can set IsPaused.
  */
 using System;
 using System.Collections.Specialized;
@@ -22,19 +22,19 @@ namespace ContactExtraction
         {
             try
             {
-                // While IsBusy is set, the address is dropped without being queued, and the
+                // While isStopped is set, the address is dropped without being queued, and the
                 // in-progress flag is cleared.
-                if (IsBusy)
+                if (isStopped)
                 {
-                    hasChanges = false;
+                    isQueueingEmail = false;
                     return;
                 }
                 // A set flag means another call has not finished. The entry is kept as email,
                 // details and url joined by the same looked-up separator, instead of being
                 // processed now.
-                if (hasChanges)
+                if (isQueueingEmail)
                 {
-                    AddString(PendingBingResult, ConcatStrings(new string[] { email, (string)LookupString(22748), details, (string)LookupString(22748), url }));
+                    AddString(pendingEmails, ConcatStrings(new string[] { email, (string)LookupString(22748), details, (string)LookupString(22748), url }));
                     if (AppResources.LauncherHost.IsConfigLoaded)
                     {
                         AddItem(GetItems(((ContactExpress.FormMain)AppResources.LauncherHost.MainForm).listBoxEmailAttente), ConcatStrings(new string[] { email, (string)LookupString(22748), details, (string)LookupString(22748), url }));
@@ -42,7 +42,7 @@ namespace ContactExtraction
                     return;
                 }
                 // The flag is set before any work, and every later return clears it again.
-                hasChanges = true;
+                isQueueingEmail = true;
                 // The ending is taken from the last dot onward. If it is not in domainFilter,
                 // short endings are rejected unless this is a first run with WordFilter mode 0.
                 // For example, ".fr" (length 3) is dropped and ".com" (length 4) goes on.
@@ -52,7 +52,7 @@ namespace ContactExtraction
                     {
                         if (GetLength(SubstringFrom(email, LastIndexOfChar(email, '.'))) <= 3)
                         {
-                            hasChanges = false;
+                            isQueueingEmail = false;
                             return;
                         }
                     }
@@ -299,27 +299,27 @@ namespace ContactExtraction
                     {
                         // Rejection must clear the flag, or every later address would be queued
                         // instead of processed.
-                        hasChanges = false;
+                        isQueueingEmail = false;
                         return;
                     }
                 }
                 // Key tracking runs only while not paused. The first sighting of a local part goes
-                // to backupKeys and a second to archiveKeys. A third sighting, when the part is
+                // to seenLocalParts and a second to repeatedLocalParts. A third sighting, when the part is
                 // already in both, becomes lastKey.
                 if (!IsPaused)
                 {
                     string localPart = (string)SubstringRange(email, 0, IndexOfText(email, LookupString(14566)));
-                    if (!ContainsString(backupKeys, localPart))
+                    if (!ContainsString(seenLocalParts, localPart))
                     {
-                        AddString(backupKeys, localPart);
+                        AddString(seenLocalParts, localPart);
                     }
-                    else if (ContainsString(archiveKeys, localPart))
+                    else if (ContainsString(repeatedLocalParts, localPart))
                     {
                         lastKey = localPart;
                     }
                     else
                     {
-                        AddString(archiveKeys, localPart);
+                        AddString(repeatedLocalParts, localPart);
                     }
                     // Once lastKey is non-empty, IsPaused is set, and that also stops this
                     // tracking for later calls.
@@ -329,7 +329,7 @@ namespace ContactExtraction
                     }
                 }
                 // Clearing the flag lets the next call process its address instead of queuing it.
-                hasChanges = false;
+                isQueueingEmail = false;
             }
             catch (Exception ex)
             {
@@ -337,7 +337,7 @@ namespace ContactExtraction
                 // The flag is cleared so that one failure does not leave all later addresses
                 // queued.
                 WriteLine(ConcatStrings(new string[] { (string)LookupString(22874), (string)GetExceptionMessage(ex), (string)LookupString(22924), email, (string)LookupString(22942), details, (string)LookupString(22956), url }));
-                hasChanges = false;
+                isQueueingEmail = false;
             }
         }
     }

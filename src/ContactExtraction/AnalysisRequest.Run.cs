@@ -119,7 +119,7 @@ namespace ContactExtraction
             foreach (Match found in Regex.Matches(page, "[a-z0-9._%+-]+@[a-z0-9-]+(\\.[a-z0-9-]+)*\\.[a-z]{2,6}"))
             {
                 string email = found.Value;
-                if (ContainsString(seenDomains, email))
+                if (ContainsString(seenEmails, email))
                     continue;
                 int from = Math.Max(0, found.Index - 300);
                 string context = page.Substring(from, Math.Min(page.Length, found.Index + email.Length + 300) - from);
@@ -136,7 +136,7 @@ namespace ContactExtraction
                         marks += LookupString(18240);
                         break;
                     }
-                AddString(seenDomains, email);
+                AddString(seenEmails, email);
                 QueueContactEmail(email, marks + "||||||" + engine + "|0", engine);
             }
         }
@@ -184,7 +184,7 @@ namespace ContactExtraction
             FormMain form = (FormMain)LauncherHost.MainForm;
             for (int slot = 1; slot <= 10; slot++)
             {
-                if (statusFlags[slot] == 0 && !IsBusy && bingUrls.Count + yahooUrls.Count + googleUrls.Count > 0)
+                if (statusFlags[slot] == 0 && !isStopped && bingUrls.Count + yahooUrls.Count + googleUrls.Count > 0)
                 {
                     statusFlags[slot] = 1;
                     Thread robot = new Thread(robots[slot - 1]);
@@ -234,7 +234,7 @@ namespace ContactExtraction
             SetText(form.labelEmailBusy, IntToText(BusyEmailCount));
             SetText(form.labelTimerIntervalEmail, ElapsedSpan.ToString("hh\\:mm\\:ss"));
             SetText(form.labelUrlNbrAnalyseCompteur, IntToText(sites));
-            RetryCount = queries + links + busy + GetCount(PendingBingResult) == 0 ? RetryCount + 1 : 0;
+            RetryCount = queries + links + busy + GetCount(pendingEmails) == 0 ? RetryCount + 1 : 0;
             if (RetryCount >= pollDelay && !Completed)
                 UpdateButtonStates(false);
         }
@@ -245,11 +245,11 @@ namespace ContactExtraction
         /// </summary>
         private void OnSendTimerTick(object sender, EventArgs e)
         {
-            BusyEmailCount = GetCount(PendingBingResult);
-            if (BusyEmailCount == 0 || hasChanges)
+            BusyEmailCount = GetCount(pendingEmails);
+            if (BusyEmailCount == 0 || isQueueingEmail)
                 return;
-            string[] parts = (string[])SplitText(GetStringAt(PendingBingResult, 0), new string[] { (string)LookupString(22748) }, StringSplitOptions.None);
-            RemoveStringAt(PendingBingResult, 0);
+            string[] parts = (string[])SplitText(GetStringAt(pendingEmails, 0), new string[] { (string)LookupString(22748) }, StringSplitOptions.None);
+            RemoveStringAt(pendingEmails, 0);
             if (LauncherHost.IsConfigLoaded)
                 RemoveItemAt(GetItems(((FormMain)LauncherHost.MainForm).listBoxEmailAttente), 0);
             QueueContactEmail(parts[0], parts[1], parts[2]);

@@ -158,7 +158,7 @@ namespace ContactExtraction
 
                 StringBuilder sb=new StringBuilder();
 
-                foreach(char c in (char[])ToCharArray2(page))
+                foreach(char c in ToCharArray(page))
                 {
                     // Maps accented vowels, ç and ñ to their base letters and turns line feeds
                     // into spaces. Other characters, carriage returns included, pass through

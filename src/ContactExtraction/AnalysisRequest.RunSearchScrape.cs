@@ -107,7 +107,7 @@ namespace ContactExtraction
                 // Folds accented letters to their plain ASCII base and turns '\n' into a space, so
                 // "café\n" becomes "cafe ". Carriage returns and every other character pass
                 // through unchanged.
-                foreach (char v in (char[])ToCharArray2(code))
+                foreach (char v in ToCharArray(code))
                 {
                     if (v == 'ä' || v == 'á' || v == 'à' || v == 'â' || v == 'ã' || v == 'å') { AppendChar(t, 'a'); continue; }
                     else if (v == 'é' || v == 'è' || v == 'ê' || v == 'ë') { AppendChar(t, 'e'); continue; }

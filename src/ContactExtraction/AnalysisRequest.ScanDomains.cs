@@ -70,7 +70,7 @@ namespace ContactExtraction
                             || ContainsText(email, LookupString(19460))
                             || ContainsText(email, LookupString(19468))
                             || LastIndexOfChar(email, '.') < GetLength(email) - 5
-                            || ContainsString(seenDomains, email))
+                            || ContainsString(seenEmails, email))
                         {
                             continue;
                         }
@@ -128,7 +128,7 @@ namespace ContactExtraction
                             tags += LookupString(18240);
                         }
 
-                        AddString(seenDomains, email);
+                        AddString(seenEmails, email);
                         QueueContactEmail(email, (string)ConcatStrings(new string[] { tags, (string)LookupString(15704), source, (string)LookupString(15704), keywordCount.ToString() }), origin);
                     }
                 }
@@ -205,7 +205,7 @@ namespace ContactExtraction
                             || ContainsText(email, LookupString(19460))
                             || ContainsText(email, LookupString(19468))
                             || LastIndexOfChar(email, '.') < GetLength(email) - 5
-                            || ContainsString(seenDomains, email))
+                            || ContainsString(seenEmails, email))
                         {
                             continue;
                         }
@@ -263,7 +263,7 @@ namespace ContactExtraction
                             tags += LookupString(18240);
                         }
 
-                        AddString(seenDomains, email);
+                        AddString(seenEmails, email);
                         QueueContactEmail(email, (string)ConcatStrings(new string[] { tags, (string)LookupString(15704), source, (string)LookupString(15704), keywordCount.ToString() }), origin);
                     }
                 }

@@ -3,7 +3,7 @@
  * string holding marker text, the source URL and a page-wide keyword count. Both methods run the
  * same steps: strip a fixed series of substrings, require a marker string, count block-list words
  * when the primary form's WordFilter is strict, then walk the regex matches through length,
- * substring, suffix and duplicate checks. The shared seenDomains collection is what stops an
+ * substring, suffix and duplicate checks. The shared seenEmails collection is what stops an
  * address being queued twice across pages. Each call ends by writing zero into its statusFlags
  * slot, whether it succeeded or failed.
  */
@@ -96,7 +96,7 @@ namespace ContactExtraction
                             email = (string)TrimEndChars(email, new char[] { '.' });
                             if (!ContainsText(email, LookupString(19428)) && !ContainsText(email, LookupString(19440)) && !ContainsText(email, LookupString(19452)) && !ContainsText(email, LookupString(19460)) && !ContainsText(email, LookupString(19468)))
                             {
-                                if (LastIndexOfChar(email, '.') >= GetLength(email) - 5 && !ContainsString(seenDomains, email))
+                                if (LastIndexOfChar(email, '.') >= GetLength(email) - 5 && !ContainsString(seenEmails, email))
                                 {
                                     string flags = string.Empty;
                                     bool isAllowed = false;
@@ -167,7 +167,7 @@ namespace ContactExtraction
 
                                     // The address is recorded before queuing, so it is not queued
                                     // again later, even by another page.
-                                    AddString(seenDomains, email);
+                                    AddString(seenEmails, email);
                                     QueueContactEmail(email, (string)ConcatStrings(new string[] { flags, (string)LookupString(15704), sourceUrl, (string)LookupString(15704), keywordHits.ToString() }), searchTag);
                                 }
                             }
@@ -253,9 +253,9 @@ namespace ContactExtraction
                             email = (string)TrimEndChars(email, new char[] { '.' });
                             if (!ContainsText(email, LookupString(19428)) && !ContainsText(email, LookupString(19440)) && !ContainsText(email, LookupString(19452)) && !ContainsText(email, LookupString(19460)) && !ContainsText(email, LookupString(19468)))
                             {
-                                // Same four-character suffix limit and seenDomains duplicate check
+                                // Same four-character suffix limit and seenEmails duplicate check
                                 // as ScanDomainsInline.
-                                if (LastIndexOfChar(email, '.') >= GetLength(email) - 5 && !ContainsString(seenDomains, email))
+                                if (LastIndexOfChar(email, '.') >= GetLength(email) - 5 && !ContainsString(seenEmails, email))
                                 {
                                     string flags = string.Empty;
                                     bool isAllowed = false;
@@ -310,9 +310,9 @@ namespace ContactExtraction
                                         flags = (string)ConcatObjects(flags, LookupString(18240));
                                     }
 
-                                    // Adding to the shared seenDomains before queuing keeps later
+                                    // Adding to the shared seenEmails before queuing keeps later
                                     // pages from queuing this address again.
-                                    AddString(seenDomains, email);
+                                    AddString(seenEmails, email);
                                     QueueContactEmail(email, (string)ConcatStrings(new string[] { flags, (string)LookupString(15704), sourceUrl, (string)LookupString(15704), keywordHits.ToString() }), searchTag);
                                 }
                             }

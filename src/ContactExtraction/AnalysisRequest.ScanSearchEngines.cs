@@ -132,7 +132,7 @@ namespace ContactExtraction
                 StringBuilder builder = new StringBuilder();
                 // Codes 224 to 255 fold to their base letter, for example 233 to 'e' and 231 to
                 // 'c'. A '\n' becomes a space, while '\r' passes through unchanged.
-                foreach (char ch in (char[])ToCharArray2(page))
+                foreach (char ch in ToCharArray(page))
                 {
                     if (ch == 228 || ch == 225 || ch == 224 || ch == 226 || ch == 227 || ch == 229)
                         AppendChar(builder, 'a');

@@ -144,7 +144,7 @@ namespace ContactExtraction
                 // feeds into spaces, so later substring and regex tests see one continuous line.
                 // Every other character is copied unchanged; for example, "café\nbar" becomes
                 // "cafe bar".
-                foreach (char character in (char[])ToCharArray2(pageText))
+                foreach (char character in ToCharArray(pageText))
                 {
                     // Codes 224 to 229 are à, á, â, ã, ä and å, all folded to a.
                     if (character == 228 || character == 225 || character == 224 || character == 226 || character == 227 || character == 229)

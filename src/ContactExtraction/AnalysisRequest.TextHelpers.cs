@@ -188,7 +188,7 @@ namespace ContactExtraction
             return ((System.Windows.Forms.Layout.ArrangedElementCollection)collection).GetEnumerator();
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static bool MoveNext5(object enumerator)
+        internal static bool MoveNext(object enumerator)
         {
             return ((System.Collections.IEnumerator)enumerator).MoveNext();
         }
@@ -223,7 +223,7 @@ namespace ContactExtraction
             ((System.Net.WebClient)client).DownloadStringCompleted += handler;
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static void DownloadStringAsync2(object client, System.Uri address)
+        internal static void DownloadStringAsync(object client, System.Uri address)
         {
             ((System.Net.WebClient)client).DownloadStringAsync(address);
         }

@@ -2,8 +2,8 @@
  * Runs a queue of candidate URLs that three methods share. EnqueueUrl adds a URL to potentialUrls
  * and shows it in the form's listBoxUrlPotentiel. ProcessNextUrl removes the head of both, builds
  * a target from lastKey and that URL, and queues a contact message. It skips the target if it
- * matches a domain in seenDomains or is already in visitedUrls. UpdateButtonStates(true) turns off
- * seven timers and sets IsBusy, after which EnqueueUrl ignores new URLs. Both queue methods catch
+ * matches the domain of an address in seenEmails or is already in visitedUrls. UpdateButtonStates(true) turns off
+ * seven timers and sets isStopped, after which EnqueueUrl ignores new URLs. Both queue methods catch
  * every exception and write its message out.
  */
 namespace ContactExtraction {
@@ -28,9 +28,9 @@ namespace ContactExtraction {
             SetTimerEnabled(googleTimer, false);
             SetTimerEnabled(yahooTimer, false);
             SetTimerEnabled(secondTimer, false);
-            // IsBusy set here is what makes EnqueueUrl return early from now on.
+            // isStopped set here is what makes EnqueueUrl return early from now on.
             this.Completed = true;
-            this.IsBusy = true;
+            this.isStopped = true;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -50,10 +50,10 @@ namespace ContactExtraction {
                         RemoveItemAt(GetItems(((ContactExpress.FormMain)(AppResources.LauncherHost.MainForm)).listBoxUrlPotentiel), 0);
                         string target = (string)ConcatThree(lastKey, LookupString(14566), url);
                         bool found = false;
-                        int count = GetCount(seenDomains);
+                        int count = GetCount(seenEmails);
                         int index = 0;
                         while ((index != count)) {
-                            string domain = (string)((object[])SplitString(GetStringAt(seenDomains, index), new char[] { '@' }))[1];
+                            string domain = (string)((object[])SplitString(GetStringAt(seenEmails, index), new char[] { '@' }))[1];
                             // This is a plain substring test, so any target containing that domain
                             // text counts as already covered.
                             if (ContainsText(target, domain)) {
@@ -84,7 +84,7 @@ namespace ContactExtraction {
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void EnqueueUrl(string url) {
             try {
-                if (IsBusy) {
+                if (isStopped) {
                     return;
                 }
                 // The extension runs from the last '.' to the end, dot included. For example,

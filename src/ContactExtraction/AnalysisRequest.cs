@@ -37,7 +37,7 @@ namespace ContactExtraction
 
 		private int refreshInterval;
 
-		private bool IsBusy;
+		private bool isStopped;
 
 		private bool bingEnabled;
 
@@ -67,7 +67,7 @@ namespace ContactExtraction
 
 		private object currentText;
 
-		private bool hasChanges;
+		private bool isQueueingEmail;
 
 		private bool initialized;
 
@@ -91,9 +91,9 @@ namespace ContactExtraction
 
 		private object pinnedKeys;
 
-		private object seenDomains;
+		private object seenEmails;
 
-		private object PendingBingResult;
+		private object pendingEmails;
 
 		private object inputKeys;
 
@@ -163,9 +163,9 @@ namespace ContactExtraction
 
 		private int CompletedSteps;
 
-		private object backupKeys;
+		private object seenLocalParts;
 
-		private object archiveKeys;
+		private object repeatedLocalParts;
 
 		private object lastKey;
 
@@ -219,8 +219,8 @@ namespace ContactExtraction
 			googleUrls = new StringCollection();
 			extraKeys = new StringCollection();
 			pinnedKeys = new StringCollection();
-			seenDomains = new StringCollection();
-			PendingBingResult = new StringCollection();
+			seenEmails = new StringCollection();
+			pendingEmails = new StringCollection();
 			inputKeys = new StringCollection();
 			allowList = new StringCollection();
 			UrlLines = new StringCollection();
@@ -243,8 +243,8 @@ namespace ContactExtraction
 			secondTimer = new System.Windows.Forms.Timer();
 			queryText = string.Empty;
 			domainFilter = LookupString(15804);
-			backupKeys = new StringCollection();
-			archiveKeys = new StringCollection();
+			seenLocalParts = new StringCollection();
+			repeatedLocalParts = new StringCollection();
 			lastKey = string.Empty;
 			potentialUrls = new StringCollection();
 			visitedUrls = new StringCollection();
@@ -310,7 +310,7 @@ namespace ContactExtraction
 				System.Collections.IEnumerator enumerator = (System.Collections.IEnumerator)GetLayoutEnumerator(GetControls(((ContactExpress.FormMain)AppResources.LauncherHost.MainForm).panelEngine));
 				try
 				{
-					while (MoveNext5(enumerator))
+					while (MoveNext(enumerator))
 					{
 						System.Windows.Forms.Control item = (System.Windows.Forms.Control)GetCurrent(enumerator);
 						if (item is System.Windows.Forms.ListBox)
