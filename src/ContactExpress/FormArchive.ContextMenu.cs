@@ -1,7 +1,7 @@
 /*
  * Context-menu handlers on archiveListView tick or untick each row's check box, either for every
  * row or only for highlighted rows. A menu-opening handler shows two items only while any row is
- * highlighted. The export button's handler (OnTabSelectedIndexChanged) builds a ListViewExporter
+ * highlighted. The export button's handler (OnExportClicked) builds a ListViewExporter
  * for the list of the page in view, and Dispose releases the designer components.
  */
 namespace ContactExpress
@@ -19,12 +19,12 @@ namespace ContactExpress
 		{
             // Runs every time the menu opens, so visibility follows the current selection; with
             // nothing highlighted, both items stay hidden.
-            this.exportItem.Visible = this.archiveListView.SelectedItems.Count > 0;
-            this.deselectAllMenuItem.Visible = this.archiveListView.SelectedItems.Count > 0;
+            this.checkSelectedItem.Visible = this.archiveListView.SelectedItems.Count > 0;
+            this.uncheckSelectedItem.Visible = this.archiveListView.SelectedItems.Count > 0;
         }
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		private void SelectAllItems(object sender, EventArgs e)
+		private void CheckAllItems(object sender, EventArgs e)
 		{
             foreach (ListViewItem item in this.archiveListView.Items)
             {
@@ -33,7 +33,7 @@ namespace ContactExpress
         }
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		private void DeselectAllItems(object sender, EventArgs e)
+		private void UncheckAllItems(object sender, EventArgs e)
 		{
             foreach (ListViewItem item in this.archiveListView.Items)
             {
@@ -46,7 +46,7 @@ namespace ContactExpress
 		/// those three get ticked and every other row keeps its box as it was.
 		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		private void SelectMatchingItems(object sender, EventArgs e)
+		private void CheckSelectedItems(object sender, EventArgs e)
 		{
             foreach (ListViewItem item in this.archiveListView.Items)
             {
@@ -61,7 +61,7 @@ namespace ContactExpress
 		/// Unticks only highlighted rows and leaves the rest unchanged.
 		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		private void DeselectMatchingItems(object sender, EventArgs e)
+		private void UncheckSelectedItems(object sender, EventArgs e)
 		{
             foreach (ListViewItem item in this.archiveListView.Items)
             {
@@ -73,7 +73,7 @@ namespace ContactExpress
         }
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		private void OnTabSelectedIndexChanged(object sender, EventArgs e)
+		private void OnExportClicked(object sender, EventArgs e)
 		{
             // Each page is tested on its own, and the new exporter is not stored.
             if (this.mainTabControl.SelectedTab == this.contactsPage)

@@ -60,17 +60,17 @@ namespace ContactExpress
 			this.archiveNameColumn = new ColumnHeader();
 			this.archiveTypeColumn = new ColumnHeader();
 			this.archiveDateColumn = new ColumnHeader();
-			this.treeContextMenu = new ContextMenuStrip(this.components);
-			this.renameItem = new ToolStripMenuItem();
-			this.deleteItem = new ToolStripMenuItem();
+			this.checkContextMenu = new ContextMenuStrip(this.components);
+			this.checkAllItem = new ToolStripMenuItem();
+			this.uncheckAllItem = new ToolStripMenuItem();
 			this.contextSeparator = new ToolStripSeparator();
-			this.exportItem = new ToolStripMenuItem();
-			this.deselectAllMenuItem = new ToolStripMenuItem();
+			this.checkSelectedItem = new ToolStripMenuItem();
+			this.uncheckSelectedItem = new ToolStripMenuItem();
 			//
 			// toolStrip: printButton exports the list of the tab in view
 			//
 			this.toolStrip.Items.AddRange(new ToolStripItem[] { this.printButton, this.printSeparator, this.toolStripStatusLabel, this.fileSeparator });
-			this.printButton.Click += new EventHandler(this.OnTabSelectedIndexChanged);
+			this.printButton.Click += new EventHandler(this.OnExportClicked);
 			//
 			// detailPanel: date range, subject filter and e-mail search
 			//
@@ -93,7 +93,7 @@ namespace ContactExpress
 			this.searchTextBox.Size = new Size(230, 25);
 			this.searchButton.Location = new Point(865, 44);
 			this.searchButton.Size = new Size(110, 28);
-			this.searchButton.Click += new EventHandler(this.DownloadAndPopulateList);
+			this.searchButton.Click += new EventHandler(this.LoadLists);
 			this.detailPanel.Controls.AddRange(new Control[] { this.dateLabel, this.startDatePicker, this.endDatePicker, this.statusLabel, this.filterCombo, this.titleLabel, this.searchTextBox, this.searchButton });
 			//
 			// lists: sent mails, refused mails, black list (with check boxes and the tick menu)
@@ -106,7 +106,7 @@ namespace ContactExpress
 			this.archiveTypeColumn.Width = 250;
 			this.archiveDateColumn.Width = 300;
 			this.archiveListView.CheckBoxes = true;
-			this.archiveListView.ContextMenuStrip = this.treeContextMenu;
+			this.archiveListView.ContextMenuStrip = this.checkContextMenu;
 			foreach (ListView list in new ListView[] { this.contactList, this.archivedList, this.archiveListView })
 			{
 				list.Dock = DockStyle.Fill;
@@ -122,18 +122,18 @@ namespace ContactExpress
 			this.mainTabControl.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
 			this.mainTabControl.SelectedIndexChanged += new EventHandler(this.HandleNoOp);
 			//
-			// treeContextMenu: tick or untick every row, or the highlighted rows
+			// checkContextMenu: tick or untick every row, or the highlighted rows
 			//
-			this.renameItem.Text = "Check all";
-			this.renameItem.Click += new EventHandler(this.SelectAllItems);
-			this.deleteItem.Text = "Uncheck all";
-			this.deleteItem.Click += new EventHandler(this.DeselectAllItems);
-			this.exportItem.Text = "Check selected";
-			this.exportItem.Click += new EventHandler(this.SelectMatchingItems);
-			this.deselectAllMenuItem.Text = "Uncheck selected";
-			this.deselectAllMenuItem.Click += new EventHandler(this.DeselectMatchingItems);
-			this.treeContextMenu.Items.AddRange(new ToolStripItem[] { this.renameItem, this.deleteItem, this.contextSeparator, this.exportItem, this.deselectAllMenuItem });
-			this.treeContextMenu.Opening += new System.ComponentModel.CancelEventHandler(this.ContextMenuOpening);
+			this.checkAllItem.Text = "Check all";
+			this.checkAllItem.Click += new EventHandler(this.CheckAllItems);
+			this.uncheckAllItem.Text = "Uncheck all";
+			this.uncheckAllItem.Click += new EventHandler(this.UncheckAllItems);
+			this.checkSelectedItem.Text = "Check selected";
+			this.checkSelectedItem.Click += new EventHandler(this.CheckSelectedItems);
+			this.uncheckSelectedItem.Text = "Uncheck selected";
+			this.uncheckSelectedItem.Click += new EventHandler(this.UncheckSelectedItems);
+			this.checkContextMenu.Items.AddRange(new ToolStripItem[] { this.checkAllItem, this.uncheckAllItem, this.contextSeparator, this.checkSelectedItem, this.uncheckSelectedItem });
+			this.checkContextMenu.Opening += new System.ComponentModel.CancelEventHandler(this.ContextMenuOpening);
 			//
 			// FormArchive
 			//
@@ -152,7 +152,7 @@ namespace ContactExpress
 		/// Opens the program's database and lists the subjects of the mail log in the filter box.
 		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		private void PopulateDataView()
+		private void LoadSubjects()
 		{
 			archiveSession.Connect(OleDbStore.DataSource);
 			string sql = "SELECT DISTINCT Subject FROM MailLog ORDER BY Subject";
@@ -170,7 +170,7 @@ namespace ContactExpress
 		/// list, every date (its dates are hidden in black-list mode).
 		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		private void DownloadAndPopulateList(object sender, EventArgs e)
+		private void LoadLists(object sender, EventArgs e)
 		{
 			DateTime from = this.startDatePicker.Value.Date;
 			DateTime to = this.endDatePicker.Value.Date.AddDays(1);
@@ -201,13 +201,13 @@ namespace ContactExpress
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static void PrepareForm(object form) => Startup.StartupHelper.PrepareForm(form);
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static object FetchPrimaryHelperValue() => AppResources.LauncherHost.ReadPrimaryKey();
+		internal static object ReadPrimaryKey() => AppResources.LauncherHost.ReadPrimaryKey();
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static object FetchSecondaryHelperValue() => AppResources.LauncherHost.GetStatusText();
+		internal static object GetStatusText() => AppResources.LauncherHost.GetStatusText();
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static object BoxInteger(int id) => Lookup.StringResources.GetString(id);
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static object CompareHelperValues(object section, object key) => AppResources.LauncherHost.ReadIniValue(section, key);
+		internal static object ReadFormText(object section, object key) => AppResources.LauncherHost.ReadIniValue(section, key);
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static object ResolveHelperObject(object key) => AppResources.LauncherHost.ReadIniEntry(key);
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -244,7 +244,7 @@ namespace ContactExpress
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static object ConcatThreeStrings(object first, object second, object third) => string.Concat((string)first, (string)second, (string)third);
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static void RefreshViewHost(object store) => ((OleDbStore)store).Disconnect();
+		internal static void DisconnectStore(object store) => ((OleDbStore)store).Disconnect();
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static object GetPrimaryScreen() => Screen.PrimaryScreen;
 		[MethodImpl(MethodImplOptions.NoInlining)]

@@ -76,22 +76,22 @@ namespace ContactExpress
         private WebBrowser htmlViewer;
         private ContextMenuStrip listContextMenu;
         private ToolStripMenuItem openItem;
-        private ContextMenuStrip treeContextMenu;
-        private ToolStripMenuItem renameItem;
-        private ToolStripMenuItem deleteItem;
-        private ToolStripMenuItem exportItem;
+        private ContextMenuStrip checkContextMenu;
+        private ToolStripMenuItem checkAllItem;
+        private ToolStripMenuItem uncheckAllItem;
+        private ToolStripMenuItem checkSelectedItem;
         private ToolStripSeparator contextSeparator;
-        private ToolStripMenuItem deselectAllMenuItem;
+        private ToolStripMenuItem uncheckSelectedItem;
 
         /// <summary>
-        /// Created once in the constructor and handed to RefreshViewHost when the form closes.
+        /// Created once in the constructor and handed to DisconnectStore when the form closes.
         /// </summary>
         private OleDbStore archiveSession;
         /// <summary>
         /// Seeded from the millisecond part of the clock only, so the seed is between 0 and 999.
         /// </summary>
         private Random random;
-        private string currentFilter;
+        private string userName;
         private string selectedFilePath;
         private string searchText;
 
@@ -110,9 +110,9 @@ namespace ContactExpress
             RunStartupInitialization();
             archiveSession = new OleDbStore();
             random = new Random(DateTime.Now.Millisecond);
-            // Keeps the filter value for the form's lifetime; the cast assumes the helper returns
-            // a string.
-            currentFilter = (string)FetchPrimaryHelperValue();
+            // Keeps the user name for the form's lifetime; the cast assumes the helper returns a
+            // string.
+            userName = (string)ReadPrimaryKey();
             PrepareForm(this);
 
             //
@@ -121,7 +121,7 @@ namespace ContactExpress
             InitializeComponent();
             showBlacklist = Affiche_Liste_Noire;
             // Replaces the shared footer of the launcher host each time an archive form is built.
-            AppResources.LauncherHost.Footer = FetchSecondaryHelperValue();
+            AppResources.LauncherHost.Footer = GetStatusText();
         }
 
         #region AleaLibre
@@ -131,8 +131,8 @@ namespace ContactExpress
         {
             // Next has an exclusive upper bound, so the number runs from 0 to 9999998. ToString
             // adds no padding, so this part is between one and seven digits long.
-            string sourire = null;
-            sourire = random.Next(0, 9999999).ToString();
+            string number = null;
+            number = random.Next(0, 9999999).ToString();
             // Each letter draws a code from 65 up to 89, giving a capital from A to Y.
             char A = (char)random.Next(65, 90);
             char B = (char)random.Next(65, 90);
@@ -141,24 +141,24 @@ namespace ContactExpress
             // Joins the digits, a fixed boxed string, and the three letters, in that order. For
             // example, 42 followed by the letters Q, B and Z gives "42", then the fixed string,
             // then "QBZ".
-            return string.Concat(sourire, (string)BoxInteger(15442), A.ToString(), B.ToString(), C.ToString());
+            return string.Concat(number, (string)BoxInteger(15442), A.ToString(), B.ToString(), C.ToString());
         }
 
         #endregion
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private void RefreshLocalizedTexts(object e, EventArgs o)
+        private void RefreshLocalizedTexts(object sender, EventArgs e)
         {
             // Each label's text comes from a lookup keyed on this form's name plus a number.
-            SetControlText(statusLabel, CompareHelperValues(GetControlName(this), BoxInteger(9154)));
-            SetControlText(dateLabel, CompareHelperValues(GetControlName(this), BoxInteger(9146)));
-            SetControlText(titleLabel, CompareHelperValues(GetControlName(this), BoxInteger(9162)));
+            SetControlText(statusLabel, ReadFormText(GetControlName(this), BoxInteger(9154)));
+            SetControlText(dateLabel, ReadFormText(GetControlName(this), BoxInteger(9146)));
+            SetControlText(titleLabel, ReadFormText(GetControlName(this), BoxInteger(9162)));
             // Unlike the labels above, the search button's lookup is keyed on a second boxed value
             // rather than the form name.
-            SetControlText(searchButton, CompareHelperValues(BoxInteger(25248), BoxInteger(9138)));
+            SetControlText(searchButton, ReadFormText(BoxInteger(25248), BoxInteger(9138)));
             // These two lookups are only stored in fields and not shown on any control.
-            selectedFilePath = (string)CompareHelperValues(GetControlName(this), BoxInteger(9194));
-            searchText = (string)CompareHelperValues(GetControlName(this), BoxInteger(14546));
+            selectedFilePath = (string)ReadFormText(GetControlName(this), BoxInteger(9194));
+            searchText = (string)ReadFormText(GetControlName(this), BoxInteger(14546));
 
             SetToolStripItemText(fileMenuItem, ResolveHelperObject(BoxInteger(25268)));
             SetControlText(autoRefreshCheckBox, ResolveHelperObject(BoxInteger(25276)));
@@ -234,16 +234,15 @@ namespace ContactExpress
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private void HandleFormClosing(object e, FormClosingEventArgs o) {
-            // Hands the session created in the constructor to RefreshViewHost before the form goes
-            // away.
-            RefreshViewHost(archiveSession);
+        private void HandleFormClosing(object sender, FormClosingEventArgs e) {
+            // Closes the session created in the constructor before the form goes away.
+            DisconnectStore(archiveSession);
         }
 		
 		#region EventHandler
 		
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private void ApplyWindowLayout(object e, EventArgs o)
+        private void ApplyWindowLayout(object sender, EventArgs e)
         {
             // Either a narrow or a short primary screen maximizes the form. A 1366 by 768 screen
             // is wider than 1280 but no taller than 800, so it is maximized. A 1920 by 1080 screen
@@ -260,15 +259,15 @@ namespace ContactExpress
             }
 
             // Runs before the date pickers are set, so it cannot depend on the preset range.
-            PopulateDataView();
+            LoadSubjects();
             FocusControl(filterCombo);
-            // When the service is not running, both pickers get one fixed day and the list is
-            // downloaded at once. When it is running, the range covers the last three days up to
-            // today and nothing is downloaded here.
+            // When the service is not running, both pickers get one fixed day and the lists are
+            // loaded at once. When it is running, the range covers the last three days up to
+            // today and nothing is loaded here.
             if (!AppResources.LauncherHost.IsServiceRunning) {
                 SetPickerValue(startDatePicker, new DateTime(2015, 4, 4));
                 SetPickerValue(endDatePicker, new DateTime(2015, 4, 4));
-                DownloadAndPopulateList(this, new EventArgs());
+                LoadLists(this, new EventArgs());
             }
             else {
                 SetPickerValue(startDatePicker, GetToday().AddDays(-3));
@@ -282,11 +281,11 @@ namespace ContactExpress
 
             if (showBlacklist) {
                 // Lets pending window messages run before the tab switch. The list is then loaded
-                // with the history tab selected. If the service branch above also downloaded, the
+                // with the history tab selected. If the service branch above also loaded it, the
                 // list is loaded a second time.
                 ProcessPendingEvents();
                 SetSelectedTabPage(mainTabControl, historyTabPage);
-                DownloadAndPopulateList(this, new EventArgs());
+                LoadLists(this, new EventArgs());
             }
         }
 
@@ -294,7 +293,7 @@ namespace ContactExpress
         /// Has an empty body, so any event routed to it is ignored.
         /// </summary>
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private void HandleNoOp(object e, EventArgs o) {
+        private void HandleNoOp(object sender, EventArgs e) {
             
         }
         #endregion
