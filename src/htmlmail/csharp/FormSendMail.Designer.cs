@@ -1,7 +1,7 @@
 /*
  * The mailing window's fields and controls: the recipients with their status, the SMTP server with
  * the settings button, the subject, the formatting bar over the HTML editor, the attachments and
- * the saved drafts. The captions are set at Load by RunSendMailSteps.
+ * the saved drafts. The captions are set at Load by SetUpEditor.
  */
 using System;
 using System.Collections;
@@ -12,18 +12,18 @@ namespace htmlmail.csharp
 {
     public partial class FormSendMail
     {
-        internal Collections.OleDbStore Config = new Collections.OleDbStore();
-        internal string TemplatePath = Collections.OleDbStore.DataSource;
+        internal Collections.OleDbStore LogStore = new Collections.OleDbStore();
+        internal string LogSource = Collections.OleDbStore.DataSource;
         internal string TemplateFolder = Path.Combine(Application.StartupPath, "Templates");
         internal mshtml.IHTMLDocument2 htmlDocument;
         internal ArrayList attachments = new ArrayList();
-        private bool isSending;
+        private bool isShown;
         private bool isDirty;
         private string smtpServer, smtpUser, smtpPassword, fromAddress;
         private int smtpPort, delay;
         private bool useAuth, useSsl;
 
-        private bool IsSending { get => isSending; set => isSending = value; }
+        private bool IsShown { get => isShown; set => isShown = value; }
 
         private MenuStrip MenuStripMain;
         private ToolStripMenuItem MenuFile, MenuTools, MenuEdit, MenuSend, MenuExit, MenuHelp, MenuView;
@@ -60,9 +60,9 @@ namespace htmlmail.csharp
             MenuFile.DropDownItems.AddRange(new ToolStripItem[] { MenuSend, MenuExit });
             MenuStripMain.Items.AddRange(new ToolStripItem[] { MenuFile, MenuEdit, MenuView, MenuTools, MenuHelp });
             MenuSend.Click += OnSendClicked;
-            MenuExit.Click += OnFormLoadSetup;
+            MenuExit.Click += OnExitClicked;
             MenuTools.Click += OnConfigMenuClicked;
-            MenuHelp.Click += (sender, e) => InitializeRuntime();
+            MenuHelp.Click += (sender, e) => ShowAboutBox();
 
             LabelRecipient = new Label { Location = new System.Drawing.Point(8, 30), Size = new System.Drawing.Size(290, 18) };
             ColumnHeaderRecipient = new ColumnHeader { Width = 170, Text = "E-mail" };
@@ -87,14 +87,14 @@ namespace htmlmail.csharp
             ComboBoxFontSize = new ComboBox { Location = new System.Drawing.Point(604, 60), Size = new System.Drawing.Size(60, 22), DropDownStyle = ComboBoxStyle.DropDownList };
             ButtonBrowse = new Button { Location = new System.Drawing.Point(668, 58), Size = new System.Drawing.Size(100, 26) };
             ButtonPreview = new Button { Location = new System.Drawing.Point(772, 58), Size = new System.Drawing.Size(100, 26) };
-            ButtonBold.Click += RunPageScriptOne;
-            ButtonItalic.Click += RunPageScriptTwo;
-            ButtonUnderline.Click += RunPageScriptThree;
+            ButtonBold.Click += OnBoldClicked;
+            ButtonItalic.Click += OnItalicClicked;
+            ButtonUnderline.Click += OnUnderlineClicked;
             ButtonColor.Click += ChooseColorAndApply;
-            ComboBoxFontName.SelectionChangeCommitted += SubmitTextBody;
-            ComboBoxFontSize.SelectionChangeCommitted += SubmitFieldValue;
-            ButtonBrowse.Click += ExecuteSendFlow;
-            ButtonPreview.Click += RunSendFlowVariant;
+            ComboBoxFontName.SelectionChangeCommitted += OnFontNameChosen;
+            ComboBoxFontSize.SelectionChangeCommitted += OnFontSizeChosen;
+            ButtonBrowse.Click += OnBrowseClicked;
+            ButtonPreview.Click += OnPreviewClicked;
 
             PreviewBrowser = new AxSHDocVw.AxWebBrowser { Dock = DockStyle.Fill };
             PreviewBrowser.NavigateComplete2 += OnNavigateComplete;
@@ -132,10 +132,10 @@ namespace htmlmail.csharp
             Name = "FormSendMail";
             Text = AppResources.LauncherHost.AppTitle;
             StartPosition = FormStartPosition.CenterScreen;
-            Load += RunSendMailSteps;
-            Shown += SetCompletedFlag;
-            FormClosing += OnFormClosingPrompt;
-            FormClosed += OnFormClosedDisposeBrowser;
+            Load += SetUpEditor;
+            Shown += OnFormShown;
+            FormClosing += OnFormClosingDisableSend;
+            FormClosed += OnFormClosedDisconnect;
         }
     }
 }

@@ -192,7 +192,7 @@ namespace htmlmail.csharp
 		/// Runs statement through OleDbStore.ExecuteStatement and returns the integer that call
 		/// gives back.
 		/// </summary>
-		internal static int FindStringIndex(object store, object statement) {
+		internal static int ExecuteStoreStatement(object store, object statement) {
 			return ((Collections.OleDbStore)store).ExecuteStatement((string)statement);
 		}
 		
@@ -295,10 +295,10 @@ namespace htmlmail.csharp
 		}
 		
 		/// <summary>
-		/// Passes the string to OleDbStore.Connect. ResetStringItems calls Disconnect on the same
+		/// Passes the string to OleDbStore.Connect. DisconnectStore calls Disconnect on the same
 		/// store.
 		/// </summary>
-		internal static void AddStringItem(object store, object connection) {
+		internal static void ConnectStore(object store, object connection) {
 			((Collections.OleDbStore)store).Connect((string)connection);
 		}
 		
@@ -348,7 +348,7 @@ namespace htmlmail.csharp
 			return ((Form)form).ShowDialog();
 		}
 		
-		internal static void ResetStringItems(object store) {
+		internal static void DisconnectStore(object store) {
 			((Collections.OleDbStore)store).Disconnect();
 		}
 		
@@ -512,7 +512,7 @@ namespace htmlmail.csharp
 		/// <summary>
 		/// Calls ShowAboutBox on AppResources.LauncherHost.
 		/// </summary>
-		internal static void InitializeRuntime() {
+		internal static void ShowAboutBox() {
 			AppResources.LauncherHost.ShowAboutBox();
 		}
 		

@@ -74,7 +74,7 @@ namespace htmlmail.csharp
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static object LoadSettings()
+        internal static object GetStatusText()
         {
             return AppResources.LauncherHost.GetStatusText();
         }

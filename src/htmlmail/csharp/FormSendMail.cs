@@ -1,11 +1,11 @@
 /*
  * Turns an embedded browser into an HTML mail editor and connects the form's controls to it. At
- * start-up RunSendMailSteps sets the captions, registers the template path in Config, loads a
+ * start-up SetUpEditor sets the captions, connects LogStore to the mail log database, loads a
  * blank page, puts its document into an editing mode and keeps it in the shared htmlDocument
  * field. It then fills the font lists and loads settings and templates. Every formatting handler
  * afterwards sends one command to that document through ExecuteDocumentCommand and returns focus
- * to the browser, so none of them works until start-up has run. The send handlers check isSending
- * first, clear isDirty after their command and refresh the menus.
+ * to the browser, so none of them works until start-up has run. The browse and preview handlers
+ * check isShown first, clear isDirty after their command and refresh the menus.
  */
 using System;
 using System.Collections;
@@ -28,7 +28,7 @@ namespace htmlmail.csharp
 
         /// Event handlers for FormSendMail
 
-        void RunSendMailSteps(object sender, EventArgs e)
+        void SetUpEditor(object sender, EventArgs e)
         {
             // The first twelve captions pass the form's own name and a loaded string to
             // InvokeRuntimeMethod, while the later ones pass a loaded string alone to
@@ -54,11 +54,11 @@ namespace htmlmail.csharp
             SetText(ButtonSaveDraft, GetRuntimeValue(LoadString(9296)));
             SetText(ButtonBrowse, GetRuntimeValue(LoadString(9308)));
             SetText(ButtonPreview, GetRuntimeValue(LoadString(9320)));
-            // Config gets the template path here and has its string items reset again in
-            // OnFormClosedDisposeBrowser, so these two calls stay paired.
+            // LogStore is connected here and disconnected again in OnFormClosedDisconnect, so
+            // these two calls stay paired.
             try
             {
-                AddStringItem(Config, TemplatePath);
+                ConnectStore(LogStore, LogSource);
             }
             catch (Exception)
             {
@@ -80,8 +80,8 @@ namespace htmlmail.csharp
             SetDocumentDesignMode(htmlDocument, LoadString(9358));
 
             // The font lists are filled before settings and templates are loaded.
-            WriteLookupTable();
-            LoadSettings2();
+            FillFontLists();
+            LoadSmtpSettings();
             RefreshTemplates();
         }
 
@@ -96,7 +96,7 @@ namespace htmlmail.csharp
             SetElementInnerHtml(GetDocumentBody(htmlDocument), sb.ToString());
         }
 
-        private void RunPageScriptOne(object sender, EventArgs e)
+        private void OnBoldClicked(object sender, EventArgs e)
         {
             // Each of these three handlers runs one command named by a loaded string, passing
             // false and null as the last two arguments, then returns focus to the browser so the
@@ -105,13 +105,13 @@ namespace htmlmail.csharp
             FocusControl(PreviewBrowser);
         }
 
-        private void RunPageScriptTwo(object sender, EventArgs e)
+        private void OnItalicClicked(object sender, EventArgs e)
         {
             ExecuteDocumentCommand(htmlDocument, LoadString(9378), false, null);
             FocusControl(PreviewBrowser);
         }
 
-        private void RunPageScriptThree(object sender, EventArgs e)
+        private void OnUnderlineClicked(object sender, EventArgs e)
         {
             ExecuteDocumentCommand(htmlDocument, LoadString(9394), false, null);
             FocusControl(PreviewBrowser);
@@ -147,9 +147,9 @@ namespace htmlmail.csharp
         /// a leading loaded item followed by the numbers 1 to 6, then selects the first entry of
         /// each.
         /// </summary>
-        private void WriteLookupTable()
+        private void FillFontLists()
         {
-            string[] path = new string[] 
+            string[] fontNames = new string[] 
             { 
                 (string)LoadString(9480), (string)LoadString(9498), (string)LoadString(9522), (string)LoadString(9536),
                 (string)LoadString(9564), (string)LoadString(9590), (string)LoadString(9610), (string)LoadString(9632),
@@ -191,11 +191,11 @@ namespace htmlmail.csharp
                 (string)LoadString(13658), (string)LoadString(13678), (string)LoadString(13698), (string)LoadString(13728)
             };
           
-            for (int i = 0; i < path.Length; i++)
+            for (int i = 0; i < fontNames.Length; i++)
             {
                 // Entries are added in array order and duplicates are not removed, so the box
                 // order matches the array.
-                AddComboBoxItem(GetComboBoxItems(ComboBoxFontName), path[i]);
+                AddComboBoxItem(GetComboBoxItems(ComboBoxFontName), fontNames[i]);
             }
             // The array is never empty, so index 0 always exists here.
             SetListControlSelectedIndex(ComboBoxFontName, 0);
@@ -210,7 +210,7 @@ namespace htmlmail.csharp
             SetListControlSelectedIndex(ComboBoxFontSize, 0);
         }
 
-        private void SubmitTextBody(object sender, EventArgs e)
+        private void OnFontNameChosen(object sender, EventArgs e)
         {
             // The text is read before the selection is reset to index 0; swapping the two steps
             // would send the first list entry instead of the user's choice.
@@ -220,7 +220,7 @@ namespace htmlmail.csharp
             FocusControl(PreviewBrowser);
         }
 
-        private void SubmitFieldValue(object sender, EventArgs e)
+        private void OnFontSizeChosen(object sender, EventArgs e)
         {
             // Same order as the font-name handler; for example choosing 4 reads the text "4",
             // resets the box to its first entry, then sends "4" as the command value.
@@ -230,10 +230,11 @@ namespace htmlmail.csharp
             FocusControl(PreviewBrowser);
         }
 
-        void ExecuteSendFlow(object sender, EventArgs e)
+        void OnBrowseClicked(object sender, EventArgs e)
         {
-            // With no send in progress the subject box is reset and the document is not touched.
-            if (!isSending)
+            // Until the window has been shown the subject box is reset and the document is not
+            // touched.
+            if (!isShown)
             {
                 ResetSubjectBox();
                 return;
@@ -250,11 +251,11 @@ namespace htmlmail.csharp
         }
 
         /// <summary>
-        /// Same steps as ExecuteSendFlow, differing only in the command string it loads.
+        /// Same steps as OnBrowseClicked, differing only in the command string it loads.
         /// </summary>
-        void RunSendFlowVariant(object sender, EventArgs e)
+        void OnPreviewClicked(object sender, EventArgs e)
         {
-            if (!isSending)
+            if (!isShown)
             {
                 ResetSubjectBox();
                 return;
@@ -267,10 +268,10 @@ namespace htmlmail.csharp
             FocusControl(PreviewBrowser);
         }
 
-        void SetCompletedFlag(object sender, EventArgs e)
+        void OnFormShown(object sender, EventArgs e)
         {
-            // Sets IsSending to true and does nothing else.
-            IsSending = true;
+            // Sets IsShown to true and does nothing else.
+            IsShown = true;
         }
 
         /// <summary>
@@ -308,24 +309,24 @@ namespace htmlmail.csharp
             ShowFormDialog(new ContactExpress.FormConfigMail());
         }
 
-        private void OnFormClosedDisposeBrowser(object sender, FormClosedEventArgs e)
+        private void OnFormClosedDisconnect(object sender, FormClosedEventArgs e)
         {
-          // Resets Config's string items, undoing the AddStringItem call made at start-up.
-          ResetStringItems(Config);
+          // Disconnects LogStore, undoing the ConnectStore call made at start-up.
+          DisconnectStore(LogStore);
         }
 
-        private void OnFormClosingPrompt(object sender, FormClosingEventArgs e)
+        private void OnFormClosingDisableSend(object sender, FormClosingEventArgs e)
         {
            
 
-            // While a send is in progress the control states are left as they are; otherwise
+            // Once the window has been shown the control states are left as they are; otherwise
             // UpdateControlStates(false) runs. The close is not cancelled here, since e.Cancel is
             // never set.
-            if (!isSending)
+            if (!isShown)
                 UpdateControlStates(false);
         }
 
-        private void OnFormLoadSetup(object sender, EventArgs e)
+        private void OnExitClicked(object sender, EventArgs e)
         {
             CloseForm(this);
         }
@@ -352,7 +353,7 @@ namespace htmlmail.csharp
         /// <summary>
         /// Reads the SMTP settings that FormConfigMail writes.
         /// </summary>
-        private void LoadSettings2()
+        private void LoadSmtpSettings()
         {
             IniReader reader = new IniReader((string)ConcatObjects(GetStartupPath(), LoadString(35338)));
             SetIniSection(reader, LoadString(14314));
@@ -446,7 +447,7 @@ namespace htmlmail.csharp
         /// </summary>
         private void OnSendClicked(object sender, EventArgs e)
         {
-            LoadSettings2();
+            LoadSmtpSettings();
             string subject = (string)GetControlText(TextBoxSubject);
             string html = NormalizeMailText((string)GetElementInnerHtml(GetDocumentBody(htmlDocument)));
             ArrayList recipients = new ArrayList();
@@ -490,7 +491,7 @@ namespace htmlmail.csharp
                     error = ex.Message;
                 }
                 bool open = InvokeIfOpen(() => ShowMailResult(recipient, error));
-                Config.ExecuteStatement("INSERT INTO MailLog (SentDate, Email, Subject, Sender, Server, Status, Error) VALUES (?, ?, ?, ?, ?, ?, ?)",
+                LogStore.ExecuteStatement("INSERT INTO MailLog (SentDate, Email, Subject, Sender, Server, Status, Error) VALUES (?, ?, ?, ?, ?, ?, ?)",
                     DateTime.Now, recipient, subject, fromAddress, smtpServer, error == null ? "sent" : "failed", error ?? string.Empty);
                 if (!open)
                     return;
