@@ -24,7 +24,7 @@ namespace ListViewExport
         /// </summary>
         public ListViewExporter(ListView listView, bool checkedOnly)
         {
-            ReportExportStarted();
+            InitializeStartup();
             saveDialog = new SaveFileDialog();
             InitializeExporter(this);
             this.listView = listView;
@@ -90,77 +90,77 @@ namespace ListViewExport
         /// <summary>
         /// Called first in the constructor, before the dialog is created.
         /// </summary>
-        internal static void ReportExportStarted() =>
+        internal static void InitializeStartup() =>
             Startup.StartupHelper.Initialize();
-        internal static void InitializeExporter(Object e) =>
-            Startup.StartupHelper.PrepareForm(e);
-        internal static Object GetResourceString(int e) =>
-            Lookup.StringResources.GetString(e);
+        internal static void InitializeExporter(Object exporter) =>
+            Startup.StartupHelper.PrepareForm(exporter);
+        internal static Object GetResourceString(int id) =>
+            Lookup.StringResources.GetString(id);
         /// <summary>
         /// The filter text must follow the FileDialog pipe-delimited format, or setting Filter
         /// throws ArgumentException.
         /// </summary>
-        internal static void SetFilter(Object e, Object o)
+        internal static void SetFilter(Object dialog, Object filter)
         {
             //A filter text that is not "description|pattern" leaves the dialog without filter
-            try { ((FileDialog)e).Filter = (String)(o); } catch (ArgumentException) { }
+            try { ((FileDialog)dialog).Filter = (String)(filter); } catch (ArgumentException) { }
         }
-        internal static void AddFileOkHandler(Object e, Object o) =>
-            ((FileDialog)e).FileOk += (System.ComponentModel.CancelEventHandler)(o);
-        internal static DialogResult ShowSaveDialog(Object e)
+        internal static void AddFileOkHandler(Object dialog, Object handler) =>
+            ((FileDialog)dialog).FileOk += (System.ComponentModel.CancelEventHandler)(handler);
+        internal static DialogResult ShowSaveDialog(Object dialog)
         {
-            return ((CommonDialog)e).ShowDialog();
+            return ((CommonDialog)dialog).ShowDialog();
         }
-        internal static Object GetItems(Object e)
+        internal static Object GetItems(Object listView)
         {
-            return ((ListView)e).Items;
+            return ((ListView)listView).Items;
         }
-        internal static Int32 GetItemCount(Object e)
+        internal static Int32 GetItemCount(Object items)
         {
-            return ((ListView.ListViewItemCollection)e).Count;
+            return ((ListView.ListViewItemCollection)items).Count;
         }
-        internal static Object GetColumns(Object e) => ((ListView)e).Columns;
-        internal static Object GetColumnHeader(Object e, Int32 o)
+        internal static Object GetColumns(Object listView) => ((ListView)listView).Columns;
+        internal static Object GetColumnHeader(Object columns, Int32 index)
         {
-            return ((ListView.ColumnHeaderCollection)e)[(int)o];
+            return ((ListView.ColumnHeaderCollection)columns)[index];
         }
-        internal static Object GetHeaderText(Object e)
+        internal static Object GetHeaderText(Object column)
         {
-            return ((ColumnHeader)e).Text;
+            return ((ColumnHeader)column).Text;
         }
         /// <summary>
-        /// Each call replaces every occurrence of o in e with y. Because 442 is stripped before
-        /// being appended, a cell cannot add a separator of its own in that step.
+        /// Each call replaces every occurrence of oldValue in text with newValue. Because 442 is
+        /// stripped before being appended, a cell cannot add a separator of its own in that step.
         /// </summary>
-        internal static Object ReplaceText(Object e, Object o, Object y) =>
-            ((String)e).Replace((string)(o), (string)(y));
-        internal static Object Concatenate(Object e, Object o) => String.Concat((String)(e), (String)(o));
-        internal static Int32 GetColumnCount(Object e)
+        internal static Object ReplaceText(Object text, Object oldValue, Object newValue) =>
+            ((String)text).Replace((string)(oldValue), (string)(newValue));
+        internal static Object Concatenate(Object first, Object second) => String.Concat((String)(first), (String)(second));
+        internal static Int32 GetColumnCount(Object columns)
         {
-            return ((ListView.ColumnHeaderCollection)e).Count;
+            return ((ListView.ColumnHeaderCollection)columns).Count;
         }
-        internal static Object GetItemAt(Object e, Int32 o) => ((ListView.ListViewItemCollection)e)[(int)o];
-        internal static Object GetSubItems(Object e)
+        internal static Object GetItemAt(Object items, Int32 index) => ((ListView.ListViewItemCollection)items)[index];
+        internal static Object GetSubItems(Object item)
         {
-            return ((ListViewItem)e).SubItems;
+            return ((ListViewItem)item).SubItems;
         }
-        internal static Object GetSubItemAt(Object e, Int32 o)
+        internal static Object GetSubItemAt(Object subItems, Int32 index)
         {
-            return ((ListViewItem.ListViewSubItemCollection)e)[(int)o];
+            return ((ListViewItem.ListViewSubItemCollection)subItems)[index];
         }
-        internal static Object GetSubItemText(Object e) => ((ListViewItem.ListViewSubItem)e).Text;
-        internal static Int32 GetSubItemCount(Object e)
+        internal static Object GetSubItemText(Object subItem) => ((ListViewItem.ListViewSubItem)subItem).Text;
+        internal static Int32 GetSubItemCount(Object subItems)
         {
-            return ((ListViewItem.ListViewSubItemCollection)e).Count;
+            return ((ListViewItem.ListViewSubItemCollection)subItems).Count;
         }
-        internal static Object GetCheckedItems(Object e) => ((ListView)e).CheckedItems;
-        internal static Object GetCheckedItemAt(Object e, Int32 o)
+        internal static Object GetCheckedItems(Object listView) => ((ListView)listView).CheckedItems;
+        internal static Object GetCheckedItemAt(Object items, Int32 index)
         {
-            return ((ListView.CheckedListViewItemCollection)e)[(int)o];
+            return ((ListView.CheckedListViewItemCollection)items)[index];
         }
-        internal static Int32 GetCheckedItemCount(Object e) => ((ListView.CheckedListViewItemCollection)e).Count;
-        internal static Object GetFileName(Object e) =>
-            ((System.Windows.Forms.FileDialog)(e)).FileName;
+        internal static Int32 GetCheckedItemCount(Object items) => ((ListView.CheckedListViewItemCollection)items).Count;
+        internal static Object GetFileName(Object dialog) =>
+            ((System.Windows.Forms.FileDialog)(dialog)).FileName;
         internal static Object GetDefaultEncoding()
         {
             return Encoding.Default;
@@ -169,15 +169,15 @@ namespace ListViewExport
         /// WriteAllLines creates or overwrites the file, writing each array entry followed by a
         /// line break.
         /// </summary>
-        internal static void WriteLines(Object e, Object o, Object y)
+        internal static void WriteLines(Object path, Object lines, Object encoding)
         {
-            File.WriteAllLines((String)(e), (String[])(o), (System.Text.Encoding)(y));
+            File.WriteAllLines((String)(path), (String[])(lines), (System.Text.Encoding)(encoding));
         }
-        internal static Object GetLocalizedText(Object e) => AppResources.LauncherHost.ReadIniEntry(e);
+        internal static Object GetLocalizedText(Object key) => AppResources.LauncherHost.ReadIniEntry(key);
         /// <summary>
         /// MessageBoxIcon.Asterisk shows the information icon.
         /// </summary>
-        internal static DialogResult ShowMessage(Object e, Object o, MessageBoxButtons y, MessageBoxIcon z) =>
-            MessageBox.Show((String)(e), (String)(o), (MessageBoxButtons)(y), (MessageBoxIcon)(z));
+        internal static DialogResult ShowMessage(Object text, Object caption, MessageBoxButtons buttons, MessageBoxIcon icon) =>
+            MessageBox.Show((String)(text), (String)(caption), buttons, icon);
     }
 }
