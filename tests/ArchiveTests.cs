@@ -62,8 +62,8 @@ namespace ContactExpress.Tests
                     if (form == null)
                         return;
                     timer.Stop();
-                    sent = Rows(form, "contactList");
-                    failed = Rows(form, "archivedList");
+                    sent = Rows(form, "sentList");
+                    failed = Rows(form, "failedList");
                     tabs = Field<TabControl>(form, "mainTabControl").TabPages.Count;
                     form.Close();
                 };
@@ -82,7 +82,7 @@ namespace ContactExpress.Tests
             using (var form = Open(true))
             {
                 var tabs = Field<TabControl>(form, "mainTabControl");
-                Assert.Equal(new[] { Field<TabPage>(form, "historyTabPage") }, tabs.TabPages.Cast<TabPage>());
+                Assert.Equal(new[] { Field<TabPage>(form, "blackListPage") }, tabs.TabPages.Cast<TabPage>());
                 Assert.True(tabs.TabPages[0].Visible);
                 Assert.Equal(new[] { "no@b.org|2010-01-01 00:00:00.000|Old|asked" }, Rows(form, "archiveListView"));
             }

@@ -76,15 +76,15 @@ namespace ContactExpress
 		private void OnExportClicked(object sender, EventArgs e)
 		{
             // Each page is tested on its own, and the new exporter is not stored.
-            if (this.mainTabControl.SelectedTab == this.contactsPage)
+            if (this.mainTabControl.SelectedTab == this.sentPage)
             {
-                new ListViewExporter(this.contactList, false);
+                new ListViewExporter(this.sentList, false);
             }
-            if (this.mainTabControl.SelectedTab == this.reportPage)
+            if (this.mainTabControl.SelectedTab == this.failedPage)
             {
-                new ListViewExporter(this.archivedList, false);
+                new ListViewExporter(this.failedList, false);
             }
-            if (this.mainTabControl.SelectedTab == this.historyTabPage)
+            if (this.mainTabControl.SelectedTab == this.blackListPage)
             {
                 new ListViewExporter(this.archiveListView, false);
             }

@@ -37,11 +37,11 @@ namespace ContactExpress
 			this.versionLabel = new Label();
 			this.footerLabel = new Label();
 			this.mainTabControl = new TabControl();
-			this.contactsPage = new TabPage();
-			this.reportPage = new TabPage();
-			this.historyTabPage = new TabPage();
-			this.contactList = new ListView();
-			this.archivedList = new ListView();
+			this.sentPage = new TabPage();
+			this.failedPage = new TabPage();
+			this.blackListPage = new TabPage();
+			this.sentList = new ListView();
+			this.failedList = new ListView();
 			this.archiveListView = new ListView();
 			this.nameColumn = new ColumnHeader();
 			this.typeColumn = new ColumnHeader();
@@ -98,8 +98,8 @@ namespace ContactExpress
 			//
 			// lists: sent mails, refused mails, black list (with check boxes and the tick menu)
 			//
-			this.contactList.Columns.AddRange(new ColumnHeader[] { this.nameColumn, this.typeColumn, this.dateColumn, this.sizeColumn, this.idColumn, this.descriptionColumn });
-			this.archivedList.Columns.AddRange(new ColumnHeader[] { this.historyNameColumn, this.historyDateColumn, this.historyStatusColumn, this.historyUserColumn, this.historyNoteColumn, this.historyIdColumn, this.historySizeColumn });
+			this.sentList.Columns.AddRange(new ColumnHeader[] { this.nameColumn, this.typeColumn, this.dateColumn, this.sizeColumn, this.idColumn, this.descriptionColumn });
+			this.failedList.Columns.AddRange(new ColumnHeader[] { this.historyNameColumn, this.historyDateColumn, this.historyStatusColumn, this.historyUserColumn, this.historyNoteColumn, this.historyIdColumn, this.historySizeColumn });
 			this.archiveListView.Columns.AddRange(new ColumnHeader[] { this.archiveSizeColumn, this.archiveNameColumn, this.archiveTypeColumn, this.archiveDateColumn });
 			this.archiveSizeColumn.Width = 250;
 			this.archiveNameColumn.Width = 150;
@@ -107,16 +107,16 @@ namespace ContactExpress
 			this.archiveDateColumn.Width = 300;
 			this.archiveListView.CheckBoxes = true;
 			this.archiveListView.ContextMenuStrip = this.checkContextMenu;
-			foreach (ListView list in new ListView[] { this.contactList, this.archivedList, this.archiveListView })
+			foreach (ListView list in new ListView[] { this.sentList, this.failedList, this.archiveListView })
 			{
 				list.Dock = DockStyle.Fill;
 				list.View = View.Details;
 				list.FullRowSelect = true;
 			}
-			this.contactsPage.Controls.Add(this.contactList);
-			this.reportPage.Controls.Add(this.archivedList);
-			this.historyTabPage.Controls.Add(this.archiveListView);
-			this.mainTabControl.TabPages.AddRange(new TabPage[] { this.contactsPage, this.reportPage, this.historyTabPage });
+			this.sentPage.Controls.Add(this.sentList);
+			this.failedPage.Controls.Add(this.failedList);
+			this.blackListPage.Controls.Add(this.archiveListView);
+			this.mainTabControl.TabPages.AddRange(new TabPage[] { this.sentPage, this.failedPage, this.blackListPage });
 			this.mainTabControl.Location = new Point(0, 112);
 			this.mainTabControl.Size = new Size(1000, 548);
 			this.mainTabControl.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
@@ -176,8 +176,8 @@ namespace ContactExpress
 			DateTime to = this.endDatePicker.Value.Date.AddDays(1);
 			string email = "%" + this.searchTextBox.Text + "%";
 			string subject = this.filterCombo.Text + "%";
-			FillList(this.contactList, "SELECT SentDate, Email, Subject, Sender, Server, Status FROM MailLog WHERE SentDate >= ? AND SentDate < ? AND Email LIKE ? AND Subject LIKE ? AND Error = '' ORDER BY SentDate", 6, from, to, email, subject);
-			FillList(this.archivedList, "SELECT SentDate, Email, Subject, Sender, Server, Status, Error FROM MailLog WHERE SentDate >= ? AND SentDate < ? AND Email LIKE ? AND Subject LIKE ? AND Error <> '' ORDER BY SentDate", 7, from, to, email, subject);
+			FillList(this.sentList, "SELECT SentDate, Email, Subject, Sender, Server, Status FROM MailLog WHERE SentDate >= ? AND SentDate < ? AND Email LIKE ? AND Subject LIKE ? AND Error = '' ORDER BY SentDate", 6, from, to, email, subject);
+			FillList(this.failedList, "SELECT SentDate, Email, Subject, Sender, Server, Status, Error FROM MailLog WHERE SentDate >= ? AND SentDate < ? AND Email LIKE ? AND Subject LIKE ? AND Error <> '' ORDER BY SentDate", 7, from, to, email, subject);
 			FillList(this.archiveListView, "SELECT Email, AddedDate, Subject, Reason FROM BlackList WHERE Email LIKE ? ORDER BY Email", 4, email);
 		}
 

@@ -25,7 +25,7 @@ namespace ContactExpress
         private Button searchButton;
         private DateTimePicker startDatePicker;
         private DateTimePicker endDatePicker;
-        private ListView contactList;
+        private ListView sentList;
         private TextBox searchTextBox;
         private ImageList iconList;
         private RichTextBox notesTextBox;
@@ -38,12 +38,12 @@ namespace ContactExpress
         private ColumnHeader sizeColumn;
         private ProgressBar busyProgressBar;
         private TabControl mainTabControl;
-        private TabPage contactsPage;
-        private TabPage reportPage;
-        private TabPage historyTabPage;
+        private TabPage sentPage;
+        private TabPage failedPage;
+        private TabPage blackListPage;
         private ColumnHeader idColumn;
         private ColumnHeader descriptionColumn;
-        private ListView archivedList;
+        private ListView failedList;
         private ColumnHeader historyNameColumn;
         private ColumnHeader historyDateColumn;
         private ColumnHeader historyStatusColumn;
@@ -166,9 +166,9 @@ namespace ContactExpress
             SetControlText(copyrightLabel, ResolveHelperObject(BoxInteger(25296)));
             SetControlText(versionLabel, ResolveHelperObject(BoxInteger(25306)));
             SetControlText(footerLabel, ResolveHelperObject(BoxInteger(25316)));
-            SetControlText(historyTabPage, ResolveHelperObject(BoxInteger(25316)));
-            SetControlText(contactsPage, ResolveHelperObject(BoxInteger(25296)));
-            SetControlText(reportPage, ResolveHelperObject(BoxInteger(25306)));
+            SetControlText(blackListPage, ResolveHelperObject(BoxInteger(25316)));
+            SetControlText(sentPage, ResolveHelperObject(BoxInteger(25296)));
+            SetControlText(failedPage, ResolveHelperObject(BoxInteger(25306)));
             SetToolStripItemText(printButton, ResolveHelperObject(BoxInteger(25326)));
             SetToolStripItemText(deleteButton, ResolveHelperObject(BoxInteger(25336)));
 
@@ -208,7 +208,7 @@ namespace ContactExpress
             SetColumnHeaderWidth(historyIdColumn, 150);
             SetColumnHeaderWidth(historySizeColumn, 80);
 
-            // The blacklist view keeps only the history part. It hides the detail panel and moves
+            // The blacklist view keeps only the black list tab. It hides the detail panel and moves
             // the tab control up to 30 pixels from the top.
             if (showBlacklist)
             {
@@ -217,10 +217,10 @@ namespace ContactExpress
                 // The tab control fills the form except for 92 pixels. A form 700 pixels tall
                 // gives a tab control 608 pixels tall.
                 SetControlHeight(mainTabControl, GetControlHeight(this) - 92);
-                // The contacts and report tabs are removed, not hidden, so they cannot be reached
+                // The sent and failed tabs are removed, not hidden, so they cannot be reached
                 // again in this form instance.
-                RemoveTabPage(GetTabPages(mainTabControl), contactsPage);
-                RemoveTabPage(GetTabPages(mainTabControl), reportPage);
+                RemoveTabPage(GetTabPages(mainTabControl), sentPage);
+                RemoveTabPage(GetTabPages(mainTabControl), failedPage);
                 SetToolStripItemVisible(toolStripStatusLabel, false);
                 SetToolStripItemVisible(fileSeparator, false);
                 // The window title is the application title, a separator and a text that depends
@@ -281,10 +281,10 @@ namespace ContactExpress
 
             if (showBlacklist) {
                 // Lets pending window messages run before the tab switch. The list is then loaded
-                // with the history tab selected. If the service branch above also loaded it, the
+                // with the black list tab selected. If the service branch above also loaded it, the
                 // list is loaded a second time.
                 ProcessPendingEvents();
-                SetSelectedTabPage(mainTabControl, historyTabPage);
+                SetSelectedTabPage(mainTabControl, blackListPage);
                 LoadLists(this, new EventArgs());
             }
         }
