@@ -145,7 +145,7 @@ namespace htmlmail.csharp
 		/// Passes key unchanged to AppResources.LauncherHost.ReadIniEntry and returns its result as
 		/// is.
 		/// </summary>
-		internal static object GetRuntimeValue(object key) {
+		internal static object ReadEntryText(object key) {
 			return AppResources.LauncherHost.ReadIniEntry(key);
 		}
 		
@@ -290,8 +290,8 @@ namespace htmlmail.csharp
 		/// <summary>
 		/// Forwards both arguments unchanged to AppResources.LauncherHost.ReadIniValue.
 		/// </summary>
-		internal static object InvokeRuntimeMethod(object first, object second) {
-			return AppResources.LauncherHost.ReadIniValue(first, second);
+		internal static object ReadFormText(object section, object key) {
+			return AppResources.LauncherHost.ReadIniValue(section, key);
 		}
 		
 		/// <summary>
