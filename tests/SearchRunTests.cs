@@ -157,7 +157,7 @@ namespace ContactExpress.Tests
                     Assert.True(engines.Count("/google/search") > 0);
 
                     // Stop: no engine sends anything more.
-                    run.UpdateButtonStates(true);
+                    run.StopRun(true);
                     int google = engines.Count("/google/search");
                     Pump(() => false, 3500);
                     Assert.Equal(google, engines.Count("/google/search"));
@@ -165,7 +165,7 @@ namespace ContactExpress.Tests
                 }
                 finally
                 {
-                    run?.UpdateButtonStates(true);
+                    run?.StopRun(true);
                     form.Dispose();
                 }
             }

@@ -32,7 +32,7 @@ namespace ContactExpress
             return (string)StringResources.GetString(id);
         }
 
-        private void buttonCancel_Click(object e, EventArgs o)
+        private void buttonCancel_Click(object sender, EventArgs e)
         {
             Close();
         }
@@ -47,7 +47,7 @@ namespace ContactExpress
             Close();
         }
 
-        private void richTextBoxEmails_TextChanged(object e, EventArgs o)
+        private void richTextBoxEmails_TextChanged(object sender, EventArgs e)
         {
             // Clearing first keeps the preview in step with the whole current text, including
             // deleted lines.

@@ -31,17 +31,17 @@ namespace ContactExpress
 			checkBox_DoNotAsk.Checked = DoNotAskChecked;
 		}
 		
-		void FormLanguage_Load(object e, EventArgs o) {
+		void FormLanguage_Load(object sender, EventArgs e) {
 			
 			Text = (string)(LauncherHost.ReadIniEntry("Choose Language"));
 			checkBox_DoNotAsk.Text = (string)(LauncherHost.ReadIniEntry("New accounts will have the same options as my last account"));
 		}
 		
-		void Flag_Click(object e, EventArgs o) {
+		void Flag_Click(object sender, EventArgs e) {
 			
 			// Only the three flag pictures are wired to this handler, so the sender cast holds,
 			// and their Tag is always English, German or Other.
-			LauncherHost.CurrentPage = ((PictureBox)( e)).Tag.ToString();
+			LauncherHost.CurrentPage = ((PictureBox)( sender)).Tag.ToString();
 			
 			SelectionLanguage();
 		}
@@ -93,7 +93,7 @@ namespace ContactExpress
 			Close();
 		}
 		
-		void FormLanguage_FormClosing(object e, FormClosingEventArgs o) {
+		void FormLanguage_FormClosing(object sender, FormClosingEventArgs e) {
 			
 			LauncherHost.Footer = LauncherHost.GetStatusText();
 			
@@ -101,7 +101,7 @@ namespace ContactExpress
 			// on every attempt, even a cancelled one.
 			if(!(LauncherHost.CurrentPage != string.Empty)) {
 				
-				o.Cancel = true;
+				e.Cancel = true;
 				return;
 			}
 		}

@@ -19,7 +19,7 @@ namespace ContactExpress
 {
     public partial class FormMain : Form
     {
-        private void ImportEmailsToList(object e, EventArgs o)
+        private void ImportEmailsToList(object sender, EventArgs e)
         {
             EMail_Ajout_Manuel.Clear();
             // ShowDialog blocks, so the collection is read only after the dialog closes. The
@@ -89,7 +89,7 @@ namespace ContactExpress
             importMenuItem2.Visible = true;
             exportMenuItem.Visible = true;
         }
-        private void OpenHelp(object e, EventArgs o)
+        private void OpenHelp(object sender, EventArgs e)
         {
             try
             {

@@ -1,7 +1,7 @@
 /*
- * The main window's own members that no other file holds: the one-call helpers its other parts
- * use (each casts its object argument and makes one framework call), the counters, the control
- * states, the row adder the search run calls, and the stop and start handlers.
+ * The main window's one-call helpers that its other parts use (each casts its object argument and
+ * makes one framework call), the counters, the control states, the row adder the search run calls,
+ * and the stop and start handlers.
  */
 using System;
 using System.Collections;
@@ -474,7 +474,7 @@ namespace ContactExpress
         internal void buttonStop_Click(object sender, EventArgs e)
         {
             if (searchEngine != null)
-                searchEngine.UpdateButtonStates(true);
+                searchEngine.StopRun(true);
             StopMoteurRecherche = true;
             SetControlEnabled(startButton, true);
             UpdateCounters();

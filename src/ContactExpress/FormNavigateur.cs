@@ -58,7 +58,7 @@ namespace ContactExpress{
         }
 
         //Chargement de la fenêtre
-        private void FormNavigateur_Load(object e, EventArgs o){
+        private void FormNavigateur_Load(object sender, EventArgs e){
             Naviguer();
             btnScraper.Text = (string)LauncherHost.ReadIniValue(this.Name, GetLocalizedString(9138));
             btnArreterScraper.Text = (string)LauncherHost.ReadIniValue(this.Name, GetLocalizedString(9146));
@@ -70,7 +70,7 @@ namespace ContactExpress{
         }
 
         //Taille de la fenêtre selon l'écran
-        private void FormNavigateur_Shown(object e, EventArgs o){
+        private void FormNavigateur_Shown(object sender, EventArgs e){
             Rectangle ecran = Screen.PrimaryScreen.Bounds;
             if(ecran.Width > 1280 && ecran.Height > 800){
                 this.WindowState = FormWindowState.Normal;
@@ -84,14 +84,14 @@ namespace ContactExpress{
             FormSouris.ClickRequested = false;
         }
 
-        private void SelectionnerFocus(object e, EventArgs o){
+        private void SelectionnerFocus(object sender, EventArgs e){
             txtFocus.Select();
             txtFocus.Focus();
         }
 
         //Touche Entrée dans la barre d'adresse
-        private void txtAdresse_KeyUp(object e, KeyEventArgs o){
-            if(o.KeyCode == Keys.Return){
+        private void txtAdresse_KeyUp(object sender, KeyEventArgs e){
+            if(e.KeyCode == Keys.Return){
                 Naviguer();
             }
         }
@@ -112,25 +112,25 @@ namespace ContactExpress{
         }
 
         //Bouton Précédent
-        private void btnPrecedent_Click(object e, EventArgs o){
+        private void btnPrecedent_Click(object sender, EventArgs e){
             webBrowser.GoBack();
             txtAdresse.Text = webBrowser.Url?.ToString() ?? txtAdresse.Text;
         }
 
         //Bouton Suivant
-        private void btnSuivant_Click(object e, EventArgs o){
+        private void btnSuivant_Click(object sender, EventArgs e){
             webBrowser.GoForward();
             txtAdresse.Text = webBrowser.Url?.ToString() ?? txtAdresse.Text;
         }
 
         //Bouton Arrêter
-        private void btnArreter_Click(object e, EventArgs o){
+        private void btnArreter_Click(object sender, EventArgs e){
             webBrowser.Stop();
             txtAdresse.Text = webBrowser.Url?.ToString() ?? txtAdresse.Text;
         }
 
         //Bouton Actualiser
-        private void btnActualiser_Click(object e, EventArgs o){
+        private void btnActualiser_Click(object sender, EventArgs e){
             webBrowser.Refresh();
             txtAdresse.Text = webBrowser.Url?.ToString() ?? txtAdresse.Text;
         }
@@ -223,7 +223,7 @@ namespace ContactExpress{
         }
 
         //Processeur d'interruption à chaque intervalle
-        private void ApresAttendre(object e, EventArgs o){
+        private void ApresAttendre(object sender, EventArgs e){
             FormSouris.RunClickLoop();
             if(FormSouris.ClickRequested){
                 return;
@@ -235,7 +235,7 @@ namespace ContactExpress{
         }
 
         //Bouton "Màj info"
-        private void BoutonScraper_Click(object e, EventArgs o){
+        private void BoutonScraper_Click(object sender, EventArgs e){
             if(!aideAffichee){
                 aideAffichee = true;
                 MessageBox.Show((string)LauncherHost.ReadIniValue(this.Name, GetLocalizedString(9186)), LauncherHost.AppTitle, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
@@ -247,7 +247,7 @@ namespace ContactExpress{
         }
 
         //Démarre ou arrête l'examen des pages
-        private void BasculerScraping(object e, EventArgs o){
+        private void BasculerScraping(object sender, EventArgs e){
             if(!FormSouris.ClickRequested){
                 FormSouris.RequestStart();
                 btnScraper.Enabled = false;
@@ -262,7 +262,7 @@ namespace ContactExpress{
         }
 
         //Bouton Créer un fichier
-        private void CreerFichier(object e, EventArgs o){
+        private void CreerFichier(object sender, EventArgs e){
             //A filter text that is not "description|pattern" leaves the dialog without filter
             try{ SaveFileDialogCreerFichier.Filter = LauncherHost.AppTitle + GetLocalizedString(39238) + (string)LauncherHost.ReadIniEntry(GetLocalizedString(39312)) + GetLocalizedString(39324); }catch(ArgumentException){ }
             SaveFileDialogCreerFichier.FilterIndex = 1;
@@ -304,7 +304,7 @@ namespace ContactExpress{
         }
 
         //Ajoute des destinataires à la page d'envoi de message
-        private void FEnvoyerMessage(object e, EventArgs o){
+        private void FEnvoyerMessage(object sender, EventArgs e){
             ListBox ListeEmail = new ListBox();
             foreach(ListViewItem ItemListListView in listViewContacts.CheckedItems){
                 ListeEmail.Items.Add(ItemListListView.Text + GetLocalizedString(15704) + ItemListListView.BackColor.Name);

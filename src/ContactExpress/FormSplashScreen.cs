@@ -44,7 +44,7 @@ namespace ContactExpress
             // stays hidden and only the moved status icon shows.
             if (LauncherHost.IsOffline)
             {
-                this.pbStatusIcon.Image = (Image)Properties.Resources.i14ostk7Nu();
+                this.pbStatusIcon.Image = Properties.Resources.OfflineStatusIcon();
                 this.pbStatusIcon.Top = this.pbStatusIcon.Top - 30;
                 this.pbStatusIcon.Left = this.pbStatusIcon.Left + 10;
                 this.pbLoading.Visible = false;

@@ -236,7 +236,7 @@ namespace ContactExtraction
             SetText(form.labelUrlNbrAnalyseCompteur, IntToText(sites));
             RetryCount = queries + links + busy + GetCount(pendingEmails) == 0 ? RetryCount + 1 : 0;
             if (RetryCount >= pollDelay && !Completed)
-                UpdateButtonStates(false);
+                StopRun(false);
         }
 
         /// <summary>

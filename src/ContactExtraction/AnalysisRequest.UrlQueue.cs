@@ -2,7 +2,7 @@
  * Runs a queue of candidate URLs that three methods share. EnqueueUrl adds a URL to potentialUrls
  * and shows it in the form's listBoxUrlPotentiel. ProcessNextUrl removes the head of both, builds
  * a target from lastKey and that URL, and queues a contact message. It skips the target if it
- * matches the domain of an address in seenEmails or is already in visitedUrls. UpdateButtonStates(true) turns off
+ * matches the domain of an address in seenEmails or is already in visitedUrls. StopRun(true) turns off
  * seven timers and sets isStopped, after which EnqueueUrl ignores new URLs. Both queue methods catch
  * every exception and write its message out.
  */
@@ -10,7 +10,7 @@ namespace ContactExtraction {
     internal partial class AnalysisRequest {
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public void UpdateButtonStates(bool stopping) {
+        public void StopRun(bool stopping) {
             if (!stopping) {
                 // When stopping is false, the call goes through the stop-button click handler and
                 // returns at once, so none of the shutdown below runs on this path.

@@ -1,6 +1,5 @@
 /*
- * The program's own resources that its code asks for by a hidden name: each gives a blank
- * placeholder image.
+ * The program's own resources: each gives a blank placeholder image.
  */
 using System.Drawing;
 
@@ -8,7 +7,7 @@ namespace ContactExpress.Properties
 {
     internal static class Resources
     {
-        internal static object i14ostk7Nu()
+        internal static Image OfflineStatusIcon()
         {
             return new Bitmap(16, 16);
         }
