@@ -106,10 +106,10 @@ namespace ContactExpress
             }
             else
             {
-                // Despite its name, FormatText reads an INI value by section and key through
+                // ReadIniValue reads an INI value by section and key through
                 // LauncherHost.ReadIniValue. The two looked-up strings are that section and key,
                 // and the result is upper-cased before it is shown.
-                SetText(labelLicense, ToUpperText(FormatText(LookupString(25248), LookupString(34774))));
+                SetText(labelLicense, ToUpperText(ReadIniValue(LookupString(25248), LookupString(34774))));
             }
             // CurrentPage is compared by ordinal equality against three looked-up page ids. If it
             // equals any one of them, the info box shows ErrorMessage. Otherwise, including when
@@ -436,7 +436,7 @@ namespace ContactExpress
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static object FormatText(object section, object key)
+        internal static object ReadIniValue(object section, object key)
         {
             // Returns the raw INI value with no formatting. The caller upper-cases it afterwards,
             // which throws if the value is null.

@@ -18,7 +18,7 @@ namespace ContactExpress
         public FormAjoutEmail()
         {
             InitializeComponent();
-            this.Text = (string)LauncherHost.AppTitle;
+            this.Text = LauncherHost.AppTitle;
             // These captions come from resource ids passed through LauncherHost.ReadIniEntry and
             // replace the texts InitializeComponent assigned, so InitializeComponent must run
             // first.

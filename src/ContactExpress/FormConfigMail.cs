@@ -133,7 +133,7 @@ namespace ContactExpress
             this.cmbDelay.Items.Add(this.Localize(35434));
             this.cmbDelay.Items.Add(this.Localize(35444));
             this.cmbDelay.Items.Add(this.Localize(35454));
-            this.Text = (string)AppResources.LauncherHost.AppTitle;
+            this.Text = AppResources.LauncherHost.AppTitle;
             // The encodings must be listed before LoadConfig sets cmbEncoding.Text, because a
             // DropDownList can only select one of its loaded items.
             this.LoadEncodings();
@@ -164,9 +164,9 @@ namespace ContactExpress
                 group.Text = file.Replace(Application.StartupPath + LookupString(35464), string.Empty).Replace(LookupString(25550), string.Empty);
                 // A group is moved to the top of the menu when its title matches the page the host
                 // currently shows. All other groups keep directory order.
-                if ((group.Text == LookupString(35480) && (string)AppResources.LauncherHost.CurrentPage == LookupString(13932))
-                    || (group.Text == LookupString(35496) && (string)AppResources.LauncherHost.CurrentPage == LookupString(14000))
-                    || (group.Text == LookupString(23342) && (string)AppResources.LauncherHost.CurrentPage == LookupString(14068)))
+                if ((group.Text == LookupString(35480) && AppResources.LauncherHost.CurrentPage == LookupString(13932))
+                    || (group.Text == LookupString(35496) && AppResources.LauncherHost.CurrentPage == LookupString(14000))
+                    || (group.Text == LookupString(23342) && AppResources.LauncherHost.CurrentPage == LookupString(14068)))
                 {
                     this.providerToolStripMenuItem.DropDownItems.Insert(0, group);
                 }

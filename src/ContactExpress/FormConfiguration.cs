@@ -106,7 +106,7 @@ namespace ContactExpress
         /// <summary>
         /// A two-part lookup through LauncherHost.ReadIniValue, called with a form name and a key.
         /// </summary>
-        private static string FormatText(string name, string key)
+        private static string ReadIniValue(string name, string key)
         {
             return (string)LauncherHost.ReadIniValue(name, key);
         }
@@ -299,7 +299,7 @@ namespace ContactExpress
             UpdateSaveButton();
             // The counter is assembled from looked-up fragments around the current count and
             // maxWords, for example 3 and 20.
-            labelCount.Text = FormatText(Name, LookupResourceString(9138)) + LookupResourceString(22654) + listViewWords.Items.Count.ToString() + LookupResourceString(8496) + maxWords.ToString() + LookupResourceString(8786);
+            labelCount.Text = ReadIniValue(Name, LookupResourceString(9138)) + LookupResourceString(22654) + listViewWords.Items.Count.ToString() + LookupResourceString(8496) + maxWords.ToString() + LookupResourceString(8786);
 
             // Focus returns to the entry box only while more words fit; at the cap it stays where
             // it is.
@@ -350,7 +350,7 @@ namespace ContactExpress
                 listViewWords.Items.RemoveAt(listViewWords.SelectedItems[0].Index);
 
                 UpdateSaveButton();
-                labelCount.Text = FormatText(Name, LookupResourceString(9138)) + LookupResourceString(22654) + listViewWords.Items.Count.ToString() + LookupResourceString(8496) + maxWords.ToString() + LookupResourceString(8786);
+                labelCount.Text = ReadIniValue(Name, LookupResourceString(9138)) + LookupResourceString(22654) + listViewWords.Items.Count.ToString() + LookupResourceString(8496) + maxWords.ToString() + LookupResourceString(8786);
             }
         }
 
@@ -390,13 +390,13 @@ namespace ContactExpress
             textBoxRelay.Select();
             textBoxRelay.Focus();
 
-            textBoxWord.Text = FormatText(Name, LookupResourceString(9146));
-            labelHelp.Text = FormatText(Name, LookupResourceString(9154));
+            textBoxWord.Text = ReadIniValue(Name, LookupResourceString(9146));
+            labelHelp.Text = ReadIniValue(Name, LookupResourceString(9154));
             buttonSave.Text = TranslateText(LookupResourceString(54826)) + LookupResourceString(54838);
             buttonAdd.Text = LookupResourceString(37240) + TranslateText(LookupResourceString(9284));
             buttonGeo.Text = TranslateText(LookupResourceString(54848));
-            labelCount.Text = FormatText(LookupResourceString(54786), LookupResourceString(9138));
-            labelCategory.Text = FormatText(LookupResourceString(54860), LookupResourceString(14546));
+            labelCount.Text = ReadIniValue(LookupResourceString(54786), LookupResourceString(9138));
+            labelCategory.Text = ReadIniValue(LookupResourceString(54860), LookupResourceString(14546));
             labelLegendWhite.Text = TranslateText(LookupResourceString(54898));
             labelLegendGreen.Text = TranslateText(LookupResourceString(54910));
             labelLegendKhaki.Text = TranslateText(LookupResourceString(54922));
@@ -468,7 +468,7 @@ namespace ContactExpress
 
             if (listViewWords.Items.Count == 0)
             {
-                MessageBox.Show(FormatText(LookupResourceString(54786), LookupResourceString(9170)), LauncherHost.AppTitle, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                MessageBox.Show(ReadIniValue(LookupResourceString(54786), LookupResourceString(9170)), LauncherHost.AppTitle, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                 textBoxWord.Focus();
                 textBoxWord.Select();
                 return;
@@ -540,7 +540,7 @@ namespace ContactExpress
                 listViewWords.Items.Clear();
                 ((WordFilter)LauncherHost.PrimaryForm).ExcludedWords.Clear();
                 buttonSave.Enabled = false;
-                labelCount.Text = FormatText(LookupResourceString(54786), LookupResourceString(9138));
+                labelCount.Text = ReadIniValue(LookupResourceString(54786), LookupResourceString(9138));
             }
 
             ((WordFilter)LauncherHost.PrimaryForm).Result = comboBoxCategory.Text;

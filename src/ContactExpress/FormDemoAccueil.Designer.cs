@@ -36,7 +36,7 @@ namespace ContactExpress
 
         private void FormDemoAccueil_Load(object e, EventArgs o)
         {
-            Text = (string)LauncherHost.AppTitle;
+            Text = LauncherHost.AppTitle;
             textBoxFocus.Focus();
             labelVersion.Text = (string)LauncherHost.ReadIniValue(Name, Lookup.StringResources.GetString(9138));
             richTextBoxInfo.Text = string.Concat(
@@ -141,7 +141,7 @@ namespace ContactExpress
             // 
             richTextBoxInfo.BorderStyle = System.Windows.Forms.BorderStyle.None;
             richTextBoxInfo.Cursor = System.Windows.Forms.Cursors.Default;
-            richTextBoxInfo.Font = new System.Drawing.Font((string)"Microsoft Sans Serif", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            richTextBoxInfo.Font = new System.Drawing.Font("Microsoft Sans Serif", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
             richTextBoxInfo.Location = new System.Drawing.Point(10, 19);
             richTextBoxInfo.Name = "Richtextbox_Label";
             richTextBoxInfo.Size = new System.Drawing.Size(379, 126);
@@ -154,7 +154,7 @@ namespace ContactExpress
             // 
             labelVersion.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(37)))), ((int)(((byte)(39)))), ((int)(((byte)(43)))));
             labelVersion.Dock = System.Windows.Forms.DockStyle.Top;
-            labelVersion.Font = new System.Drawing.Font((string)"Microsoft Sans Serif", 12F);
+            labelVersion.Font = new System.Drawing.Font("Microsoft Sans Serif", 12F);
             labelVersion.ForeColor = System.Drawing.Color.White;
             labelVersion.Location = new System.Drawing.Point(0, 0);
             labelVersion.Name = "Label_Version";
@@ -179,7 +179,7 @@ namespace ContactExpress
             buttonDemoMode.FlatAppearance.MouseDownBackColor = System.Drawing.Color.FromArgb(((int)(((byte)(253)))), ((int)(((byte)(67)))), ((int)(((byte)(38)))));
             buttonDemoMode.FlatAppearance.MouseOverBackColor = System.Drawing.Color.FromArgb(((int)(((byte)(253)))), ((int)(((byte)(67)))), ((int)(((byte)(38)))));
             buttonDemoMode.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
-            buttonDemoMode.Font = new System.Drawing.Font((string)"Microsoft Sans Serif", 9.75F);
+            buttonDemoMode.Font = new System.Drawing.Font("Microsoft Sans Serif", 9.75F);
             buttonDemoMode.ForeColor = System.Drawing.Color.White;
             buttonDemoMode.ImageAlign = System.Drawing.ContentAlignment.MiddleRight;
             buttonDemoMode.Location = new System.Drawing.Point(109, 194);
@@ -196,7 +196,7 @@ namespace ContactExpress
             buttonActivate.Cursor = System.Windows.Forms.Cursors.Hand;
             buttonActivate.FlatAppearance.BorderColor = System.Drawing.Color.FromArgb(((int)(((byte)(37)))), ((int)(((byte)(39)))), ((int)(((byte)(43)))));
             buttonActivate.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
-            buttonActivate.Font = new System.Drawing.Font((string)"Microsoft Sans Serif", 9.75F);
+            buttonActivate.Font = new System.Drawing.Font("Microsoft Sans Serif", 9.75F);
             buttonActivate.ForeColor = System.Drawing.Color.White;
             buttonActivate.ImageAlign = System.Drawing.ContentAlignment.MiddleRight;
             buttonActivate.Location = new System.Drawing.Point(206, 194);
@@ -215,7 +215,7 @@ namespace ContactExpress
             buttonExit.FlatAppearance.MouseDownBackColor = System.Drawing.Color.FromArgb(((int)(((byte)(253)))), ((int)(((byte)(67)))), ((int)(((byte)(38)))));
             buttonExit.FlatAppearance.MouseOverBackColor = System.Drawing.Color.FromArgb(((int)(((byte)(253)))), ((int)(((byte)(67)))), ((int)(((byte)(38)))));
             buttonExit.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
-            buttonExit.Font = new System.Drawing.Font((string)"Microsoft Sans Serif", 9.75F);
+            buttonExit.Font = new System.Drawing.Font("Microsoft Sans Serif", 9.75F);
             buttonExit.ForeColor = System.Drawing.Color.White;
             buttonExit.ImageAlign = System.Drawing.ContentAlignment.MiddleRight;
             buttonExit.Location = new System.Drawing.Point(12, 194);

@@ -58,15 +58,15 @@ namespace ContactExpress
 			else if(LauncherHost.CurrentPage == "Other")
 				LauncherHost.SettingsReader = new IniReader(Application.StartupPath + @"\language_other.ini");
 			
-			foreach (Control ctlXObject in this.Controls)
+			foreach (Control control in this.Controls)
 			{
-				if(ctlXObject.Tag != null) {
+				if(control.Tag != null) {
 					
 					// Of the shown controls only the flags carry a Tag, so the cast below meets a
 					// PictureBox.
-					if(ctlXObject.Tag.ToString() == LauncherHost.CurrentPage) {
+					if(control.Tag.ToString() == LauncherHost.CurrentPage) {
 						
-						LauncherHost.OutputFile = ((PictureBox)(object)ctlXObject).Image;
+						LauncherHost.OutputFile = ((PictureBox)control).Image;
 					}
 				}
 				
@@ -77,7 +77,7 @@ namespace ContactExpress
 			
 			
 			optionsIni.Section = "Languages";
-			optionsIni.Write("Selected", (string)(LauncherHost.CurrentPage));
+			optionsIni.Write("Selected", LauncherHost.CurrentPage);
 			
 			if(checkBox_DoNotAsk.Checked) {
 				

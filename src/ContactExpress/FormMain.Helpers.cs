@@ -43,7 +43,7 @@ namespace ContactExpress
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object FetchStoredValue()
+        internal static object GetStatusText()
         {
             return LauncherHost.GetStatusText();
         }

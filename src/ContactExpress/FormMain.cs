@@ -317,7 +317,7 @@ namespace ContactExpress
 			}
 			// The footer is read from storage on every show, whatever the mode, before the refresh
 			// that runs for the service below.
-			LauncherHost.Footer = FetchStoredValue();
+			LauncherHost.Footer = GetStatusText();
 			if (LauncherHost.IsServiceRunning) {
 				RefreshStoredData();
 				PersistStoredData();

@@ -37,7 +37,7 @@ namespace ContactExpress
         private void FormSplashScreen_Load(object sender, EventArgs e)
         {
             this.lblTitle.Text = (string)GetLocalizedString(54168);
-            this.lblStatus.Text = (string)LauncherHost.AppTitle;
+            this.lblStatus.Text = LauncherHost.AppTitle;
             this.txtFocus.Select();
             this.pbAction.Image = (Image)LauncherHost.OutputFile;
             // The early return means the user-name checks below never run offline, so pbLoading
