@@ -44,7 +44,7 @@ namespace ContactExpress.Tests
             // A second set-up starts from an empty list, and what it saves replaces the first one's.
             form = Open("4455", "6611", "1144");
             Save(form);
-            Assert.Equal(new[] { "4455", "6611" }, Filter.ExcludedWords.Cast());
+            Assert.Equal(new[] { "4455", "6611" }, Filter.Keywords.Cast());
         }
 
         [Fact]
@@ -62,7 +62,7 @@ namespace ContactExpress.Tests
 
             Assert.True(form.IsDisposed);
             Assert.True(Filter.IsInitialized);
-            Assert.Equal(new[] { "1456" }, Filter.ExcludedWords.Cast());
+            Assert.Equal(new[] { "1456" }, Filter.Keywords.Cast());
             Assert.Equal(3, Filter.Mode);
             Assert.Equal(category.Items[2], Filter.Result);
             Assert.Equal(Filter.Result, Filter.Source);

@@ -25,11 +25,11 @@ namespace Configuration
             15668, 9122, 15674, 15680, 15686, 15692, 15698, 15704, 15710, 15716
         };
 
-        public StringCollection ExcludedWords;
+        public StringCollection Keywords;
 
         public string Result;
 
-        public StringCollection ReplacementWords;
+        public StringCollection Places;
 
         public bool IsInitialized;
 
@@ -46,8 +46,8 @@ namespace Configuration
         public WordFilter()
         {
             LoadResources();
-            ExcludedWords = new StringCollection();
-            ReplacementWords = new StringCollection();
+            Keywords = new StringCollection();
+            Places = new StringCollection();
             Mode = 2;
             Startup.StartupHelper.PrepareForm(this);
         }

@@ -4,7 +4,7 @@
  * stripped of accents, filtered to an allowed character set, rated through FormAnalyseGauge and
  * added to listViewWords with a colour and an icon, and clicking a listed word removes it.
  * Changing the category resets the words and the geographic filter and fetches a new Source from
- * SettingsStore. Save writes the category to an INI file, copies each word into ExcludedWords,
+ * SettingsStore. Save writes the category to an INI file, copies each word into Keywords,
  * stores the track bar as Mode and sets IsInitialized, which Load had cleared. When the launcher
  * is navigating, Shown fills the form from LauncherHost and saves without user input.
  */
@@ -377,7 +377,7 @@ namespace ContactExpress
 
         /// <summary>
         /// Clears the main form's state first, leaving IsInitialized false until Save sets it and
-        /// dropping earlier keywords, replacement words and strictness. It then sets the captions, fills the
+        /// dropping earlier keywords, places and strictness. It then sets the captions, fills the
         /// categories and preselects one from LauncherHost.CurrentPage.
         /// </summary>
         private void FormConfiguration_Load(object sender, EventArgs e)
@@ -403,8 +403,8 @@ namespace ContactExpress
             labelModeTitle.Text = TranslateText(LookupResourceString(54934));
             labelHeader.Text = TranslateText(LookupResourceString(54946));
 
-            ((WordFilter)LauncherHost.PrimaryForm).ReplacementWords.Clear();
-            ((WordFilter)LauncherHost.PrimaryForm).ExcludedWords.Clear();
+            ((WordFilter)LauncherHost.PrimaryForm).Places.Clear();
+            ((WordFilter)LauncherHost.PrimaryForm).Keywords.Clear();
             comboBoxCategory.Items.AddRange((object[])settingsStore.GetSecondColumns());
             ((WordFilter)LauncherHost.PrimaryForm).IsStrict = false;
 
@@ -475,13 +475,13 @@ namespace ContactExpress
             }
 
             // Each word is lowercased and folded again by FoldToAscii, and only words longer than
-            // two characters are kept, so "ab" is dropped while "abc" goes into ExcludedWords.
+            // two characters are kept, so "ab" is dropped while "abc" goes into Keywords.
             foreach (ListViewItem item in listViewWords.Items)
             {
                 string word = item.Text.ToLower();
                 word = ((WordFilter)LauncherHost.PrimaryForm).FoldToAscii(word);
                 if (word.Length > 2)
-                    ((WordFilter)LauncherHost.PrimaryForm).ExcludedWords.Add(word);
+                    ((WordFilter)LauncherHost.PrimaryForm).Keywords.Add(word);
             }
 
             ((WordFilter)LauncherHost.PrimaryForm).Mode = trackBarMode.Value;
@@ -516,10 +516,10 @@ namespace ContactExpress
 
             new FormGeo().ShowDialog();
 
-            // After the modal filter closes, the number of replacement words is appended to the
+            // After the modal filter closes, the number of places is appended to the
             // caption between looked-up fragments.
-            if (((WordFilter)LauncherHost.PrimaryForm).ReplacementWords.Count > 0)
-                buttonGeo.Text = TranslateText(LookupResourceString(54848)) + LookupResourceString(22654) + ((WordFilter)LauncherHost.PrimaryForm).ReplacementWords.Count.ToString() + LookupResourceString(8786);
+            if (((WordFilter)LauncherHost.PrimaryForm).Places.Count > 0)
+                buttonGeo.Text = TranslateText(LookupResourceString(54848)) + LookupResourceString(22654) + ((WordFilter)LauncherHost.PrimaryForm).Places.Count.ToString() + LookupResourceString(8786);
             else
                 buttonGeo.Text = TranslateText(LookupResourceString(54848));
         }
@@ -530,15 +530,15 @@ namespace ContactExpress
         /// </summary>
         private void comboBoxCategory_SelectedIndexChanged(object sender, EventArgs e)
         {
-            // A new category discards everything tied to the old one: geographic replacements,
-            // strictness, listed and excluded words, the Save button and the counter.
+            // A new category discards everything tied to the old one: places,
+            // strictness, listed words and keywords, the Save button and the counter.
             if (comboBoxCategory.Text != lastSelection)
             {
-                ((WordFilter)LauncherHost.PrimaryForm).ReplacementWords.Clear();
+                ((WordFilter)LauncherHost.PrimaryForm).Places.Clear();
                 ((WordFilter)LauncherHost.PrimaryForm).IsStrict = false;
                 buttonGeo.Text = TranslateText(LookupResourceString(54848));
                 listViewWords.Items.Clear();
-                ((WordFilter)LauncherHost.PrimaryForm).ExcludedWords.Clear();
+                ((WordFilter)LauncherHost.PrimaryForm).Keywords.Clear();
                 buttonSave.Enabled = false;
                 labelCount.Text = ReadIniValue(LookupResourceString(54786), LookupResourceString(9138));
             }

@@ -1,6 +1,6 @@
 /*
  * The geographic filter of the search set-up: one place word per line. OK stores the lines in the
- * shared WordFilter's ReplacementWords and turns strict matching on while any word is listed.
+ * shared WordFilter's Places and turns strict matching on while any word is listed.
  */
 using System;
 using System.Windows.Forms;
@@ -17,8 +17,8 @@ namespace ContactExpress
 		public FormGeo()
 		{
 			WordFilter filter = (WordFilter)LauncherHost.PrimaryForm;
-			string[] words = new string[filter.ReplacementWords.Count];
-			filter.ReplacementWords.CopyTo(words, 0);
+			string[] words = new string[filter.Places.Count];
+			filter.Places.CopyTo(words, 0);
 			textBoxWords.Multiline = true;
 			textBoxWords.ScrollBars = ScrollBars.Vertical;
 			textBoxWords.Dock = DockStyle.Fill;
@@ -37,11 +37,11 @@ namespace ContactExpress
 		void buttonOK_Click(object sender, EventArgs e)
 		{
 			WordFilter filter = (WordFilter)LauncherHost.PrimaryForm;
-			filter.ReplacementWords.Clear();
+			filter.Places.Clear();
 			foreach (string line in textBoxWords.Lines)
-				if (line.Trim().Length > 0 && !filter.ReplacementWords.Contains(line.Trim().ToLower()))
-					filter.ReplacementWords.Add(line.Trim().ToLower());
-			filter.IsStrict = filter.ReplacementWords.Count > 0;
+				if (line.Trim().Length > 0 && !filter.Places.Contains(line.Trim().ToLower()))
+					filter.Places.Add(line.Trim().ToLower());
+			filter.IsStrict = filter.Places.Count > 0;
 			Close();
 		}
 	}

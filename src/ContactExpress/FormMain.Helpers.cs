@@ -491,7 +491,7 @@ namespace ContactExpress
             Configuration.WordFilter filter = (Configuration.WordFilter)LauncherHost.PrimaryForm;
             if (!filter.IsInitialized)
                 return;
-            searchEngine = new ContactExtraction.AnalysisRequest(filter.ExcludedWords, filter.Source, filter.ReplacementWords, false, false);
+            searchEngine = new ContactExtraction.AnalysisRequest(filter.Keywords, filter.Source, filter.Places, false, false);
             StopMoteurRecherche = false;
             SetControlEnabled(startButton, false);
             UpdateControlStates();

@@ -1,6 +1,6 @@
 /*
  * Sorts one search-result link from either search engine into a queue of links for contact
- * extraction. Each method lowercases the link, takes its host, and scans the keyword list UrlLines
+ * extraction. Each method lowercases the link, takes its host, and scans addressKeywords
  * and, under strict filtering, blockList, noting whether a word hit the host or only the wider
  * link. The hits become tags. A link whose keyword hit is only outside the host is passed to
  * pendingUrls and EnqueueHost and is not queued. Every other link gets a prefix built from the
@@ -68,7 +68,7 @@ namespace ContactExtraction
             hostMatched = false;
             // A host hit ends the scan, since it is the strongest result; a hit only on the wider
             // link keeps the scan going in case a later word hits the host.
-            enumerator = (StringEnumerator)GetStringEnumerator(UrlLines);
+            enumerator = (StringEnumerator)GetStringEnumerator(addressKeywords);
             try
             {
                 while (MoveNextString(enumerator))
@@ -241,7 +241,7 @@ namespace ContactExtraction
             hostMatched = false;
             // The keyword scan stops at the first host hit; a hit only on the wider link lets it
             // continue.
-            enumerator = (StringEnumerator)GetStringEnumerator(UrlLines);
+            enumerator = (StringEnumerator)GetStringEnumerator(addressKeywords);
             try
             {
                 while (MoveNextString(enumerator))

@@ -1,7 +1,7 @@
 /*
  * Sorts each search-result address using two word lists and either follows it or records it, and
  * also pulls candidate contact addresses out of page text. ProcessGoogleUrl checks the address
- * and its host against UrlLines and, in strict mode, blockList, and builds a tag from the matches.
+ * and its host against addressKeywords and, in strict mode, blockList, and builds a tag from the matches.
  * It then either hands the address to EnqueueHost or stores a labelled entry in googleUrls and the
  * main form's list. QueueBingPageEmails cleans the text, scans it with a regex and passes filtered,
  * unseen matches to QueueContactEmail.
@@ -41,7 +41,7 @@ namespace ContactExtraction
 
             bool urlMatchesLine = false;
             bool hostMatchesLine = false;
-            StringEnumerator lines = (StringEnumerator)GetStringEnumerator(UrlLines);
+            StringEnumerator lines = (StringEnumerator)GetStringEnumerator(addressKeywords);
             // The loop stops at the first line found in the host, so urlMatchesLine only reflects
             // the lines checked up to that point.
             while (MoveNextString(lines))

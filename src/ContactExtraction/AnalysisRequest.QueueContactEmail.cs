@@ -2,7 +2,7 @@
  * Filters one scraped email address and adds it as a row to the main results list, or queues it
  * when another call is still working. The isQueueingEmail flag marks a call in progress: it is set
  * before filtering and cleared on every exit path. The pipe-separated details string is turned
- * into option flags, checked against the shared UrlLines, blockList, addedKeys and domainList
+ * into option flags, checked against the shared addressKeywords, blockList, addedKeys and domainKeywords
  * collections, and passed to AnalyzeContact, whose status sets the row's label and colour.
  * Afterwards the local part is counted in seenLocalParts and repeatedLocalParts, which can set IsPaused.
  */
@@ -166,9 +166,9 @@ namespace ContactExtraction
                     primaryNote = (string)ConcatObjects(primaryNote, LookupString(22792));
                 }
                 ComponentOwl.BetterListView.BetterListViewItem item;
-                // Only the first UrlLines entry found inside the email counts. It sets
+                // Only the first addressKeywords entry found inside the email counts. It sets
                 // matchesUrlLine and appends one note.
-                StringEnumerator entries = (StringEnumerator)GetStringEnumerator(UrlLines);
+                StringEnumerator entries = (StringEnumerator)GetStringEnumerator(addressKeywords);
                 while (MoveNextString(entries))
                 {
                     string line = (string)GetStringCurrent(entries);
@@ -216,13 +216,13 @@ namespace ContactExtraction
                     string analysis;
                     string status;
                     string statusDetail;
-                    // The domain lookup only runs when no UrlLines entry matched. The searched
+                    // The domain lookup only runs when no addressKeywords entry matched. The searched
                     // text runs from the '@' onward, for example "@mail.example.org".
                     if (!matchesUrlLine)
                     {
                         bool knownDomain = false;
                         // addedKeys caches domains that matched before, so a repeat domain is
-                        // found here without scanning domainList.
+                        // found here without scanning domainKeywords.
                         if (GetCount(addedKeys) >= 1)
                         {
                             entries = (StringEnumerator)GetStringEnumerator(addedKeys);
@@ -241,7 +241,7 @@ namespace ContactExtraction
                         {
                             // On a first match, the domain is added to addedKeys so later
                             // addresses with it hit the cache. Both paths append the same note.
-                            entries = (StringEnumerator)GetStringEnumerator(domainList);
+                            entries = (StringEnumerator)GetStringEnumerator(domainKeywords);
                             while (MoveNextString(entries))
                             {
                                 string domain = (string)GetStringCurrent(entries);

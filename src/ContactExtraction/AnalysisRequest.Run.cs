@@ -25,8 +25,8 @@ namespace ContactExtraction
         /// <summary>
         /// One query per keyword (and per geographic word in strict mode), "number|keyword|place",
         /// in each engine's queue and list box; the keywords also become the words the robots look
-        /// for in pages (allowList), in addresses (UrlLines, without spaces) and in domains
-        /// (domainList, spaces as hyphens).
+        /// for in pages (allowList), in addresses (addressKeywords, without spaces) and in domains
+        /// (domainKeywords, spaces as hyphens).
         /// </summary>
         private void LoadSearchKeywords()
         {
@@ -38,8 +38,8 @@ namespace ContactExtraction
             {
                 string word = keyword.Trim().ToLower();
                 allowList.Add(word);
-                AddString(UrlLines, word.Replace(" ", string.Empty));
-                AddString(domainList, word.Replace(' ', '-'));
+                AddString(addressKeywords, word.Replace(" ", string.Empty));
+                AddString(domainKeywords, word.Replace(' ', '-'));
                 foreach (string place in places)
                 {
                     string entry = ++number + "|" + word + "|" + place;

@@ -99,9 +99,9 @@ namespace ContactExtraction
 
 		private StringCollection allowList;
 
-		private object UrlLines;
+		private object addressKeywords;
 
-		private object domainList;
+		private object domainKeywords;
 
 		private object addedKeys;
 
@@ -223,8 +223,8 @@ namespace ContactExtraction
 			pendingEmails = new StringCollection();
 			inputKeys = new StringCollection();
 			allowList = new StringCollection();
-			UrlLines = new StringCollection();
-			domainList = new StringCollection();
+			addressKeywords = new StringCollection();
+			domainKeywords = new StringCollection();
 			addedKeys = new StringCollection();
 			blockList = new StringCollection();
 			exportKeys = new StringCollection();
