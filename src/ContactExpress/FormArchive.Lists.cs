@@ -205,11 +205,11 @@ namespace ContactExpress
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static object GetStatusText() => AppResources.LauncherHost.GetStatusText();
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static object BoxInteger(int id) => Lookup.StringResources.GetString(id);
+		internal static object LookupString(int id) => Lookup.StringResources.GetString(id);
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static object ReadFormText(object section, object key) => AppResources.LauncherHost.ReadIniValue(section, key);
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static object ResolveHelperObject(object key) => AppResources.LauncherHost.ReadIniEntry(key);
+		internal static object ReadEntryText(object key) => AppResources.LauncherHost.ReadIniEntry(key);
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static void SetControlText(object control, object text) => ((Control)control).Text = (string)text;
 		[MethodImpl(MethodImplOptions.NoInlining)]

@@ -141,7 +141,7 @@ namespace ContactExpress
             // Joins the digits, a fixed boxed string, and the three letters, in that order. For
             // example, 42 followed by the letters Q, B and Z gives "42", then the fixed string,
             // then "QBZ".
-            return string.Concat(number, (string)BoxInteger(15442), A.ToString(), B.ToString(), C.ToString());
+            return string.Concat(number, (string)LookupString(15442), A.ToString(), B.ToString(), C.ToString());
         }
 
         #endregion
@@ -150,47 +150,47 @@ namespace ContactExpress
         private void RefreshLocalizedTexts(object sender, EventArgs e)
         {
             // Each label's text comes from a lookup keyed on this form's name plus a number.
-            SetControlText(statusLabel, ReadFormText(GetControlName(this), BoxInteger(9154)));
-            SetControlText(dateLabel, ReadFormText(GetControlName(this), BoxInteger(9146)));
-            SetControlText(titleLabel, ReadFormText(GetControlName(this), BoxInteger(9162)));
+            SetControlText(statusLabel, ReadFormText(GetControlName(this), LookupString(9154)));
+            SetControlText(dateLabel, ReadFormText(GetControlName(this), LookupString(9146)));
+            SetControlText(titleLabel, ReadFormText(GetControlName(this), LookupString(9162)));
             // Unlike the labels above, the search button's lookup is keyed on a second boxed value
             // rather than the form name.
-            SetControlText(searchButton, ReadFormText(BoxInteger(25248), BoxInteger(9138)));
+            SetControlText(searchButton, ReadFormText(LookupString(25248), LookupString(9138)));
             // These two lookups are only stored in fields and not shown on any control.
-            selectedFilePath = (string)ReadFormText(GetControlName(this), BoxInteger(9194));
-            searchText = (string)ReadFormText(GetControlName(this), BoxInteger(14546));
+            selectedFilePath = (string)ReadFormText(GetControlName(this), LookupString(9194));
+            searchText = (string)ReadFormText(GetControlName(this), LookupString(14546));
 
-            SetToolStripItemText(fileMenuItem, ResolveHelperObject(BoxInteger(25268)));
-            SetControlText(autoRefreshCheckBox, ResolveHelperObject(BoxInteger(25276)));
-            SetControlText(includeArchivedCheckBox, ResolveHelperObject(BoxInteger(25286)));
-            SetControlText(copyrightLabel, ResolveHelperObject(BoxInteger(25296)));
-            SetControlText(versionLabel, ResolveHelperObject(BoxInteger(25306)));
-            SetControlText(footerLabel, ResolveHelperObject(BoxInteger(25316)));
-            SetControlText(blackListPage, ResolveHelperObject(BoxInteger(25316)));
-            SetControlText(sentPage, ResolveHelperObject(BoxInteger(25296)));
-            SetControlText(failedPage, ResolveHelperObject(BoxInteger(25306)));
-            SetToolStripItemText(printButton, ResolveHelperObject(BoxInteger(25326)));
-            SetToolStripItemText(deleteButton, ResolveHelperObject(BoxInteger(25336)));
+            SetToolStripItemText(fileMenuItem, ReadEntryText(LookupString(25268)));
+            SetControlText(autoRefreshCheckBox, ReadEntryText(LookupString(25276)));
+            SetControlText(includeArchivedCheckBox, ReadEntryText(LookupString(25286)));
+            SetControlText(copyrightLabel, ReadEntryText(LookupString(25296)));
+            SetControlText(versionLabel, ReadEntryText(LookupString(25306)));
+            SetControlText(footerLabel, ReadEntryText(LookupString(25316)));
+            SetControlText(blackListPage, ReadEntryText(LookupString(25316)));
+            SetControlText(sentPage, ReadEntryText(LookupString(25296)));
+            SetControlText(failedPage, ReadEntryText(LookupString(25306)));
+            SetToolStripItemText(printButton, ReadEntryText(LookupString(25326)));
+            SetToolStripItemText(deleteButton, ReadEntryText(LookupString(25336)));
 
-            SetColumnHeaderText(nameColumn, ResolveHelperObject(BoxInteger(25346)));
-            SetColumnHeaderText(typeColumn, ResolveHelperObject(BoxInteger(25356)));
-            SetColumnHeaderText(dateColumn, ResolveHelperObject(BoxInteger(25366)));
-            SetColumnHeaderText(sizeColumn, ResolveHelperObject(BoxInteger(25376)));
-            SetColumnHeaderText(idColumn, ResolveHelperObject(BoxInteger(25386)));
-            SetColumnHeaderText(descriptionColumn, ResolveHelperObject(BoxInteger(25396)));
-            SetColumnHeaderText(historyNameColumn, ResolveHelperObject(BoxInteger(25406)));
-            SetColumnHeaderText(historyDateColumn, ResolveHelperObject(BoxInteger(25356)));
-            SetColumnHeaderText(historyStatusColumn, ResolveHelperObject(BoxInteger(25366)));
-            SetColumnHeaderText(historyUserColumn, ResolveHelperObject(BoxInteger(25416)));
-            SetColumnHeaderText(historyNoteColumn, ResolveHelperObject(BoxInteger(25396)));
-            SetColumnHeaderText(historyIdColumn, ResolveHelperObject(BoxInteger(25346)));
-            SetColumnHeaderText(historySizeColumn, ResolveHelperObject(BoxInteger(25376)));
+            SetColumnHeaderText(nameColumn, ReadEntryText(LookupString(25346)));
+            SetColumnHeaderText(typeColumn, ReadEntryText(LookupString(25356)));
+            SetColumnHeaderText(dateColumn, ReadEntryText(LookupString(25366)));
+            SetColumnHeaderText(sizeColumn, ReadEntryText(LookupString(25376)));
+            SetColumnHeaderText(idColumn, ReadEntryText(LookupString(25386)));
+            SetColumnHeaderText(descriptionColumn, ReadEntryText(LookupString(25396)));
+            SetColumnHeaderText(historyNameColumn, ReadEntryText(LookupString(25406)));
+            SetColumnHeaderText(historyDateColumn, ReadEntryText(LookupString(25356)));
+            SetColumnHeaderText(historyStatusColumn, ReadEntryText(LookupString(25366)));
+            SetColumnHeaderText(historyUserColumn, ReadEntryText(LookupString(25416)));
+            SetColumnHeaderText(historyNoteColumn, ReadEntryText(LookupString(25396)));
+            SetColumnHeaderText(historyIdColumn, ReadEntryText(LookupString(25346)));
+            SetColumnHeaderText(historySizeColumn, ReadEntryText(LookupString(25376)));
             // The archive columns get their text here but no width in the block below, so they
             // keep the widths set by InitializeComponent.
-            SetColumnHeaderText(archiveSizeColumn, ResolveHelperObject(BoxInteger(25406)));
-            SetColumnHeaderText(archiveNameColumn, ResolveHelperObject(BoxInteger(25426)));
-            SetColumnHeaderText(archiveTypeColumn, ResolveHelperObject(BoxInteger(25436)));
-            SetColumnHeaderText(archiveDateColumn, ResolveHelperObject(BoxInteger(25416)));
+            SetColumnHeaderText(archiveSizeColumn, ReadEntryText(LookupString(25406)));
+            SetColumnHeaderText(archiveNameColumn, ReadEntryText(LookupString(25426)));
+            SetColumnHeaderText(archiveTypeColumn, ReadEntryText(LookupString(25436)));
+            SetColumnHeaderText(archiveDateColumn, ReadEntryText(LookupString(25416)));
 
             // Fixed pixel widths, applied every time this handler runs, overwrite any width the
             // user has dragged.
@@ -225,11 +225,11 @@ namespace ContactExpress
                 SetToolStripItemVisible(fileSeparator, false);
                 // The window title is the application title, a separator and a text that depends
                 // on the view; the other view uses a different key.
-                SetControlText(this, ConcatThreeStrings(AppResources.LauncherHost.AppTitle, BoxInteger(8474), ResolveHelperObject(BoxInteger(25446))));
+                SetControlText(this, ConcatThreeStrings(AppResources.LauncherHost.AppTitle, LookupString(8474), ReadEntryText(LookupString(25446))));
             }
             else
             {
-                SetControlText(this, ConcatThreeStrings(AppResources.LauncherHost.AppTitle, BoxInteger(8474), ResolveHelperObject(BoxInteger(25454))));
+                SetControlText(this, ConcatThreeStrings(AppResources.LauncherHost.AppTitle, LookupString(8474), ReadEntryText(LookupString(25454))));
             }
         }
 

@@ -144,9 +144,9 @@ namespace ContactExpress
             aboutMenuItem.Click += (s, e) => AppResources.LauncherHost.ShowAboutBox();
             languageMenuItem.Click += OnLanguageMenuClick;
             // The archive window in its two modes, captioned with the title it gives itself.
-            mailLogMenuItem.Text = ReadStoredValue(LookupByIndex(25454));
+            mailLogMenuItem.Text = ReadIniEntry(LookupByIndex(25454));
             mailLogMenuItem.Click += (s, e) => RunModalDialogOnce(new FormArchive(false));
-            blackListMenuItem.Text = ReadStoredValue(LookupByIndex(25446));
+            blackListMenuItem.Text = ReadIniEntry(LookupByIndex(25446));
             blackListMenuItem.Click += (s, e) => RunModalDialogOnce(new FormArchive(true));
             statusStrip.Name = "statusStrip";
 

@@ -52,7 +52,7 @@ namespace ContactExpress
 
             if (!loaded)
             {
-                ShowMessage(ResolveStoredPair(GetControlName(this), LookupByIndex(42034)), LauncherHost.AppTitle, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                ShowMessage(ReadIniValue(GetControlName(this), LookupByIndex(42034)), LauncherHost.AppTitle, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                 // The menu is re-enabled on failure so the user can pick another file.
                 SetControlEnabled(menuStrip, true);
                 DisposeObject(textBox);
@@ -131,7 +131,7 @@ namespace ContactExpress
                 searchOption = SearchOption.TopDirectoryOnly;
                 // The question is asked only when the chosen folder has subfolders. Only a Yes
                 // answer widens the scan to AllDirectories.
-                if (((Array)GetSubdirectories(GetSelectedFolderPath(folderDialog))).Length != 0 && ShowMessage(ResolveStoredPair(GetControlName(this), LookupByIndex(42044)), LauncherHost.AppTitle, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
+                if (((Array)GetSubdirectories(GetSelectedFolderPath(folderDialog))).Length != 0 && ShowMessage(ReadIniValue(GetControlName(this), LookupByIndex(42044)), LauncherHost.AppTitle, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
                 {
                     searchOption = SearchOption.AllDirectories;
                 }
@@ -141,7 +141,7 @@ namespace ContactExpress
                 SetControlEnabled(menuStrip, false);
                 found = true;
                 SetControlText(this, LauncherHost.AppTitle);
-                SetControlText(buttonStop, ReadStoredValue(LookupByIndex(42024)));
+                SetControlText(buttonStop, ReadIniEntry(LookupByIndex(42024)));
                 SetControlEnabled(buttonStop, false);
                 // The folder is listed once, inside the try, so a listing error (such as a
                 // subfolder that cannot be read) ends in the nothing-found message.
@@ -162,9 +162,9 @@ namespace ContactExpress
                 }
                 if (!found)
                 {
-                    ShowMessage(ResolveStoredPair(GetControlName(this), LookupByIndex(42064)), LauncherHost.AppTitle, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                    ShowMessage(ReadIniValue(GetControlName(this), LookupByIndex(42064)), LauncherHost.AppTitle, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                     SetControlEnabled(menuStrip, true);
-                    SetControlText(buttonStop, ReadStoredValue(LookupByIndex(41002)));
+                    SetControlText(buttonStop, ReadIniEntry(LookupByIndex(41002)));
                     SetControlEnabled(buttonStop, true);
                     return;
                 }
@@ -250,7 +250,7 @@ namespace ContactExpress
             UpdateControlStates();
             SetControlEnabled(menuStrip, true);
             SetControlEnabled(buttonStop, true);
-            SetControlText(buttonStop, ReadStoredValue(LookupByIndex(41002)));
+            SetControlText(buttonStop, ReadIniEntry(LookupByIndex(41002)));
 
             // The export, import and save items are shown only when at least one address was
             // found.
@@ -275,7 +275,7 @@ namespace ContactExpress
             }
 
             // The filter is built from the app title and three looked-up strings.
-            SetDialogFilter(openFileDialog, JoinFourStrings(LauncherHost.AppTitle, LookupByIndex(39238), ReadStoredValue(LookupByIndex(42098)), LookupByIndex(39324)));
+            SetDialogFilter(openFileDialog, JoinFourStrings(LauncherHost.AppTitle, LookupByIndex(39238), ReadIniEntry(LookupByIndex(42098)), LookupByIndex(39324)));
             // The file name is cleared so the dialog does not offer the previous choice.
             SetDialogFileName(openFileDialog, string.Empty);
             ShowCommonDialog(openFileDialog);
@@ -342,7 +342,7 @@ namespace ContactExpress
                 InitializeApplication();
                 return;
             }
-            SetDialogFilter(saveFileDialog, JoinFourStrings(LauncherHost.AppTitle, LookupByIndex(39238), ReadStoredValue(LookupByIndex(39312)), LookupByIndex(39324)));
+            SetDialogFilter(saveFileDialog, JoinFourStrings(LauncherHost.AppTitle, LookupByIndex(39238), ReadIniEntry(LookupByIndex(39312)), LookupByIndex(39324)));
             saveFileDialog.FilterIndex = 1;
             SetDialogFileName(saveFileDialog, string.Empty);
             if (ShowCommonDialog(saveFileDialog) == DialogResult.OK)

@@ -31,13 +31,13 @@ namespace ContactExpress
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static string ReadStoredValue(object key)
+        internal static string ReadIniEntry(object key)
         {
             return (string)LauncherHost.ReadIniEntry(key);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object ResolveStoredPair(object section, object key)
+        internal static object ReadIniValue(object section, object key)
         {
             return LauncherHost.ReadIniValue(section, key);
         }

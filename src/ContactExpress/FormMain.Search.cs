@@ -277,14 +277,14 @@ namespace ContactExpress
             menuStrip.Enabled = false;
 
             StopMoteurRecherche = false;
-            buttonStop.Text = ReadStoredValue(LookupByIndex(42024));
+            buttonStop.Text = ReadIniEntry(LookupByIndex(42024));
             buttonStop.Enabled = false;
 
             LoadEmailFile(importFileDialog.FileName);
 
             StopMoteurRecherche = true;
             buttonStop.Enabled = true;
-            buttonStop.Text = ReadStoredValue(LookupByIndex(41002));
+            buttonStop.Text = ReadIniEntry(LookupByIndex(41002));
             menuStrip.Enabled = true;
 
             // The export, import and save menu items are only ever made visible here, never

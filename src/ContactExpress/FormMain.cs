@@ -335,7 +335,7 @@ namespace ContactExpress
 		private void OnFormClosing(object sender, FormClosingEventArgs e)
 		{
 			if (LauncherHost.IsServiceRunning || LauncherHost.IsDownloadComplete) {
-				if (!LauncherHost.IsDownloadComplete && ShowMessage(JoinFourStrings(ResolveStoredPair(GetControlName(this), LookupByIndex(40772)), LookupByIndex(8502), LauncherHost.AppTitle, LookupByIndex(40782)), LauncherHost.AppTitle, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.No) {
+				if (!LauncherHost.IsDownloadComplete && ShowMessage(JoinFourStrings(ReadIniValue(GetControlName(this), LookupByIndex(40772)), LookupByIndex(8502), LauncherHost.AppTitle, LookupByIndex(40782)), LauncherHost.AppTitle, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.No) {
 					SetCancelFlag(e, true);
 				}
 				// Returns in both sub-cases, so the FormFinDemo dialog and ClearStoredState below
@@ -353,7 +353,7 @@ namespace ContactExpress
 			// Covers every other case with a message built from the form name, the title and
 			// stored strings, after which stored state is cleared. Cancel is never set on this
 			// path, so the form closes.
-			ShowMessage(JoinThreeStrings(ResolveStoredPair(GetControlName(this), LookupByIndex(40754)), LauncherHost.AppTitle, LookupByIndex(40764)), LauncherHost.AppTitle, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+			ShowMessage(JoinThreeStrings(ReadIniValue(GetControlName(this), LookupByIndex(40754)), LauncherHost.AppTitle, LookupByIndex(40764)), LauncherHost.AppTitle, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
 			ClearStoredState();
 		}
 		/// <summary>

@@ -41,7 +41,7 @@ namespace ContactExtraction
 				// and the call ends at once.
 				if (GetCount(bingUrls) == 0 && GetCount(yahooUrls) == 0 && GetCount(googleUrls) == 0)
 				{
-					((byte[])statusFlags)[slot] = 0;
+					statusFlags[slot] = 0;
 					return;
 				}
 
@@ -53,7 +53,7 @@ namespace ContactExtraction
 				{
 					if (GetCount(bingUrls) == 0)
 					{
-						((byte[])statusFlags)[slot] = 0;
+						statusFlags[slot] = 0;
 						return;
 					}
 					engineName = (string)LookupString(16104);
@@ -76,7 +76,7 @@ namespace ContactExtraction
 				{
 					if (GetCount(yahooUrls) == 0)
 					{
-						((byte[])statusFlags)[slot] = 0;
+						statusFlags[slot] = 0;
 						return;
 					}
 					engineName = (string)LookupString(16116);
@@ -94,7 +94,7 @@ namespace ContactExtraction
 				{
 					if (GetCount(googleUrls) == 0)
 					{
-						((byte[])statusFlags)[slot] = 0;
+						statusFlags[slot] = 0;
 						return;
 					}
 					engineName = (string)LookupString(16130);
@@ -125,7 +125,7 @@ namespace ContactExtraction
 				}
 				catch
 				{
-					((byte[])statusFlags)[slot] = 0;
+					statusFlags[slot] = 0;
 					return;
 				}
 
@@ -372,7 +372,7 @@ namespace ContactExtraction
 						}
 					}
 				}
-				((byte[])statusFlags)[slot] = 0;
+				statusFlags[slot] = 0;
 			}
 			catch (Exception ex)
 			{
@@ -389,7 +389,7 @@ namespace ContactExtraction
 						(string)LookupString(14796)
 				}));
 
-				((byte[])statusFlags)[slot] = 0;
+				statusFlags[slot] = 0;
 				// In strict mode this needs both option flags; otherwise it needs only the second
 				// one. When it holds, the host is still enqueued despite the failure.
 				if (!((WordFilter)LauncherHost.PrimaryForm).IsStrict && ContainsText(searchOptions, LookupString(18980)) || ((WordFilter)LauncherHost.PrimaryForm).IsStrict && ContainsText(searchOptions, LookupString(18996)) && ContainsText(searchOptions, LookupString(18980)))

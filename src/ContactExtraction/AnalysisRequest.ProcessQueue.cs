@@ -57,7 +57,7 @@ namespace ContactExtraction
             string pageUrl = string.Empty;
             string keyword = string.Empty;
             string zone = string.Empty;
-            string engineUrl = string.Empty;
+            string engineLabel = string.Empty;
             // Any exception in the body lands in the outer catch, which logs the entry and may
             // still queue its host.
             try
@@ -79,7 +79,7 @@ namespace ContactExtraction
                         this.statusFlags[index] = 0;
                         return;
                     }
-                    engineUrl = (string) LookupString(16104);
+                    engineLabel = (string) LookupString(16104);
                     // Entries are "keyword|zone|url". The entry is taken from the front and
                     // removed before it is parsed, so a malformed entry with fewer than three
                     // fields is dropped and reported by the outer catch. A URL that contains '|'
@@ -103,7 +103,7 @@ namespace ContactExtraction
                         this.statusFlags[index] = 0;
                         return;
                     }
-                    engineUrl = (string) LookupString(16116);
+                    engineLabel = (string) LookupString(16116);
                     string entry = this.yahooUrls[0];
                     this.yahooUrls.Remove(entry);
                     if (AppResources.LauncherHost.IsConfigLoaded)
@@ -121,7 +121,7 @@ namespace ContactExtraction
                         this.statusFlags[index] = 0;
                         return;
                     }
-                    engineUrl = (string) LookupString(16130);
+                    engineLabel = (string) LookupString(16130);
                     string entry = this.googleUrls[0];
                     this.googleUrls.Remove(entry);
                     if (AppResources.LauncherHost.IsConfigLoaded)
@@ -316,34 +316,34 @@ namespace ContactExtraction
                         switch (index)
                         {
                             case 1:
-                                ScanDomains(page, pageUrl, engineUrl, index);
+                                ScanDomains(page, pageUrl, engineLabel, index);
                                 return;
                             case 2:
-                                ScanDomainsAlternate(page, pageUrl, engineUrl, index);
+                                ScanDomainsAlternate(page, pageUrl, engineLabel, index);
                                 return;
                             case 3:
-                                ScanDomains(page, pageUrl, engineUrl, index);
+                                ScanDomains(page, pageUrl, engineLabel, index);
                                 return;
                             case 4:
-                                ScanDomains(page, pageUrl, engineUrl, index);
+                                ScanDomains(page, pageUrl, engineLabel, index);
                                 return;
                             case 5:
-                                ScanDomains(page, pageUrl, engineUrl, index);
+                                ScanDomains(page, pageUrl, engineLabel, index);
                                 return;
                             case 6:
-                                ScanDomains(page, pageUrl, engineUrl, index);
+                                ScanDomains(page, pageUrl, engineLabel, index);
                                 return;
                             case 7:
-                                ScanDomainsInline(page, pageUrl, engineUrl, index);
+                                ScanDomainsInline(page, pageUrl, engineLabel, index);
                                 return;
                             case 8:
-                                ScanDomainsDeferred(page, pageUrl, engineUrl, index);
+                                ScanDomainsDeferred(page, pageUrl, engineLabel, index);
                                 return;
                             case 9:
-                                ScanDomains(page, pageUrl, engineUrl, index);
+                                ScanDomains(page, pageUrl, engineLabel, index);
                                 return;
                             case 10:
-                                ScanDomains(page, pageUrl, engineUrl, index);
+                                ScanDomains(page, pageUrl, engineLabel, index);
                                 return;
                         }
                     }

@@ -41,7 +41,7 @@ namespace ContactExtraction
 				// the slot is not left marked.
 				if (GetCount(bingUrls) == 0 && GetCount(yahooUrls) == 0 && GetCount(googleUrls) == 0)
 				{
-					((byte[])statusFlags)[slot] = 0;
+					statusFlags[slot] = 0;
 					return;
 				}
 				// The random value selects one of three queues. If the selected queue is empty,
@@ -52,7 +52,7 @@ namespace ContactExtraction
 				{
 					if (GetCount(bingUrls) == 0)
 					{
-						((byte[])statusFlags)[slot] = 0;
+						statusFlags[slot] = 0;
 						return;
 					}
 					engineName = (string)LookupString(16104);
@@ -84,7 +84,7 @@ namespace ContactExtraction
 				{
 					if (GetCount(yahooUrls) == 0)
 					{
-						((byte[])statusFlags)[slot] = 0;
+						statusFlags[slot] = 0;
 						return;
 					}
 					engineName = (string)LookupString(16116);
@@ -111,7 +111,7 @@ namespace ContactExtraction
 				{
 					if (GetCount(googleUrls) == 0)
 					{
-						((byte[])statusFlags)[slot] = 0;
+						statusFlags[slot] = 0;
 						return;
 					}
 					engineName = (string)LookupString(16130);
@@ -151,7 +151,7 @@ namespace ContactExtraction
 				}
 				catch
 				{
-					((byte[])statusFlags)[slot] = 0;
+					statusFlags[slot] = 0;
 					return;
 				}
 				// Lowercasing comes first, so the fold below only has to map lowercase accented
@@ -437,7 +437,7 @@ namespace ContactExtraction
 						}
 					}
 				}
-				((byte[])statusFlags)[slot] = 0;
+				statusFlags[slot] = 0;
 			}
 			catch (Exception ex)
 			{
@@ -447,7 +447,7 @@ namespace ContactExtraction
 				{
 					(string)LookupString(21992), slot.ToString(), (string)LookupString(22040), pageUrl, (string)LookupString(8474), (string)GetExceptionMessage(ex), (string)LookupString(14796)
 				}));
-				((byte[])statusFlags)[slot] = 0;
+				statusFlags[slot] = 0;
 				// Even a failed page can still have its host queued. Outside strict mode this
 				// needs one option marker; in strict mode it needs that marker and a second one.
 				if (!((WordFilter)LauncherHost.PrimaryForm).IsStrict && ContainsText(searchOptions, LookupString(18980)) || (((WordFilter)LauncherHost.PrimaryForm).IsStrict && ContainsText(searchOptions, LookupString(18996)) && ContainsText(searchOptions, LookupString(18980))))

@@ -48,7 +48,7 @@ namespace ContactExtraction
                 // cleared and the call ends.
                 if(GetCount(bingUrls)==0 && GetCount(yahooUrls)==0 && GetCount(googleUrls)==0)
                 {
-                    ((byte[])statusFlags)[slot]=0;
+                    statusFlags[slot]=0;
                     return;
                 }
 
@@ -61,7 +61,7 @@ namespace ContactExtraction
                         // An empty chosen queue ends the job without trying the other two engines.
                         if(GetCount(bingUrls)==0)
                         {
-                            ((byte[])statusFlags)[slot]=0;
+                            statusFlags[slot]=0;
                             return;
                         }
 
@@ -88,7 +88,7 @@ namespace ContactExtraction
                     {
                         if(GetCount(yahooUrls)==0)
                         {
-                            ((byte[])statusFlags)[slot]=0;
+                            statusFlags[slot]=0;
                             return;
                         }
 
@@ -111,7 +111,7 @@ namespace ContactExtraction
                     {
                         if(GetCount(googleUrls)==0)
                         {
-                            ((byte[])statusFlags)[slot]=0;
+                            statusFlags[slot]=0;
                             return;
                         }
 
@@ -148,7 +148,7 @@ namespace ContactExtraction
                 }
                 catch
                 {
-                    ((byte[])statusFlags)[slot]=0;
+                    statusFlags[slot]=0;
                     return;
                 }
 
@@ -429,14 +429,14 @@ namespace ContactExtraction
                     }
                 }
 
-                ((byte[])statusFlags)[slot]=0;
+                statusFlags[slot]=0;
             }
             catch(Exception ex)
             {
                 // Logs the slot, url and exception message. If the failure came after the record
                 // was built, url is the joined record rather than the page address.
                 WriteLine(ConcatStrings(new string[]{(string)LookupString(21992), slot.ToString(), (string)LookupString(22040),url,(string)LookupString(8474),(string)GetExceptionMessage(ex),(string)LookupString(14796)}));
-                ((byte[])statusFlags)[slot]=0;
+                statusFlags[slot]=0;
 
                 // A failed page can still have its domain queued. Non-strict mode needs one
                 // options marker; strict mode needs that marker plus a second one.
