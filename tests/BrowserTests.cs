@@ -23,8 +23,8 @@ namespace ContactExpress.Tests
 
         private static FormNavigateur NewBrowser()
         {
-            if (LauncherHost.SplashForm == null)
-                LauncherHost.SplashForm = new MouseAutomationForm();
+            if (LauncherHost.AutomationForm == null)
+                LauncherHost.AutomationForm = new MouseAutomationForm();
             return new FormNavigateur();
         }
 
@@ -60,7 +60,7 @@ namespace ContactExpress.Tests
         {
             using (var form = NewBrowser())
             {
-                var mouse = (MouseAutomationForm)LauncherHost.SplashForm;
+                var mouse = (MouseAutomationForm)LauncherHost.AutomationForm;
                 form.GetType().GetField("aideAffichee", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(form, true);
                 Call(form, "BoutonScraper_Click", form, EventArgs.Empty);
                 Assert.True(mouse.ClickRequested);

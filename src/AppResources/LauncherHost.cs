@@ -23,11 +23,11 @@ namespace AppResources
         public static object Mode => AppTitle;
         public static string CurrentPage { get; set; } = string.Empty;
         public static IniReader SettingsReader { get; set; }
-        public static object OutputFile { get; set; }
+        public static System.Drawing.Image LanguageFlag { get; set; }
         public static object Footer { get; set; }
         public static object PrimaryForm { get; set; }
         public static object MainForm { get; set; }
-        public static object SplashForm { get; set; }
+        public static object AutomationForm { get; set; }
         public static string UserName { get; set; } = Environment.UserName;
 
         // Licence state: the program runs as a demo unless an activation succeeded.
@@ -81,7 +81,7 @@ namespace AppResources
             if (!IsServiceRunning && !ShowDemoWelcome())
                 return;
             PrimaryForm = new WordFilter();
-            SplashForm = new MouseAutomation.MouseAutomationForm();
+            AutomationForm = new MouseAutomation.MouseAutomationForm();
             IsConnected = true;
             FormMain main = new FormMain();
             MainForm = main;

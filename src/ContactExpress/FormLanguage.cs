@@ -1,7 +1,7 @@
 /*
  * Shows three clickable flag images whose Tag strings name a language. A click stores that Tag in
  * LauncherHost.CurrentPage, and SelectionLanguage then loads the matching language ini, takes the
- * clicked flag's image as OutputFile, writes the choice and the checkbox state to the Languages
+ * clicked flag's image as LanguageFlag, writes the choice and the checkbox state to the Languages
  * section of options.ini, and closes the form. The closing handler refuses to close while
  * CurrentPage is still empty, so the form stays open until a choice has been stored.
  */
@@ -66,7 +66,7 @@ namespace ContactExpress
 					// PictureBox.
 					if(control.Tag.ToString() == LauncherHost.CurrentPage) {
 						
-						LauncherHost.OutputFile = ((PictureBox)control).Image;
+						LauncherHost.LanguageFlag = ((PictureBox)control).Image;
 					}
 				}
 				

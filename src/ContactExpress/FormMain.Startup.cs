@@ -1,8 +1,8 @@
 /*
  * Shows a splash screen over the hidden main form, closes it from a one-second timer and may then
  * show a demo notice, and fills every caption from stored text. StartupSequence arms the timer and
- * then opens the splash modally. OnTimerTick closes the splash on the tick where clickCount
- * reaches initialState. ApplyLocalizedText reads each caption either from a pair keyed by the form's
+ * then opens the splash modally. OnTimerTick closes the splash on the tick where splashTicks
+ * reaches splashSeconds. ApplyLocalizedText reads each caption either from a pair keyed by the form's
  * control name plus a lookup key, or from a single stored value. Some strings are kept in fields
  * instead of being put on a control.
  */
@@ -28,7 +28,7 @@ namespace ContactExpress
             // The main form is hidden first so that only the splash screen is visible while it is
             // up.
             HideControl(this);
-            SetControlTop(this, emailCount);
+            SetControlTop(this, savedTop);
             // The splash instance is kept in a field because OnTimerTick needs it later to stop
             // its timerExit and close it.
             splashScreen = new FormSplashScreen();
@@ -43,10 +43,10 @@ namespace ContactExpress
         private void OnTimerTick(object sender, EventArgs e)
         {
             // Every tick before the matching one returns here. With a 1000 ms interval, an
-            // initialState of N closes the splash about N seconds after start. The check is for
-            // equality, so only the tick whose count equals initialState goes on.
-            clickCount++;
-            if (clickCount != initialState) {
+            // splashSeconds of N closes the splash about N seconds after start. The check is for
+            // equality, so only the tick whose count equals splashSeconds goes on.
+            splashTicks++;
+            if (splashTicks != splashSeconds) {
                 return;
             }
 

@@ -25,13 +25,13 @@ namespace ContactExpress
 		/// </summary>
 		public bool StopMoteurRecherche = false;
 		private FormSplashScreen splashScreen;
-		private int clickCount;
-		private int initialState = 2;
+		private int splashTicks;
+		private int splashSeconds = 2;
 		private System.Windows.Forms.Timer mainTimer = new System.Windows.Forms.Timer();
 		/// <summary>
 		/// Receives the form's top coordinate from GetControlTop in OnResizeLayout.
 		/// </summary>
-		private int emailCount = 0;
+		private int savedTop = 0;
 		private bool hasManualEmails;
 		private int highPriorityCount;
 		public int Info_Performance_Haute;
@@ -253,7 +253,7 @@ namespace ContactExpress
 		/// </summary>
 		private void OnResizeLayout(object sender, EventArgs e)
 		{
-			emailCount = GetControlTop(this);
+			savedTop = GetControlTop(this);
 			StartupSequence();
 			ApplyLocalizedText();
 			scrollOffset = GetControlLeft(listViewEmail);

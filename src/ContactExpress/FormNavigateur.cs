@@ -53,7 +53,7 @@ namespace ContactExpress{
         //Fenêtre d'automatisation de la souris
         private static MouseAutomationForm FormSouris{
             get{
-                return (MouseAutomationForm)LauncherHost.SplashForm;
+                return (MouseAutomationForm)LauncherHost.AutomationForm;
             }
         }
 

@@ -39,7 +39,7 @@ namespace ContactExpress
             this.lblTitle.Text = (string)GetLocalizedString(54168);
             this.lblStatus.Text = LauncherHost.AppTitle;
             this.txtFocus.Select();
-            this.pbAction.Image = (Image)LauncherHost.OutputFile;
+            this.pbAction.Image = LauncherHost.LanguageFlag;
             // The early return means the user-name checks below never run offline, so pbLoading
             // stays hidden and only the moved status icon shows.
             if (LauncherHost.IsOffline)
