@@ -490,8 +490,8 @@ namespace ContactExpress
         internal static System.RuntimeTypeHandle GetTypeHandle(int token)
         {
             // Returns a handle that ResolveType turns into the Type whose resources
-            // InitializeComponent reads. The token numbered this form's type in the original
-            // build, whose metadata numbering this build does not keep.
+            // InitializeComponent reads. The token is this form's type in a metadata numbering
+            // that this build does not keep.
             return typeof(FormAbout).TypeHandle;
         }
 

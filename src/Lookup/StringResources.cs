@@ -1,6 +1,6 @@
 /*
- * Stand-in for the program's hidden string table. The original build decodes numbered strings at
- * run time; this build has no such table, so GetString returns the number it is given, as text.
+ * Stand-in for the program's hidden string table, which decodes numbered strings at run time; this
+ * build has no such table, so GetString returns the number it is given, as text.
  */
 namespace Lookup
 {
