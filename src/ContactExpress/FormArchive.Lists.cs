@@ -207,9 +207,9 @@ namespace ContactExpress
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static object LookupString(int id) => Lookup.StringResources.GetString(id);
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static object ReadFormText(object section, object key) => AppResources.LauncherHost.ReadIniValue(section, key);
+		internal static object ReadIniValue(object section, object key) => AppResources.LauncherHost.ReadIniValue(section, key);
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static object ReadEntryText(object key) => AppResources.LauncherHost.ReadIniEntry(key);
+		internal static object ReadIniEntry(object key) => AppResources.LauncherHost.ReadIniEntry(key);
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static void SetControlText(object control, object text) => ((Control)control).Text = (string)text;
 		[MethodImpl(MethodImplOptions.NoInlining)]

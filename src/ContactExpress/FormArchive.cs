@@ -150,47 +150,47 @@ namespace ContactExpress
         private void RefreshLocalizedTexts(object sender, EventArgs e)
         {
             // Each label's text comes from a lookup keyed on this form's name plus a number.
-            SetControlText(statusLabel, ReadFormText(GetControlName(this), LookupString(9154)));
-            SetControlText(dateLabel, ReadFormText(GetControlName(this), LookupString(9146)));
-            SetControlText(titleLabel, ReadFormText(GetControlName(this), LookupString(9162)));
+            SetControlText(statusLabel, ReadIniValue(GetControlName(this), LookupString(9154)));
+            SetControlText(dateLabel, ReadIniValue(GetControlName(this), LookupString(9146)));
+            SetControlText(titleLabel, ReadIniValue(GetControlName(this), LookupString(9162)));
             // Unlike the labels above, the search button's lookup is keyed on a second boxed value
             // rather than the form name.
-            SetControlText(searchButton, ReadFormText(LookupString(25248), LookupString(9138)));
+            SetControlText(searchButton, ReadIniValue(LookupString(25248), LookupString(9138)));
             // These two lookups are only stored in fields and not shown on any control.
-            selectedFilePath = (string)ReadFormText(GetControlName(this), LookupString(9194));
-            searchText = (string)ReadFormText(GetControlName(this), LookupString(14546));
+            selectedFilePath = (string)ReadIniValue(GetControlName(this), LookupString(9194));
+            searchText = (string)ReadIniValue(GetControlName(this), LookupString(14546));
 
-            SetToolStripItemText(fileMenuItem, ReadEntryText(LookupString(25268)));
-            SetControlText(autoRefreshCheckBox, ReadEntryText(LookupString(25276)));
-            SetControlText(includeArchivedCheckBox, ReadEntryText(LookupString(25286)));
-            SetControlText(copyrightLabel, ReadEntryText(LookupString(25296)));
-            SetControlText(versionLabel, ReadEntryText(LookupString(25306)));
-            SetControlText(footerLabel, ReadEntryText(LookupString(25316)));
-            SetControlText(blackListPage, ReadEntryText(LookupString(25316)));
-            SetControlText(sentPage, ReadEntryText(LookupString(25296)));
-            SetControlText(failedPage, ReadEntryText(LookupString(25306)));
-            SetToolStripItemText(printButton, ReadEntryText(LookupString(25326)));
-            SetToolStripItemText(deleteButton, ReadEntryText(LookupString(25336)));
+            SetToolStripItemText(fileMenuItem, ReadIniEntry(LookupString(25268)));
+            SetControlText(autoRefreshCheckBox, ReadIniEntry(LookupString(25276)));
+            SetControlText(includeArchivedCheckBox, ReadIniEntry(LookupString(25286)));
+            SetControlText(copyrightLabel, ReadIniEntry(LookupString(25296)));
+            SetControlText(versionLabel, ReadIniEntry(LookupString(25306)));
+            SetControlText(footerLabel, ReadIniEntry(LookupString(25316)));
+            SetControlText(blackListPage, ReadIniEntry(LookupString(25316)));
+            SetControlText(sentPage, ReadIniEntry(LookupString(25296)));
+            SetControlText(failedPage, ReadIniEntry(LookupString(25306)));
+            SetToolStripItemText(printButton, ReadIniEntry(LookupString(25326)));
+            SetToolStripItemText(deleteButton, ReadIniEntry(LookupString(25336)));
 
-            SetColumnHeaderText(nameColumn, ReadEntryText(LookupString(25346)));
-            SetColumnHeaderText(typeColumn, ReadEntryText(LookupString(25356)));
-            SetColumnHeaderText(dateColumn, ReadEntryText(LookupString(25366)));
-            SetColumnHeaderText(sizeColumn, ReadEntryText(LookupString(25376)));
-            SetColumnHeaderText(idColumn, ReadEntryText(LookupString(25386)));
-            SetColumnHeaderText(descriptionColumn, ReadEntryText(LookupString(25396)));
-            SetColumnHeaderText(historyNameColumn, ReadEntryText(LookupString(25406)));
-            SetColumnHeaderText(historyDateColumn, ReadEntryText(LookupString(25356)));
-            SetColumnHeaderText(historyStatusColumn, ReadEntryText(LookupString(25366)));
-            SetColumnHeaderText(historyUserColumn, ReadEntryText(LookupString(25416)));
-            SetColumnHeaderText(historyNoteColumn, ReadEntryText(LookupString(25396)));
-            SetColumnHeaderText(historyIdColumn, ReadEntryText(LookupString(25346)));
-            SetColumnHeaderText(historySizeColumn, ReadEntryText(LookupString(25376)));
+            SetColumnHeaderText(nameColumn, ReadIniEntry(LookupString(25346)));
+            SetColumnHeaderText(typeColumn, ReadIniEntry(LookupString(25356)));
+            SetColumnHeaderText(dateColumn, ReadIniEntry(LookupString(25366)));
+            SetColumnHeaderText(sizeColumn, ReadIniEntry(LookupString(25376)));
+            SetColumnHeaderText(idColumn, ReadIniEntry(LookupString(25386)));
+            SetColumnHeaderText(descriptionColumn, ReadIniEntry(LookupString(25396)));
+            SetColumnHeaderText(historyNameColumn, ReadIniEntry(LookupString(25406)));
+            SetColumnHeaderText(historyDateColumn, ReadIniEntry(LookupString(25356)));
+            SetColumnHeaderText(historyStatusColumn, ReadIniEntry(LookupString(25366)));
+            SetColumnHeaderText(historyUserColumn, ReadIniEntry(LookupString(25416)));
+            SetColumnHeaderText(historyNoteColumn, ReadIniEntry(LookupString(25396)));
+            SetColumnHeaderText(historyIdColumn, ReadIniEntry(LookupString(25346)));
+            SetColumnHeaderText(historySizeColumn, ReadIniEntry(LookupString(25376)));
             // The archive columns get their text here but no width in the block below, so they
             // keep the widths set by InitializeComponent.
-            SetColumnHeaderText(archiveSizeColumn, ReadEntryText(LookupString(25406)));
-            SetColumnHeaderText(archiveNameColumn, ReadEntryText(LookupString(25426)));
-            SetColumnHeaderText(archiveTypeColumn, ReadEntryText(LookupString(25436)));
-            SetColumnHeaderText(archiveDateColumn, ReadEntryText(LookupString(25416)));
+            SetColumnHeaderText(archiveSizeColumn, ReadIniEntry(LookupString(25406)));
+            SetColumnHeaderText(archiveNameColumn, ReadIniEntry(LookupString(25426)));
+            SetColumnHeaderText(archiveTypeColumn, ReadIniEntry(LookupString(25436)));
+            SetColumnHeaderText(archiveDateColumn, ReadIniEntry(LookupString(25416)));
 
             // Fixed pixel widths, applied every time this handler runs, overwrite any width the
             // user has dragged.
@@ -225,11 +225,11 @@ namespace ContactExpress
                 SetToolStripItemVisible(fileSeparator, false);
                 // The window title is the application title, a separator and a text that depends
                 // on the view; the other view uses a different key.
-                SetControlText(this, ConcatThreeStrings(AppResources.LauncherHost.AppTitle, LookupString(8474), ReadEntryText(LookupString(25446))));
+                SetControlText(this, ConcatThreeStrings(AppResources.LauncherHost.AppTitle, LookupString(8474), ReadIniEntry(LookupString(25446))));
             }
             else
             {
-                SetControlText(this, ConcatThreeStrings(AppResources.LauncherHost.AppTitle, LookupString(8474), ReadEntryText(LookupString(25454))));
+                SetControlText(this, ConcatThreeStrings(AppResources.LauncherHost.AppTitle, LookupString(8474), ReadIniEntry(LookupString(25454))));
             }
         }
 

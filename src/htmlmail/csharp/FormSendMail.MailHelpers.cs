@@ -145,7 +145,7 @@ namespace htmlmail.csharp
 		/// Passes key unchanged to AppResources.LauncherHost.ReadIniEntry and returns its result as
 		/// is.
 		/// </summary>
-		internal static object ReadEntryText(object key) {
+		internal static object ReadIniEntry(object key) {
 			return AppResources.LauncherHost.ReadIniEntry(key);
 		}
 		
@@ -290,7 +290,7 @@ namespace htmlmail.csharp
 		/// <summary>
 		/// Forwards both arguments unchanged to AppResources.LauncherHost.ReadIniValue.
 		/// </summary>
-		internal static object ReadFormText(object section, object key) {
+		internal static object ReadIniValue(object section, object key) {
 			return AppResources.LauncherHost.ReadIniValue(section, key);
 		}
 		

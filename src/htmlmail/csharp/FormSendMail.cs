@@ -31,28 +31,28 @@ namespace htmlmail.csharp
         void SetUpEditor(object sender, EventArgs e)
         {
             // The first twelve captions pass the form's own name and a loaded string to
-            // ReadFormText, while the later ones pass a loaded string alone to ReadEntryText.
-            SetToolStripItemText(MenuFile, ReadFormText(GetControlName(this), LoadString(9128)));
-            SetToolStripItemText(MenuTools, ReadFormText(GetControlName(this), LoadString(9138)));
-            SetToolStripItemText(MenuEdit, ReadFormText(GetControlName(this), LoadString(9146)));
-            SetToolStripItemText(MenuSend, ReadFormText(GetControlName(this), LoadString(9154)));
-            SetToolStripItemText(MenuExit, ReadFormText(GetControlName(this), LoadString(9162)));
-            SetText(LabelSmtpServer, ReadFormText(GetControlName(this), LoadString(9170)));
-            SetText(LabelRecipient, ReadFormText(GetControlName(this), LoadString(9178)));
-            SetText(LabelAttachment, ReadFormText(GetControlName(this), LoadString(9186)));
-            SetText(ButtonUnderline, ReadFormText(GetControlName(this), LoadString(9194)));
-            SetText(ButtonAddAttachment, ReadFormText(GetControlName(this), LoadString(9204)));
-            SetText(ButtonRemoveAttachment, ReadFormText(GetControlName(this), LoadString(9214)));
-            SetText(TabPageGeneral, ReadFormText(GetControlName(this), LoadString(354)));
-            SetToolStripItemText(MenuHelp, ReadEntryText(LoadString(9224)));
-            SetToolStripItemText(MenuView, ReadEntryText(LoadString(9236)));
-            SetColumnHeaderText(ColumnHeaderName, ReadEntryText(LoadString(9248)));
-            SetColumnHeaderText(ColumnHeaderSize, ReadEntryText(LoadString(9260)));
-            SetText(GroupBoxOptions, ReadEntryText(LoadString(9272)));
-            SetText(ButtonLoadDraft, ReadEntryText(LoadString(9284)));
-            SetText(ButtonSaveDraft, ReadEntryText(LoadString(9296)));
-            SetText(ButtonBrowse, ReadEntryText(LoadString(9308)));
-            SetText(ButtonPreview, ReadEntryText(LoadString(9320)));
+            // ReadIniValue, while the later ones pass a loaded string alone to ReadIniEntry.
+            SetToolStripItemText(MenuFile, ReadIniValue(GetControlName(this), LoadString(9128)));
+            SetToolStripItemText(MenuTools, ReadIniValue(GetControlName(this), LoadString(9138)));
+            SetToolStripItemText(MenuEdit, ReadIniValue(GetControlName(this), LoadString(9146)));
+            SetToolStripItemText(MenuSend, ReadIniValue(GetControlName(this), LoadString(9154)));
+            SetToolStripItemText(MenuExit, ReadIniValue(GetControlName(this), LoadString(9162)));
+            SetText(LabelSmtpServer, ReadIniValue(GetControlName(this), LoadString(9170)));
+            SetText(LabelRecipient, ReadIniValue(GetControlName(this), LoadString(9178)));
+            SetText(LabelAttachment, ReadIniValue(GetControlName(this), LoadString(9186)));
+            SetText(ButtonUnderline, ReadIniValue(GetControlName(this), LoadString(9194)));
+            SetText(ButtonAddAttachment, ReadIniValue(GetControlName(this), LoadString(9204)));
+            SetText(ButtonRemoveAttachment, ReadIniValue(GetControlName(this), LoadString(9214)));
+            SetText(TabPageGeneral, ReadIniValue(GetControlName(this), LoadString(354)));
+            SetToolStripItemText(MenuHelp, ReadIniEntry(LoadString(9224)));
+            SetToolStripItemText(MenuView, ReadIniEntry(LoadString(9236)));
+            SetColumnHeaderText(ColumnHeaderName, ReadIniEntry(LoadString(9248)));
+            SetColumnHeaderText(ColumnHeaderSize, ReadIniEntry(LoadString(9260)));
+            SetText(GroupBoxOptions, ReadIniEntry(LoadString(9272)));
+            SetText(ButtonLoadDraft, ReadIniEntry(LoadString(9284)));
+            SetText(ButtonSaveDraft, ReadIniEntry(LoadString(9296)));
+            SetText(ButtonBrowse, ReadIniEntry(LoadString(9308)));
+            SetText(ButtonPreview, ReadIniEntry(LoadString(9320)));
             // LogStore is connected here and disconnected again in OnFormClosedDisconnect, so
             // these two calls stay paired.
             try
